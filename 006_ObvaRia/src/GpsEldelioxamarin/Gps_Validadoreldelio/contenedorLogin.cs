@@ -1,0 +1,7 @@
+namespace ObvaRia
+{
+    public class contenedorLogin
+    {
+        public LoginBD Login { get; set; }
+    }
+}
