@@ -2,6 +2,7 @@ using Android.App;
 using Android.Net;
 using Android.Preferences;
 using BusinessEntities;
+using ConeccionesExternas;
 using CrossCutting;
 using LogLibreria;
 using Newtonsoft.Json;

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using BusinessEntities;
+using ConeccionesExternas;
 using LogLibreria;
 using System.ServiceModel;
 using Android.Net;

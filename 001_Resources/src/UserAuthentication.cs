@@ -1,4 +1,5 @@
 using BusinessEntities;
+using ConeccionesExternas;
 using CrossCutting;
 using LogLibreria;
 using Newtonsoft.Json;

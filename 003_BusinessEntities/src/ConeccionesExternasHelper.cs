@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace ConeccionesExternas.WCF {
+namespace ConeccionesExternas {
     
     
     [System.ServiceModel.ServiceContractAttribute(Namespace="ConeccionesExternas.WCF", ConfigurationName="IService1")]
@@ -8,196 +8,196 @@ namespace ConeccionesExternas.WCF {
     public interface IService1 {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/MessagesMobiletoDB", ReplyAction="http://tempuri.org/IService1/MessagesMobiletoDBResponse")]
-        ConeccionesExternas.WCF.MessagesMobiletoDBResponse MessagesMobiletoDB(ConeccionesExternas.WCF.MessagesMobiletoDBRequest request);
+        ConeccionesExternas.MessagesMobiletoDBResponse MessagesMobiletoDB(ConeccionesExternas.MessagesMobiletoDBRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/MessagesMobiletoDB", ReplyAction="http://tempuri.org/IService1/MessagesMobiletoDBResponse")]
-        System.IAsyncResult BeginMessagesMobiletoDB(ConeccionesExternas.WCF.MessagesMobiletoDBRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginMessagesMobiletoDB(ConeccionesExternas.MessagesMobiletoDBRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.MessagesMobiletoDBResponse EndMessagesMobiletoDB(System.IAsyncResult result);
+        ConeccionesExternas.MessagesMobiletoDBResponse EndMessagesMobiletoDB(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/MessagesMobiletoDB_2", ReplyAction="http://tempuri.org/IService1/MessagesMobiletoDB_2Response")]
-        ConeccionesExternas.WCF.MessagesMobiletoDB_2Response MessagesMobiletoDB_2(ConeccionesExternas.WCF.MessagesMobiletoDB_2Request request);
+        ConeccionesExternas.MessagesMobiletoDB_2Response MessagesMobiletoDB_2(ConeccionesExternas.MessagesMobiletoDB_2Request request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/MessagesMobiletoDB_2", ReplyAction="http://tempuri.org/IService1/MessagesMobiletoDB_2Response")]
-        System.IAsyncResult BeginMessagesMobiletoDB_2(ConeccionesExternas.WCF.MessagesMobiletoDB_2Request request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginMessagesMobiletoDB_2(ConeccionesExternas.MessagesMobiletoDB_2Request request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.MessagesMobiletoDB_2Response EndMessagesMobiletoDB_2(System.IAsyncResult result);
+        ConeccionesExternas.MessagesMobiletoDB_2Response EndMessagesMobiletoDB_2(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/MessagesDBtoMobile", ReplyAction="http://tempuri.org/IService1/MessagesDBtoMobileResponse")]
-        ConeccionesExternas.WCF.MessagesDBtoMobileResponse MessagesDBtoMobile(ConeccionesExternas.WCF.MessagesDBtoMobileRequest request);
+        ConeccionesExternas.MessagesDBtoMobileResponse MessagesDBtoMobile(ConeccionesExternas.MessagesDBtoMobileRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/MessagesDBtoMobile", ReplyAction="http://tempuri.org/IService1/MessagesDBtoMobileResponse")]
-        System.IAsyncResult BeginMessagesDBtoMobile(ConeccionesExternas.WCF.MessagesDBtoMobileRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginMessagesDBtoMobile(ConeccionesExternas.MessagesDBtoMobileRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.MessagesDBtoMobileResponse EndMessagesDBtoMobile(System.IAsyncResult result);
+        ConeccionesExternas.MessagesDBtoMobileResponse EndMessagesDBtoMobile(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateTableOUT", ReplyAction="http://tempuri.org/IService1/UpdateTableOUTResponse")]
-        ConeccionesExternas.WCF.UpdateTableOUTResponse UpdateTableOUT(ConeccionesExternas.WCF.UpdateTableOUTRequest request);
+        ConeccionesExternas.UpdateTableOUTResponse UpdateTableOUT(ConeccionesExternas.UpdateTableOUTRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateTableOUT", ReplyAction="http://tempuri.org/IService1/UpdateTableOUTResponse")]
-        System.IAsyncResult BeginUpdateTableOUT(ConeccionesExternas.WCF.UpdateTableOUTRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateTableOUT(ConeccionesExternas.UpdateTableOUTRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateTableOUTResponse EndUpdateTableOUT(System.IAsyncResult result);
+        ConeccionesExternas.UpdateTableOUTResponse EndUpdateTableOUT(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateTableOUT_2", ReplyAction="http://tempuri.org/IService1/UpdateTableOUT_2Response")]
-        ConeccionesExternas.WCF.UpdateTableOUT_2Response UpdateTableOUT_2(ConeccionesExternas.WCF.UpdateTableOUT_2Request request);
+        ConeccionesExternas.UpdateTableOUT_2Response UpdateTableOUT_2(ConeccionesExternas.UpdateTableOUT_2Request request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateTableOUT_2", ReplyAction="http://tempuri.org/IService1/UpdateTableOUT_2Response")]
-        System.IAsyncResult BeginUpdateTableOUT_2(ConeccionesExternas.WCF.UpdateTableOUT_2Request request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateTableOUT_2(ConeccionesExternas.UpdateTableOUT_2Request request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateTableOUT_2Response EndUpdateTableOUT_2(System.IAsyncResult result);
+        ConeccionesExternas.UpdateTableOUT_2Response EndUpdateTableOUT_2(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateTableOUT_3", ReplyAction="http://tempuri.org/IService1/UpdateTableOUT_3Response")]
-        ConeccionesExternas.WCF.UpdateTableOUT_3Response UpdateTableOUT_3(ConeccionesExternas.WCF.UpdateTableOUT_3Request request);
+        ConeccionesExternas.UpdateTableOUT_3Response UpdateTableOUT_3(ConeccionesExternas.UpdateTableOUT_3Request request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateTableOUT_3", ReplyAction="http://tempuri.org/IService1/UpdateTableOUT_3Response")]
-        System.IAsyncResult BeginUpdateTableOUT_3(ConeccionesExternas.WCF.UpdateTableOUT_3Request request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateTableOUT_3(ConeccionesExternas.UpdateTableOUT_3Request request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateTableOUT_3Response EndUpdateTableOUT_3(System.IAsyncResult result);
+        ConeccionesExternas.UpdateTableOUT_3Response EndUpdateTableOUT_3(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/MensajePanico", ReplyAction="http://tempuri.org/IService1/MensajePanicoResponse")]
-        ConeccionesExternas.WCF.MensajePanicoResponse MensajePanico(ConeccionesExternas.WCF.MensajePanicoRequest request);
+        ConeccionesExternas.MensajePanicoResponse MensajePanico(ConeccionesExternas.MensajePanicoRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/MensajePanico", ReplyAction="http://tempuri.org/IService1/MensajePanicoResponse")]
-        System.IAsyncResult BeginMensajePanico(ConeccionesExternas.WCF.MensajePanicoRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginMensajePanico(ConeccionesExternas.MensajePanicoRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.MensajePanicoResponse EndMensajePanico(System.IAsyncResult result);
+        ConeccionesExternas.MensajePanicoResponse EndMensajePanico(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/MensajePanico_2", ReplyAction="http://tempuri.org/IService1/MensajePanico_2Response")]
-        ConeccionesExternas.WCF.MensajePanico_2Response MensajePanico_2(ConeccionesExternas.WCF.MensajePanico_2Request request);
+        ConeccionesExternas.MensajePanico_2Response MensajePanico_2(ConeccionesExternas.MensajePanico_2Request request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/MensajePanico_2", ReplyAction="http://tempuri.org/IService1/MensajePanico_2Response")]
-        System.IAsyncResult BeginMensajePanico_2(ConeccionesExternas.WCF.MensajePanico_2Request request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginMensajePanico_2(ConeccionesExternas.MensajePanico_2Request request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.MensajePanico_2Response EndMensajePanico_2(System.IAsyncResult result);
+        ConeccionesExternas.MensajePanico_2Response EndMensajePanico_2(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/LoginRetail", ReplyAction="http://tempuri.org/IService1/LoginRetailResponse")]
-        ConeccionesExternas.WCF.LoginRetailResponse LoginRetail(ConeccionesExternas.WCF.LoginRetailRequest request);
+        ConeccionesExternas.LoginRetailResponse LoginRetail(ConeccionesExternas.LoginRetailRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/LoginRetail", ReplyAction="http://tempuri.org/IService1/LoginRetailResponse")]
-        System.IAsyncResult BeginLoginRetail(ConeccionesExternas.WCF.LoginRetailRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginLoginRetail(ConeccionesExternas.LoginRetailRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.LoginRetailResponse EndLoginRetail(System.IAsyncResult result);
+        ConeccionesExternas.LoginRetailResponse EndLoginRetail(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente", ReplyAction="http://tempuri.org/IService1/UpdateTBT_IDMobile_ClienteResponse")]
-        ConeccionesExternas.WCF.UpdateTBT_IDMobile_ClienteResponse UpdateTBT_IDMobile_Cliente(ConeccionesExternas.WCF.UpdateTBT_IDMobile_ClienteRequest request);
+        ConeccionesExternas.UpdateTBT_IDMobile_ClienteResponse UpdateTBT_IDMobile_Cliente(ConeccionesExternas.UpdateTBT_IDMobile_ClienteRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente", ReplyAction="http://tempuri.org/IService1/UpdateTBT_IDMobile_ClienteResponse")]
-        System.IAsyncResult BeginUpdateTBT_IDMobile_Cliente(ConeccionesExternas.WCF.UpdateTBT_IDMobile_ClienteRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateTBT_IDMobile_Cliente(ConeccionesExternas.UpdateTBT_IDMobile_ClienteRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateTBT_IDMobile_ClienteResponse EndUpdateTBT_IDMobile_Cliente(System.IAsyncResult result);
+        ConeccionesExternas.UpdateTBT_IDMobile_ClienteResponse EndUpdateTBT_IDMobile_Cliente(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente_2", ReplyAction="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente_2Response")]
-        ConeccionesExternas.WCF.UpdateTBT_IDMobile_Cliente_2Response UpdateTBT_IDMobile_Cliente_2(ConeccionesExternas.WCF.UpdateTBT_IDMobile_Cliente_2Request request);
+        ConeccionesExternas.UpdateTBT_IDMobile_Cliente_2Response UpdateTBT_IDMobile_Cliente_2(ConeccionesExternas.UpdateTBT_IDMobile_Cliente_2Request request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente_2", ReplyAction="http://tempuri.org/IService1/UpdateTBT_IDMobile_Cliente_2Response")]
-        System.IAsyncResult BeginUpdateTBT_IDMobile_Cliente_2(ConeccionesExternas.WCF.UpdateTBT_IDMobile_Cliente_2Request request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateTBT_IDMobile_Cliente_2(ConeccionesExternas.UpdateTBT_IDMobile_Cliente_2Request request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateTBT_IDMobile_Cliente_2Response EndUpdateTBT_IDMobile_Cliente_2(System.IAsyncResult result);
+        ConeccionesExternas.UpdateTBT_IDMobile_Cliente_2Response EndUpdateTBT_IDMobile_Cliente_2(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/UpdateCell_IDMobile_Cliente", ReplyAction="http://tempuri.org/IService1/UpdateCell_IDMobile_ClienteResponse")]
-        ConeccionesExternas.WCF.UpdateCell_IDMobile_ClienteResponse UpdateCell_IDMobile_Cliente(ConeccionesExternas.WCF.UpdateCell_IDMobile_ClienteRequest request);
+        ConeccionesExternas.UpdateCell_IDMobile_ClienteResponse UpdateCell_IDMobile_Cliente(ConeccionesExternas.UpdateCell_IDMobile_ClienteRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/UpdateCell_IDMobile_Cliente", ReplyAction="http://tempuri.org/IService1/UpdateCell_IDMobile_ClienteResponse")]
-        System.IAsyncResult BeginUpdateCell_IDMobile_Cliente(ConeccionesExternas.WCF.UpdateCell_IDMobile_ClienteRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginUpdateCell_IDMobile_Cliente(ConeccionesExternas.UpdateCell_IDMobile_ClienteRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.UpdateCell_IDMobile_ClienteResponse EndUpdateCell_IDMobile_Cliente(System.IAsyncResult result);
+        ConeccionesExternas.UpdateCell_IDMobile_ClienteResponse EndUpdateCell_IDMobile_Cliente(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/LoginCell", ReplyAction="http://tempuri.org/IService1/LoginCellResponse")]
-        ConeccionesExternas.WCF.LoginCellResponse LoginCell(ConeccionesExternas.WCF.LoginCellRequest request);
+        ConeccionesExternas.LoginCellResponse LoginCell(ConeccionesExternas.LoginCellRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/LoginCell", ReplyAction="http://tempuri.org/IService1/LoginCellResponse")]
-        System.IAsyncResult BeginLoginCell(ConeccionesExternas.WCF.LoginCellRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginLoginCell(ConeccionesExternas.LoginCellRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.LoginCellResponse EndLoginCell(System.IAsyncResult result);
+        ConeccionesExternas.LoginCellResponse EndLoginCell(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/LogoutCell", ReplyAction="http://tempuri.org/IService1/LogoutCellResponse")]
-        ConeccionesExternas.WCF.LogoutCellResponse LogoutCell(ConeccionesExternas.WCF.LogoutCellRequest request);
+        ConeccionesExternas.LogoutCellResponse LogoutCell(ConeccionesExternas.LogoutCellRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/LogoutCell", ReplyAction="http://tempuri.org/IService1/LogoutCellResponse")]
-        System.IAsyncResult BeginLogoutCell(ConeccionesExternas.WCF.LogoutCellRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginLogoutCell(ConeccionesExternas.LogoutCellRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.LogoutCellResponse EndLogoutCell(System.IAsyncResult result);
+        ConeccionesExternas.LogoutCellResponse EndLogoutCell(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_ObtenerMovilesGrupos", ReplyAction="http://tempuri.org/IService1/Cell_ObtenerMovilesGruposResponse")]
-        ConeccionesExternas.WCF.Cell_ObtenerMovilesGruposResponse Cell_ObtenerMovilesGrupos(ConeccionesExternas.WCF.Cell_ObtenerMovilesGruposRequest request);
+        ConeccionesExternas.Cell_ObtenerMovilesGruposResponse Cell_ObtenerMovilesGrupos(ConeccionesExternas.Cell_ObtenerMovilesGruposRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_ObtenerMovilesGrupos", ReplyAction="http://tempuri.org/IService1/Cell_ObtenerMovilesGruposResponse")]
-        System.IAsyncResult BeginCell_ObtenerMovilesGrupos(ConeccionesExternas.WCF.Cell_ObtenerMovilesGruposRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_ObtenerMovilesGrupos(ConeccionesExternas.Cell_ObtenerMovilesGruposRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_ObtenerMovilesGruposResponse EndCell_ObtenerMovilesGrupos(System.IAsyncResult result);
+        ConeccionesExternas.Cell_ObtenerMovilesGruposResponse EndCell_ObtenerMovilesGrupos(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_ResumenFlota", ReplyAction="http://tempuri.org/IService1/Cell_ResumenFlotaResponse")]
-        ConeccionesExternas.WCF.Cell_ResumenFlotaResponse Cell_ResumenFlota(ConeccionesExternas.WCF.Cell_ResumenFlotaRequest request);
+        ConeccionesExternas.Cell_ResumenFlotaResponse Cell_ResumenFlota(ConeccionesExternas.Cell_ResumenFlotaRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_ResumenFlota", ReplyAction="http://tempuri.org/IService1/Cell_ResumenFlotaResponse")]
-        System.IAsyncResult BeginCell_ResumenFlota(ConeccionesExternas.WCF.Cell_ResumenFlotaRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_ResumenFlota(ConeccionesExternas.Cell_ResumenFlotaRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_ResumenFlotaResponse EndCell_ResumenFlota(System.IAsyncResult result);
+        ConeccionesExternas.Cell_ResumenFlotaResponse EndCell_ResumenFlota(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_ResumenAlarmas", ReplyAction="http://tempuri.org/IService1/Cell_ResumenAlarmasResponse")]
-        ConeccionesExternas.WCF.Cell_ResumenAlarmasResponse Cell_ResumenAlarmas(ConeccionesExternas.WCF.Cell_ResumenAlarmasRequest request);
+        ConeccionesExternas.Cell_ResumenAlarmasResponse Cell_ResumenAlarmas(ConeccionesExternas.Cell_ResumenAlarmasRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_ResumenAlarmas", ReplyAction="http://tempuri.org/IService1/Cell_ResumenAlarmasResponse")]
-        System.IAsyncResult BeginCell_ResumenAlarmas(ConeccionesExternas.WCF.Cell_ResumenAlarmasRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_ResumenAlarmas(ConeccionesExternas.Cell_ResumenAlarmasRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_ResumenAlarmasResponse EndCell_ResumenAlarmas(System.IAsyncResult result);
+        ConeccionesExternas.Cell_ResumenAlarmasResponse EndCell_ResumenAlarmas(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_Seguimiento", ReplyAction="http://tempuri.org/IService1/Cell_SeguimientoResponse")]
-        ConeccionesExternas.WCF.Cell_SeguimientoResponse Cell_Seguimiento(ConeccionesExternas.WCF.Cell_SeguimientoRequest request);
+        ConeccionesExternas.Cell_SeguimientoResponse Cell_Seguimiento(ConeccionesExternas.Cell_SeguimientoRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_Seguimiento", ReplyAction="http://tempuri.org/IService1/Cell_SeguimientoResponse")]
-        System.IAsyncResult BeginCell_Seguimiento(ConeccionesExternas.WCF.Cell_SeguimientoRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_Seguimiento(ConeccionesExternas.Cell_SeguimientoRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_SeguimientoResponse EndCell_Seguimiento(System.IAsyncResult result);
+        ConeccionesExternas.Cell_SeguimientoResponse EndCell_Seguimiento(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_AuditoriaResumen", ReplyAction="http://tempuri.org/IService1/Cell_AuditoriaResumenResponse")]
-        ConeccionesExternas.WCF.Cell_AuditoriaResumenResponse Cell_AuditoriaResumen(ConeccionesExternas.WCF.Cell_AuditoriaResumenRequest request);
+        ConeccionesExternas.Cell_AuditoriaResumenResponse Cell_AuditoriaResumen(ConeccionesExternas.Cell_AuditoriaResumenRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_AuditoriaResumen", ReplyAction="http://tempuri.org/IService1/Cell_AuditoriaResumenResponse")]
-        System.IAsyncResult BeginCell_AuditoriaResumen(ConeccionesExternas.WCF.Cell_AuditoriaResumenRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_AuditoriaResumen(ConeccionesExternas.Cell_AuditoriaResumenRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_AuditoriaResumenResponse EndCell_AuditoriaResumen(System.IAsyncResult result);
+        ConeccionesExternas.Cell_AuditoriaResumenResponse EndCell_AuditoriaResumen(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_AuditoriaDetalle", ReplyAction="http://tempuri.org/IService1/Cell_AuditoriaDetalleResponse")]
-        ConeccionesExternas.WCF.Cell_AuditoriaDetalleResponse Cell_AuditoriaDetalle(ConeccionesExternas.WCF.Cell_AuditoriaDetalleRequest request);
+        ConeccionesExternas.Cell_AuditoriaDetalleResponse Cell_AuditoriaDetalle(ConeccionesExternas.Cell_AuditoriaDetalleRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_AuditoriaDetalle", ReplyAction="http://tempuri.org/IService1/Cell_AuditoriaDetalleResponse")]
-        System.IAsyncResult BeginCell_AuditoriaDetalle(ConeccionesExternas.WCF.Cell_AuditoriaDetalleRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_AuditoriaDetalle(ConeccionesExternas.Cell_AuditoriaDetalleRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_AuditoriaDetalleResponse EndCell_AuditoriaDetalle(System.IAsyncResult result);
+        ConeccionesExternas.Cell_AuditoriaDetalleResponse EndCell_AuditoriaDetalle(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_RptVelocidad", ReplyAction="http://tempuri.org/IService1/Cell_RptVelocidadResponse")]
-        ConeccionesExternas.WCF.Cell_RptVelocidadResponse Cell_RptVelocidad(ConeccionesExternas.WCF.Cell_RptVelocidadRequest request);
+        ConeccionesExternas.Cell_RptVelocidadResponse Cell_RptVelocidad(ConeccionesExternas.Cell_RptVelocidadRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_RptVelocidad", ReplyAction="http://tempuri.org/IService1/Cell_RptVelocidadResponse")]
-        System.IAsyncResult BeginCell_RptVelocidad(ConeccionesExternas.WCF.Cell_RptVelocidadRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_RptVelocidad(ConeccionesExternas.Cell_RptVelocidadRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_RptVelocidadResponse EndCell_RptVelocidad(System.IAsyncResult result);
+        ConeccionesExternas.Cell_RptVelocidadResponse EndCell_RptVelocidad(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_RptDetencion", ReplyAction="http://tempuri.org/IService1/Cell_RptDetencionResponse")]
-        ConeccionesExternas.WCF.Cell_RptDetencionResponse Cell_RptDetencion(ConeccionesExternas.WCF.Cell_RptDetencionRequest request);
+        ConeccionesExternas.Cell_RptDetencionResponse Cell_RptDetencion(ConeccionesExternas.Cell_RptDetencionRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_RptDetencion", ReplyAction="http://tempuri.org/IService1/Cell_RptDetencionResponse")]
-        System.IAsyncResult BeginCell_RptDetencion(ConeccionesExternas.WCF.Cell_RptDetencionRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_RptDetencion(ConeccionesExternas.Cell_RptDetencionRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_RptDetencionResponse EndCell_RptDetencion(System.IAsyncResult result);
+        ConeccionesExternas.Cell_RptDetencionResponse EndCell_RptDetencion(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_RptAlertas", ReplyAction="http://tempuri.org/IService1/Cell_RptAlertasResponse")]
-        ConeccionesExternas.WCF.Cell_RptAlertasResponse Cell_RptAlertas(ConeccionesExternas.WCF.Cell_RptAlertasRequest request);
+        ConeccionesExternas.Cell_RptAlertasResponse Cell_RptAlertas(ConeccionesExternas.Cell_RptAlertasRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_RptAlertas", ReplyAction="http://tempuri.org/IService1/Cell_RptAlertasResponse")]
-        System.IAsyncResult BeginCell_RptAlertas(ConeccionesExternas.WCF.Cell_RptAlertasRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_RptAlertas(ConeccionesExternas.Cell_RptAlertasRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_RptAlertasResponse EndCell_RptAlertas(System.IAsyncResult result);
+        ConeccionesExternas.Cell_RptAlertasResponse EndCell_RptAlertas(System.IAsyncResult result);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IService1/Cell_EnviaComando", ReplyAction="http://tempuri.org/IService1/Cell_EnviaComandoResponse")]
-        ConeccionesExternas.WCF.Cell_EnviaComandoResponse Cell_EnviaComando(ConeccionesExternas.WCF.Cell_EnviaComandoRequest request);
+        ConeccionesExternas.Cell_EnviaComandoResponse Cell_EnviaComando(ConeccionesExternas.Cell_EnviaComandoRequest request);
         
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://tempuri.org/IService1/Cell_EnviaComando", ReplyAction="http://tempuri.org/IService1/Cell_EnviaComandoResponse")]
-        System.IAsyncResult BeginCell_EnviaComando(ConeccionesExternas.WCF.Cell_EnviaComandoRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginCell_EnviaComando(ConeccionesExternas.Cell_EnviaComandoRequest request, System.AsyncCallback callback, object asyncState);
         
-        ConeccionesExternas.WCF.Cell_EnviaComandoResponse EndCell_EnviaComando(System.IAsyncResult result);
+        ConeccionesExternas.Cell_EnviaComandoResponse EndCell_EnviaComando(System.IAsyncResult result);
     }
 }
 

@@ -13,7 +13,7 @@ namespace CrossCutting
         // Crear Base de datos y sus tablas si es que no existe
         public void CrearBDConnection()
         {
-            string folderPathForCreateBD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
+            string folderPathForCreateBD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             string pathForCreateBD = System.IO.Path.Combine(folderPathForCreateBD, "GPS_MOBILE.db3");
 
             bool exists = System.IO.File.Exists(pathForCreateBD);
@@ -47,7 +47,7 @@ namespace CrossCutting
         // Iniciar la conexion a la Base de datos ya creada
         public SqliteConnection AbrirBDConnection()
         {
-            string folderPathFOrCreateBD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
+            string folderPathFOrCreateBD = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             string pathForCreateBD = System.IO.Path.Combine(folderPathFOrCreateBD, "GPS_MOBILE.db3");
 
             SqliteConnection dbconn = new SqliteConnection();

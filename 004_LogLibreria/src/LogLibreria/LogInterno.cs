@@ -137,6 +137,10 @@ namespace LogLibreria
 					descripcionError = "Error al Consultar order de trabajo";
 					existePaquete = ExisteError (descripcionError);
 					break;
+				default:
+					descripcionError = error.ToString ();
+					existePaquete = ExisteError (descripcionError);
+					break;
 			}
 			if (!existePaquete) 
 			{
@@ -171,7 +175,7 @@ namespace LogLibreria
 				DataTable tbt_out = ExecuteCommandReturn (coneccion, query, parametros, valores);
 				coneccion.Close ();
 				coneccion.Dispose ();
-				if (tbt_out == null || tbt_out.Rows.Count > 0) 
+				if (tbt_out != null && tbt_out.Rows.Count > 0) 
 				{ 			
 					return true;
 				} 
@@ -306,5 +310,58 @@ namespace LogLibreria
 		GetModels,
 		GetTrabajosParametrizados,
 		TrabajoParametrizado,
+		BBDD,
+		CATCH_INGRESAR_GUIA,
+		CATCH_INGRESAR_GUIA_ZXING,
+		COD_ERROR_SQLITE,
+		CREAR_TABLA_INFORME,
+		CREAR_TABLA_INFORME_VTERRENO,
+		CREAR_TABLA_MAESTROS,
+		CargaCuentaObtenerGuias1,
+		ConectarServicioActualizar,
+		ConectarServicioEnviar,
+		ConectarServicioMensajes,
+		ConectarServicioPanico,
+		DBQueryInsertSql,
+		DBQueryUpdateSec,
+		DBQueryUpdateSql,
+		DataNotFound,
+		ERROR_CrearTablasBaseSQLite,
+		ERROR_INGRESAR_FORMULARIO,
+		ERROR_INSERTAR_REGISTRO,
+		ERROR_INSERTA_TABLA_CHECKIN,
+		ERROR_InsertaTBTSeguridad,
+		ErrorAlguardarVisita,
+		ErrorBuscarGuiaVisita,
+		ErrorDatabase,
+		ErrorEnApp,
+		ErrorEscannerQR,
+		ErrorFormatBD,
+		ErrorInsertarImagen,
+		Error_Metodo_guardarTrabajosParametrizados,
+		Error_Metodo_listarTrabajosParametrizados,
+		GPS_ERROR_INSERTA_HOROMETRO,
+		GPS_ERROR_INSERTA_MANTENCION,
+		InsertNotPosibble,
+		InsertarCheckin_Metodo,
+		InsertarMensajesDBToMobile,
+		LeerMensajesMobileToDBs,
+		Lo_Observado,
+		MainFive,
+		MainNine,
+		MainThree,
+		MainTwelve,
+		NError10,
+		NError11,
+		NO_TERMINO_PROCESO,
+		ON_method,
+		SQLITE_read,
+		ServicioAutentificar,
+		conexionSQLite,
+		errorGenerico,
+		errorInsertDB,
+		querysqlerror,
+		wmt0015_LOGIN_INGRESO,
+		wmt0017_LOGIN_GUARDAR_EN_BD,
 	}
 }

@@ -127,7 +127,7 @@ namespace ParserSQL
 					mFunction.ExecuteCommandNonReturn(sql, datos, param, valores);					
 				} else {
 					
-					string sqlReplace = "INSERT INTO WTC_DESPACHOS (nro_guia, AFI, Direccion, FechaAtencion, TipoTarea,Comentarios, Ingresado, Estado) VALUES (@guia, @Direccion, @afi, @fechaAtencion,@tipoTarea, @comentarios, @ingresado, @estado)";
+					string sqlReplace = "INSERT INTO WTC_DESPACHOS (nro_guia, AFI, Direccion, FechaAtencion, TipoTarea,Comentarios, Ingresado, Estado) VALUES (@guia, @afi, @Direccion, @fechaAtencion,@tipoTarea, @comentarios, @ingresado, @estado)";
 					
 					mFunction.ExecuteCommandNonReturn(sql, sqlReplace, param, valores);					
 				}

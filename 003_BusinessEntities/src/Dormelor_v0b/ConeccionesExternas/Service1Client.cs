@@ -12,6 +12,7 @@ namespace ConeccionesExternas
         {
         }
 
+#if NETFRAMEWORK // WCF for .NET reads no configuration file: these constructors exist on .NET Framework only
         public Service1Client(string endpointConfigurationName) : 
                 base(endpointConfigurationName)
         {
@@ -26,6 +27,7 @@ namespace ConeccionesExternas
                 base(endpointConfigurationName, remoteAddress)
         {
         }
+#endif
         
         public Service1Client(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress)

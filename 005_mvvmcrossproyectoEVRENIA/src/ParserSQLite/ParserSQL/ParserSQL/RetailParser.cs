@@ -145,7 +145,7 @@ namespace ParserSQL
 				} else {
 
 					string ruta = "INSERT INTO WTC_DESPACHOS (nro_guia, AFI, Direccion, FechaAtencion, TipoTarea,Comentarios, Ingresado, Estado) " +
-						"VALUES (@guia, @Direccion, @afi, @fechaAtencion,@tipoTarea, @comentarios, @ingresado, @estado)";
+						"VALUES (@guia, @afi, @Direccion, @fechaAtencion,@tipoTarea, @comentarios, @ingresado, @estado)";
 
 					func.ExecuteCommandNonReturn (sql, ruta, param, valores);
 				}
@@ -1233,7 +1233,7 @@ namespace ParserSQL
 				//Verificar si existe la guia. Si si, update; Sino insercion
 				//ot_estado = 40 Nuevo - 41 En atencion// se toman las que estan en estado 40, luegos e inician
 
-				string query = "SELECT * FROM TBT_SK_VISITA_TERRENO WHERE ot_Numero = '@ot_Numero'";
+				string query = "SELECT * FROM TBT_SK_VISITA_TERRENO WHERE ot_Numero = @ot_Numero";
 				string[] param = { "@ot_Numero" };
 
 				string[] valores = { ot_Numero };
@@ -1360,7 +1360,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SEGURIDAD WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SEGURIDAD WHERE Codigo = @Codigo";
 				string[] valores = { codigo };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1415,7 +1415,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_ACTIVIDADES WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_ACTIVIDADES WHERE Codigo = @Codigo";
 				string[] valores = { codigo };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1598,7 +1598,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_REPUESTOS WHERE codigo = @codigo AND ot_numero = '@ot_numero'";
+				string query = "SELECT * FROM TBT_SK_REPUESTOS WHERE codigo = @codigo AND ot_numero = @ot_numero";
 				string[] valores = { codigo, ot_numero };
 				string[] param = { "@codigo", "@ot_numero" };
 				DataTable datairow = new DataTable ();
@@ -1643,7 +1643,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_LUBRICANTES WHERE codigo = @codigo AND ot_numero = '@ot_numero'";
+				string query = "SELECT * FROM TBT_SK_LUBRICANTES WHERE codigo = @codigo AND ot_numero = @ot_numero";
 				string[] valores = { codigo, ot_numero };
 				string[] param = { "@codigo", "@ot_numero" };
 				DataTable datairow = new DataTable ();
@@ -1687,7 +1687,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_TIPO_SERVICIO WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_TIPO_SERVICIO WHERE Codigo = @Codigo";
 				string[] valores = { codigo };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1741,7 +1741,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_GRUPO_SERVICIO WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_GRUPO_SERVICIO WHERE Codigo = @Codigo";
 				string[] valores = { codigo  };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1794,7 +1794,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_SUBGRUPO_SERVICIO WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_SUBGRUPO_SERVICIO WHERE Codigo = @Codigo";
 				string[] valores = { codigo };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1846,7 +1846,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_APLICACION WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_APLICACION WHERE Codigo = @Codigo";
 				string[] valores = { Codigo };
 				string[] param = { "@Codigo" };
 				DataTable datairow = new DataTable ();
@@ -1898,7 +1898,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_SK_AMBIENTE WHERE Codigo = '@Codigo'";
+				string query = "SELECT * FROM TBT_SK_AMBIENTE WHERE Codigo = @Codigo";
 				string[] valores = { Codigo };
 				string[] param = { "@Codigo"};
 				DataTable datairow = new DataTable ();
@@ -1949,7 +1949,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM WTC_EMPRESA WHERE ID = '@ID'";
+				string query = "SELECT * FROM WTC_EMPRESA WHERE ID = @ID";
 				string[] valores = { Codigo };
 				string[] param = { "@ID"};
 				DataTable datairow = new DataTable ();
@@ -2019,7 +2019,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM WTC_SOLUCION WHERE ID = '@ID'";
+				string query = "SELECT * FROM WTC_SOLUCION WHERE ID = @ID";
 				string[] valores = { Codigo };
 				string[] param = { "@ID"};
 				DataTable datairow = new DataTable ();
@@ -2070,14 +2070,14 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM TBT_REGIONES WHERE ID = '@ID'";
+				string query = "SELECT * FROM TBT_REGIONES WHERE ID = @ID";
 				string[] valores = { Codigo };
 				string[] param = { "@ID"};
 				DataTable datairow = new DataTable ();
 				datairow = Fun.ExecuteCommandReturn (sql, query, param, valores);
 
 				if (datairow != null && datairow.Rows.Count > 0) {
-					string Query = "UPDATE TBT_REGIONES SET REG_NOMBRE = @REG_NOMBRE WHERE ID = '@ID'";
+					string Query = "UPDATE TBT_REGIONES SET REG_NOMBRE = @REG_NOMBRE WHERE ID = @ID";
 
 					string[] valor = { Descripcion, Codigo };
 					string[] par = { "@REG_NOMBRE", "@ID" };
@@ -2124,7 +2124,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM WTC_PLANIFICACION WHERE ID = '@ID'";
+				string query = "SELECT * FROM WTC_PLANIFICACION WHERE ID = @ID";
 				string[] valores = { Codigo };
 				string[] param = { "@ID"};
 				DataTable datairow = new DataTable ();
@@ -2133,7 +2133,7 @@ namespace ParserSQL
 				if (datairow != null && datairow.Rows.Count > 0) {
 					string Query = "UPDATE WTC_PLANIFICACION SET " +
 						"CLIENTE = @Cliente, FECHA = @Fecha, TECNICO = @Tecnico, ESTADO = @Estado, EMPRESA = @Empresa " +
-						"WHERE ID = '@ID'";
+						"WHERE ID = @ID";
 					
 					string[] valor = { Cliente, Fecha, Tecnico, Estado, Empresa, Codigo };
 					string[] par = {  "@Cliente", "@Fecha",
@@ -2185,7 +2185,7 @@ namespace ParserSQL
 
 				// Verificar que el dato para cod exista. Sino, insertar
 
-				string query = "SELECT * FROM WTC_CLIENTES WHERE ID = '@ID'";
+				string query = "SELECT * FROM WTC_CLIENTES WHERE ID = @ID";
 				string[] valores = { ID };
 				string[] param = { "@ID" };
 				DataTable datairow = new DataTable ();

@@ -19,7 +19,7 @@ namespace ParserSQL
 		{
 			SqliteConnection sqlconn = fsqlite.OpenConection(dataBaseName);
 
-			string query = "INSERT INTO TORRETO_LoginIn(Usuario,Pass,Version) SELECT @usuario,@password,@version ";
+			string query = "INSERT INTO WTC_LoginIn(Usuario,Pass,Version) SELECT @usuario,@password,@version ";
 
 			fsqlite.ExecuteCommandReturn(sqlconn, query,
 				new String[] { "@usuario", "@password", "@version" },
@@ -30,7 +30,7 @@ namespace ParserSQL
 		{
 			SqliteConnection sqlconn = fsqlite.OpenConection(dataBaseName);
 
-			string query = "DELETE FROM TORRETO_LoginIn";
+			string query = "DELETE FROM WTC_LoginIn";
 
 			fsqlite.ExecuteCommandReturn(sqlconn, query);
 		}
@@ -38,7 +38,7 @@ namespace ParserSQL
 		public UsuarioLoginIn RetornaLogin()
 		{
 			SqliteConnection sqlconn = fsqlite.OpenConection(dataBaseName);
-			string query = "SELECT Usuario,Pass,Version FROM TORRETO_LoginIn";
+			string query = "SELECT Usuario,Pass,Version FROM WTC_LoginIn";
 
 			DataTable ReturnDataT = fsqlite.ExecuteCommandReturn(sqlconn, query);
 
@@ -57,21 +57,21 @@ namespace ParserSQL
 		{
 			SqliteConnection sqlconn = fsqlite.OpenConection(dataBaseName);
 
-			string query = "SELECT * FROM TORRETO_CLIENTES";
+			string query = "SELECT * FROM WTC_CLIENTES";
 
 			if (fsqlite.ExecuteCommandReturn(sqlconn, query) == null)
 			{
 				return false;
 			}
 
-			string query2 = "SELECT * FROM TORRETO_EMPRESA";
+			string query2 = "SELECT * FROM WTC_EMPRESA";
 
 			if (fsqlite.ExecuteCommandReturn(sqlconn, query2) == null)
 			{
 				return false;
 			}
 
-			string query3 = "SELECT * FROM TORRETO_SOLUCION";
+			string query3 = "SELECT * FROM WTC_SOLUCION";
 
 			if (fsqlite.ExecuteCommandReturn(sqlconn, query3) == null)
 			{

@@ -1,0 +1,32 @@
+// Stand-in for Android.Net of Mono.Android: the device's network is on unless the device says `net off`.
+namespace Android.Net
+{
+	public enum ConnectivityType { Mobile = 0, Wifi = 1 }
+
+	public class ConnectivityManager : Java.Lang.Object
+	{
+		// the device's network switch (`net on` / `net off`)
+		public static bool RedActiva = true;
+
+		public NetworkInfo ActiveNetworkInfo => RedActiva ? new NetworkInfo (ConnectivityType.Wifi) : null;
+
+		public NetworkInfo GetNetworkInfo (ConnectivityType networkType) => new NetworkInfo (networkType);
+	}
+
+	public class NetworkInfo : Java.Lang.Object
+	{
+		public enum State { Connected, Connecting, Disconnected, Disconnecting, Suspended, Unknown }
+
+		readonly ConnectivityType tipo;
+
+		public NetworkInfo (ConnectivityType tipo) { this.tipo = tipo; }
+
+		public ConnectivityType Type => tipo;
+
+		public bool IsConnected => ConnectivityManager.RedActiva;
+
+		public bool IsConnectedOrConnecting => IsConnected;
+
+		public State GetState () => IsConnected ? State.Connected : State.Disconnected;
+	}
+}
