@@ -13,23 +13,172 @@ namespace Android.Content
 	public abstract class Context : Java.Lang.Object
 	{
 		public const string ConnectivityService = "connectivity";
+		public const string LocationService = "location";
+		public const string NotificationService = "notification";
+		public const string PowerService = "power";
+		public const string TelephonyService = "phone";
+		public const string LayoutInflaterService = "layout_inflater";
+		public const string InputMethodService = "input_method";
+		public const string VibratorService = "vibrator";
+		public const string WifiService = "wifi";
 
 		public virtual string PackageName => "cl.eldelio.obvaria";
 
 		public virtual Context ApplicationContext => Android.App.Application.Context;
 
-		public virtual object GetSystemService (string name)
+		public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.System;
+
+		public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager ();
+
+		public virtual ContentResolver ContentResolver => new ContentResolver ();
+
+		public virtual Java.IO.File FilesDir => new Java.IO.File (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create));
+
+		public virtual Java.IO.File GetExternalFilesDir (string type) => new Java.IO.File (FilesDir, type ?? "");
+
+		public virtual Java.Lang.Object GetSystemService (string name)
 		{
-			return name == ConnectivityService ? new Android.Net.ConnectivityManager () : null;
+			switch (name) {
+			case ConnectivityService: return new Android.Net.ConnectivityManager ();
+			case LocationService: return new Android.Locations.LocationManager ();
+			case NotificationService: return new Android.App.NotificationManager ();
+			case PowerService: return new Android.OS.PowerManager ();
+			case TelephonyService: return new Android.Telephony.TelephonyManager ();
+			case LayoutInflaterService: return new Android.Views.LayoutInflater (this);
+			case InputMethodService: return new Android.Views.InputMethods.InputMethodManager ();
+			case VibratorService: return new Android.OS.Vibrator ();
+			default: return null;
+			}
 		}
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode)
 		{
 			return SharedPreferences.Abrir (name);
 		}
+
+		public string GetString (int resId) => Resources.GetString (resId);
+
+		public virtual void StartActivity (Intent intent) => Android.App.PilaDeActividades.Iniciar (intent, this as Android.App.Activity, -1);
+
+		public void StartActivity (Type type) => StartActivity (new Intent (this, type));
+
+		public virtual Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter)
+		{
+			lock (BroadcastReceiver.registrados) BroadcastReceiver.registrados.Add ((receiver, filter, this));
+			return null;
+		}
+
+		public virtual void UnregisterReceiver (BroadcastReceiver receiver)
+		{
+			lock (BroadcastReceiver.registrados)
+				if (BroadcastReceiver.registrados.RemoveAll (r => r.receptor == receiver) == 0)
+					throw new Java.Lang.IllegalArgumentException ("Receiver not registered: " + receiver);
+		}
+
+		// delivered on the UI thread to each receiver whose filter names the action
+		public virtual void SendBroadcast (Intent intent)
+		{
+			List<(BroadcastReceiver receptor, IntentFilter filtro, Context contexto)> destino;
+			lock (BroadcastReceiver.registrados) destino = BroadcastReceiver.registrados.Where (r => r.filtro.HasAction (intent.Action)).ToList ();
+			foreach (var r in destino)
+				Android.OS.HiloUI.Publicar (() => r.receptor.OnReceive (r.contexto, intent));
+		}
+
+		public virtual void StartService (Intent service) { }
 	}
 
 	public class ContextWrapper : Context { }
+
+	public class ContentResolver : Java.Lang.Object { }
+
+	public class BroadcastReceiver : Java.Lang.Object
+	{
+		internal static readonly List<(BroadcastReceiver receptor, IntentFilter filtro, Context contexto)> registrados = new List<(BroadcastReceiver, IntentFilter, Context)> ();
+
+		public virtual void OnReceive (Context context, Intent intent) { }
+	}
+
+	public class IntentFilter : Java.Lang.Object
+	{
+		readonly List<string> acciones = new List<string> ();
+		public IntentFilter () { }
+		public IntentFilter (string action) { acciones.Add (action); }
+		public void AddAction (string action) => acciones.Add (action);
+		public void AddCategory (string category) { }
+		public bool HasAction (string action) => acciones.Contains (action);
+		public int Priority { get; set; }
+	}
+
+	[Flags]
+	public enum ActivityFlags { NewTask = 268435456, ClearTop = 67108864, SingleTop = 536870912, ClearTask = 32768, NoHistory = 1073741824, GrantReadUriPermission = 1 }
+
+	public class Intent : Java.Lang.Object
+	{
+		public const string CategoryDefault = "android.intent.category.DEFAULT";
+		public const string ActionView = "android.intent.action.VIEW";
+		public const string ActionMain = "android.intent.action.MAIN";
+		public const string ActionDial = "android.intent.action.DIAL";
+		public const string ActionCall = "android.intent.action.CALL";
+		public const string ActionSend = "android.intent.action.SEND";
+		public const string ExtraText = "android.intent.extra.TEXT";
+		public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
+
+		Android.OS.Bundle extras;
+		public Intent () { }
+		public Intent (string action) { Action = action; }
+		public Intent (string action, Android.Net.Uri uri) { Action = action; Data = uri; }
+		public Intent (Context packageContext, Type type) { Component = type; }
+		public Intent (Intent o) { Action = o.Action; Component = o.Component; Data = o.Data; Flags = o.Flags; if (o.extras != null) extras = new Android.OS.Bundle (o.extras); }
+
+		public Type Component { get; set; }
+		public string Action { get; set; }
+		public Android.Net.Uri Data { get; set; }
+		public ActivityFlags Flags { get; set; }
+		public Android.OS.Bundle Extras => extras;
+
+		public Intent SetAction (string action) { Action = action; return this; }
+		public Intent SetClass (Context packageContext, Type type) { Component = type; return this; }
+		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
+		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
+		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
+		public Intent AddCategory (string category) => this;
+		public Intent SetType (string type) => this;
+
+		Intent Poner (string name, object value) { (extras ??= new Android.OS.Bundle ()).valores [name] = value; return this; }
+		public Intent PutExtra (string name, string value) => Poner (name, value);
+		public Intent PutExtra (string name, int value) => Poner (name, value);
+		public Intent PutExtra (string name, long value) => Poner (name, value);
+		public Intent PutExtra (string name, double value) => Poner (name, value);
+		public Intent PutExtra (string name, float value) => Poner (name, value);
+		public Intent PutExtra (string name, bool value) => Poner (name, value);
+		public Intent PutExtra (string name, string[] value) => Poner (name, value);
+		public Intent PutExtra (string name, Android.OS.Bundle value) => Poner (name, value);
+		public Intent PutExtra (string name, Java.Lang.Object value) => Poner (name, value);
+		public Intent PutExtras (Android.OS.Bundle b) { (extras ??= new Android.OS.Bundle ()).PutAll (b); return this; }
+		public void RemoveExtra (string name) => extras?.Remove (name);
+		public bool HasExtra (string name) => extras != null && extras.ContainsKey (name);
+
+		public string GetStringExtra (string name) => extras?.GetString (name);
+		public int GetIntExtra (string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt (name, defaultValue);
+		public long GetLongExtra (string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong (name, defaultValue);
+		public double GetDoubleExtra (string name, double defaultValue) => extras == null ? defaultValue : extras.GetDouble (name, defaultValue);
+		public bool GetBooleanExtra (string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean (name, defaultValue);
+		public string[] GetStringArrayExtra (string name) => extras?.GetStringArray (name);
+		public Android.OS.Bundle GetBundleExtra (string name) => extras?.Get (name) as Android.OS.Bundle;
+		public Java.Lang.Object GetParcelableExtra (string name) => extras?.Get (name) as Java.Lang.Object;
+	}
+
+	public interface IDialogInterface
+	{
+		void Dismiss ();
+		void Cancel ();
+	}
+
+	public class DialogClickEventArgs : EventArgs
+	{
+		public DialogClickEventArgs (int which) { Which = which; }
+		public int Which { get; }
+	}
 
 	public interface ISharedPreferences
 	{

@@ -3,6 +3,14 @@ using System;
 
 namespace Android.Runtime
 {
+	public static class Extensions
+	{
+		public static TResult JavaCast<TResult> (this Java.Lang.Object instance) where TResult : class => instance as TResult;
+	}
+
+	[AttributeUsage (AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+	public class GeneratedEnumAttribute : Attribute { }
+
 	public static class ResourceIdManager
 	{
 		// one application assembly holds every resource: there are no library ids to renumber
@@ -16,6 +24,9 @@ namespace Android.Util
 	{
 		static int Escribir (string nivel, string tag, string msg) { Console.Error.WriteLine (nivel + "/" + tag + ": " + msg); return 0; }
 		public static int Error (string tag, string msg) => Escribir ("E", tag, msg);
+		public static int Error (string tag, string format, params object[] args) => Escribir ("E", tag, string.Format (format, args));
+		public static int Info (string tag, string format, params object[] args) => Escribir ("I", tag, string.Format (format, args));
+		public static int Debug (string tag, string format, params object[] args) => Escribir ("D", tag, string.Format (format, args));
 		public static int Warn (string tag, string msg) => Escribir ("W", tag, msg);
 		public static int Info (string tag, string msg) => Escribir ("I", tag, msg);
 		public static int Debug (string tag, string msg) => Escribir ("D", tag, msg);
@@ -23,24 +34,50 @@ namespace Android.Util
 	}
 }
 
-namespace Android.Locations
+namespace Android.Provider
 {
-	public class Location : Java.Lang.Object
+	public static class Settings
 	{
-		// great-circle distance in metres, as Location.distanceBetween gives it
-		public static void DistanceBetween (double startLatitude, double startLongitude, double endLatitude, double endLongitude, float[] results)
+		public static class Secure
 		{
-			const double radio = 6371008.8;
-			double f1 = startLatitude * Math.PI / 180, f2 = endLatitude * Math.PI / 180;
-			double df = f2 - f1, dl = (endLongitude - startLongitude) * Math.PI / 180;
-			double a = Math.Sin (df / 2) * Math.Sin (df / 2) + Math.Cos (f1) * Math.Cos (f2) * Math.Sin (dl / 2) * Math.Sin (dl / 2);
-			results [0] = (float)(2 * radio * Math.Atan2 (Math.Sqrt (a), Math.Sqrt (1 - a)));
+			public const string AndroidId = "android_id";
+			public static string GetString (Android.Content.ContentResolver resolver, string name) => name == AndroidId ? Android.Telephony.TelephonyManager.Imei : null;
 		}
+		public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
+	}
+
+	public static class MediaStore
+	{
+		public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
+		public const string ExtraOutput = "output";
+		public static class Images { public static class Media { public static Android.Graphics.Bitmap GetBitmap (Android.Content.ContentResolver cr, Android.Net.Uri uri) => Android.Graphics.BitmapFactory.DecodeFile (uri.Path); } }
 	}
 }
 
-namespace Android.Widget { public class Toast : Java.Lang.Object { } }
-namespace Android.OS { public class Bundle : Java.Lang.Object { } }
-namespace Android.Provider { public static class Settings { } }
+namespace Android.Telephony
+{
+	public class TelephonyManager : Java.Lang.Object
+	{
+		// the device's IMEI
+		public static string Imei = "356938035643809";
+		public string DeviceId => Imei;
+		public string Line1Number => "";
+	}
+}
+
+namespace Android.Util
+{
+	public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
+
+	public static class TypedValue
+	{
+		public static float ApplyDimension (ComplexUnitType unit, float value, DisplayMetrics metrics) => unit == ComplexUnitType.Px ? value : value * metrics.Density;
+	}
+}
+
+namespace Android.Content.Res
+{
+	public class ColorStateList : Java.Lang.Object { }
+}
 namespace Android.Database { public class SQLException : Exception { } }
 namespace Android.Database.Sqlite { public class SQLiteException : Android.Database.SQLException { } }

@@ -32,7 +32,7 @@ using Android.Gms.Maps.Model;
 namespace ObvaRia
 {
     [Activity(Label = "Ingresar Factura", Icon = "@drawable/ic_icon_white", Theme = "@style/AppTheme2", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class IngresarGuia : Activity, GoogleMap.IInfoWindowAdapter, Android.Gms.Common.IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, ILocationListener, TextToSpeech.IOnInitListener
+    public class IngresarGuia : Activity, GoogleMap.IInfoWindowAdapter, Android.Gms.Common.IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, Android.Gms.Location.ILocationListener, TextToSpeech.IOnInitListener
     {
         private DataTable list_estados;
         private DataTable list_parentescos;

@@ -296,7 +296,7 @@ namespace ObvaRia
                 }
                 catch (Exception error)
                 {
-                    var log = new LogLibreria.LogInterno().ingresarError(LogLibreria.Errores.querysqlerror);
+                    new LogLibreria.LogInterno().ingresarError(LogLibreria.Errores.querysqlerror);
                 }
                 finally
                 {
@@ -348,7 +348,7 @@ namespace ObvaRia
                 }
                 catch
                 {
-                    var log = new LogLibreria.LogInterno().ingresarError(LogLibreria.Errores.querysqlerror);
+                    new LogLibreria.LogInterno().ingresarError(LogLibreria.Errores.querysqlerror);
                 }
                 finally
                 {

@@ -11,7 +11,7 @@ namespace ObvaRia
 	{
 		public BillsListViewAdapter billsListViewAdapter;
 		public List<BillModel> origBillListModel;
-		public String estados;
+		public System.String estados;
 	
 		public BillListViewFilter(BillsListViewAdapter _billsListViewAdapter)
 		{

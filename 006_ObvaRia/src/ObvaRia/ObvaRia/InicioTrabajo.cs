@@ -32,7 +32,7 @@ using ExtensionClass;
 namespace ObvaRia
 {
     [Activity(Theme = "@style/AppTheme2", Label = "Inicio de Trabajo", Icon = "@drawable/ic_icon_white", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
-    public class InicioTrabajo : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, ILocationListener, TextToSpeech.IOnInitListener
+    public class InicioTrabajo : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, Android.Gms.Location.ILocationListener, TextToSpeech.IOnInitListener
     {
         static string dataBaseName = "GPS_MOBILE";
         FunctionSqLite fsqlite;

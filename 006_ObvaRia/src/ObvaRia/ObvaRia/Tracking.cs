@@ -31,7 +31,7 @@ using ExtensionClass;
 namespace ObvaRia
 {
     [Activity(Theme = "@style/AppTheme2", Label = "Tracking", Icon = "@drawable/ic_icon_white", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
-    public class Tracking : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, ILocationListener, TextToSpeech.IOnInitListener
+    public class Tracking : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, Android.Gms.Location.ILocationListener, TextToSpeech.IOnInitListener
     {
         static string dataBaseName = "GPS_MOBILE";
         FunctionSqLite fsqlite;

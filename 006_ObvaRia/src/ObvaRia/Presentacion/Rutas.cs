@@ -39,7 +39,7 @@ using LogLibreria;
 namespace ObvaRia
 {
     [Activity(Theme = "@style/AppTheme2", Label = "Rutas", Icon = "@drawable/ic_icon_white", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize)]
-    public class Rutas : Activity, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, ILocationListener, TextToSpeech.IOnInitListener
+    public class Rutas : Activity, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, Android.Gms.Location.ILocationListener, TextToSpeech.IOnInitListener
     {
         static string dataBaseName = "GPS_MOBILE";
 

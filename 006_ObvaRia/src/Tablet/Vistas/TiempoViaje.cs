@@ -43,7 +43,7 @@ using System.Drawing;
 namespace ObvaRia
 {
     [Activity(Theme = "@style/AppTheme2", Label = "Tiempo Viaje", Icon = "@drawable/ic_icon_white", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
-    public class TiempoViaje : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, ILocationListener, TextToSpeech.IOnInitListener
+    public class TiempoViaje : Activity, GoogleMap.IInfoWindowAdapter, IGooglePlayServicesClientConnectionCallbacks, IGooglePlayServicesClientOnConnectionFailedListener, Android.Gms.Location.ILocationListener, TextToSpeech.IOnInitListener
     {
         #region variables
         private FunctionSqLite fsqlite = new FunctionSqLite();

@@ -656,14 +656,14 @@ namespace ObvaRia
 						else
 						{
 							idMobile = preferencias.GetString("idMobile", "");
-							var lista = envioDatos.EnviarListaMensajes(idMobile, this);
+							envioDatos.EnviarListaMensajes(idMobile, this);
 							onSuccessfulLogOut();
 						}
 					}
 					else
 					{
 						idMobile = preferencias.GetString("idMobile", "");
-						var lista = envioDatos.EnviarListaMensajes(idMobile, this);
+						envioDatos.EnviarListaMensajes(idMobile, this);
 						onSuccessfulLogOut();
 					}
 				}

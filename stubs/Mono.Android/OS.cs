@@ -1,0 +1,163 @@
+// Stand-in for Android.OS of Mono.Android: the UI thread with its message queue, handlers, bundles, power.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Android.OS
+{
+	// The app's one UI thread: every lifecycle call, input and posted message runs here, one at a time.
+	public static class HiloUI
+	{
+		static readonly BlockingCollection<Action> cola = new BlockingCollection<Action> ();
+		static Thread hilo;
+		static int pendientes;
+		static int demorados;
+		// what the app threw on the UI thread (on a phone: "the app has stopped")
+		public static readonly List<Exception> Fallos = new List<Exception> ();
+
+		public static bool EsHiloUI => Thread.CurrentThread == hilo;
+
+		public static void Iniciar ()
+		{
+			if (hilo != null) return;
+			hilo = new Thread (() => {
+				foreach (var accion in cola.GetConsumingEnumerable ()) {
+					try { accion (); }
+					catch (Exception e) { lock (Fallos) Fallos.Add (e); Console.Error.WriteLine ("E/AndroidRuntime: " + e); }
+					finally { Interlocked.Decrement (ref pendientes); }
+				}
+			}) { IsBackground = true, Name = "main" };
+			hilo.Start ();
+		}
+
+		public static void Publicar (Action accion)
+		{
+			Iniciar ();
+			Interlocked.Increment (ref pendientes);
+			cola.Add (accion);
+		}
+
+		public static void PublicarTras (Action accion, long milisegundos)
+		{
+			Interlocked.Increment (ref demorados);
+			Timer reloj = null;
+			reloj = new Timer (_ => { reloj.Dispose (); Publicar (accion); Interlocked.Decrement (ref demorados); }, null, Math.Max (0, milisegundos), Timeout.Infinite);
+		}
+
+		// runs on the UI thread and waits for it (the device's input)
+		public static void Ejecutar (Action accion)
+		{
+			if (EsHiloUI) { accion (); return; }
+			Exception error = null;
+			using var hecho = new ManualResetEventSlim ();
+			Publicar (() => { try { accion (); } catch (Exception e) { error = e; } finally { hecho.Set (); } });
+			hecho.Wait ();
+			if (error != null) throw new Exception ("La aplicación falló: " + error.Message, error);
+		}
+
+		// true when no message is waiting and none runs
+		public static bool Ocioso => Volatile.Read (ref pendientes) == 0;
+
+		public static bool HayDemorados => Volatile.Read (ref demorados) > 0;
+	}
+
+	public class Looper : Java.Lang.Object
+	{
+		public static Looper MainLooper { get; } = new Looper ();
+		public static Looper MyLooper () => HiloUI.EsHiloUI ? MainLooper : null;
+		public static void Prepare () { }
+	}
+
+	public class Handler : Java.Lang.Object
+	{
+		public Handler () { }
+		public Handler (Looper looper) { }
+		public bool Post (Action action) { HiloUI.Publicar (action); return true; }
+		public bool PostDelayed (Action action, long delayMillis) { HiloUI.PublicarTras (action, delayMillis); return true; }
+		public void RemoveCallbacksAndMessages (Java.Lang.Object token) { }
+	}
+
+	public class BaseBundle : Java.Lang.Object
+	{
+		internal readonly Dictionary<string, object> valores = new Dictionary<string, object> ();
+		public bool ContainsKey (string key) => valores.ContainsKey (key);
+		public object Get (string key) => valores.TryGetValue (key, out object v) ? v : null;
+		public void Remove (string key) => valores.Remove (key);
+		public ICollection<string> KeySet () => valores.Keys;
+		public bool IsEmpty => valores.Count == 0;
+		public int Size () => valores.Count;
+		public void PutString (string key, string value) => valores [key] = value;
+		public void PutInt (string key, int value) => valores [key] = value;
+		public void PutLong (string key, long value) => valores [key] = value;
+		public void PutDouble (string key, double value) => valores [key] = value;
+		public void PutBoolean (string key, bool value) => valores [key] = value;
+		public void PutStringArray (string key, string[] value) => valores [key] = value;
+		public string GetString (string key) => Get (key)?.ToString ();
+		public string GetString (string key, string defaultValue) => GetString (key) ?? defaultValue;
+		public int GetInt (string key, int defaultValue = 0) => Get (key) is int v ? v : defaultValue;
+		public long GetLong (string key, long defaultValue = 0) => Get (key) is long v ? v : defaultValue;
+		public double GetDouble (string key, double defaultValue = 0) => Get (key) is double v ? v : defaultValue;
+		public bool GetBoolean (string key, bool defaultValue = false) => Get (key) is bool v ? v : defaultValue;
+		public string[] GetStringArray (string key) => Get (key) as string[];
+	}
+
+	public class Bundle : BaseBundle
+	{
+		public Bundle () { }
+		public Bundle (Bundle b) { foreach (var par in b.valores) valores [par.Key] = par.Value; }
+		public void PutAll (Bundle b) { foreach (var par in b.valores) valores [par.Key] = par.Value; }
+	}
+
+	public enum BuildVersionCodes { Base = 1, Lollipop = 21, M = 23, N = 24, O = 26 }
+
+	public static class Build
+	{
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt => BuildVersionCodes.M;
+			public static string Release => "6.0";
+		}
+		public static string Model => "ObvaRia device";
+		public static string Manufacturer => "stand-in";
+	}
+
+	[Flags]
+	public enum WakeLockFlags { Partial = 1, ScreenDim = 6, ScreenBright = 10, Full = 26, AcquireCausesWakeup = 268435456 }
+
+	public class PowerManager : Java.Lang.Object
+	{
+		public WakeLock NewWakeLock (WakeLockFlags levelAndFlags, string tag) => new WakeLock ();
+
+		public class WakeLock : Java.Lang.Object
+		{
+			int retenido;
+			public void Acquire () => retenido++;
+			public void Release () { if (retenido > 0) retenido--; }
+			public bool IsHeld => retenido > 0;
+		}
+	}
+
+	public static class StrictMode
+	{
+		public static void SetVmPolicy (VmPolicy policy) { }
+		public sealed class VmPolicy : Java.Lang.Object { public class Builder : Java.Lang.Object { public VmPolicy Build () => new VmPolicy (); } }
+	}
+
+	public static class SystemClock
+	{
+		public static long ElapsedRealtime () => System.Environment.TickCount64;
+		public static long UptimeMillis () => System.Environment.TickCount64;
+		public static void Sleep (long ms) => Thread.Sleep ((int)ms);
+	}
+
+	public static class Environment
+	{
+		public static string DirectoryPictures = "Pictures";
+		public static string DirectoryDcim = "DCIM";
+		public static Java.IO.File ExternalStorageDirectory => new Java.IO.File (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create));
+		public static Java.IO.File GetExternalStoragePublicDirectory (string type) => new Java.IO.File (ExternalStorageDirectory, type);
+		public static string ExternalStorageState => MediaMounted;
+		public const string MediaMounted = "mounted";
+	}
+}
