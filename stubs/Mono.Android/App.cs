@@ -138,6 +138,7 @@ namespace Android.App
 		public FragmentManager FragmentManager => new FragmentManager (this);
 		public Application Application => (Application)Android.App.Application.Context;
 		public View ContentView => contenido;
+		public IMenu MenuDeOpciones => menu;
 		public View CurrentFocus => null;
 		public Activity Parent => null;
 

@@ -93,7 +93,7 @@ namespace Android.Content
 
 	public class BroadcastReceiver : Java.Lang.Object
 	{
-		internal static readonly List<(BroadcastReceiver receptor, IntentFilter filtro, Context contexto)> registrados = new List<(BroadcastReceiver, IntentFilter, Context)> ();
+		public static readonly List<(BroadcastReceiver receptor, IntentFilter filtro, Context contexto)> registrados = new List<(BroadcastReceiver, IntentFilter, Context)> ();
 
 		public virtual void OnReceive (Context context, Intent intent) { }
 	}

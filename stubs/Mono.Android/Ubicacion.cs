@@ -57,7 +57,7 @@ namespace Android.Locations
 
 		// the device's position: the last fix given and who listens for the next
 		public static Location Ultima;
-		internal static readonly List<object> oyentes = new List<object> ();
+		public static readonly List<object> oyentes = new List<object> ();
 
 		public static void Fijar (double lat, double lng)
 		{

@@ -341,6 +341,10 @@ namespace ParserSQL
 					
 					sqlReplace = "UPDATE WTC_DESPACHOS SET DESP_FECHAHORA = @DESP_FECHAHORA,estado = @estado,AccionFalla = @accionFalla,latitud = @latitud,longitud = @longitud,Ingresado = @ingresado,Medidas =@medidas WHERE nro_guia = @nro_guia";
 					
+				} else if (tabla == "TBT_LOGIN") {
+					
+					sqlReplace = "UPDATE TBT_LOGIN SET Login_Fecha = @Login_Fecha,Login_Password = @Login_Password,Login_IDTablet = @Login_IDTablet,Login_Version = @Login_Version,Login_IDUsuario = @Login_IDUsuario,Login_cliente = @Login_cliente WHERE Mov_codigo = @Mov_codigo";
+					
 				} 
 				
 				Results = mFunction.ExecuteCommandBoolReturn(sql, sqlReplace, param, valores);

@@ -798,7 +798,7 @@ namespace ObvaRia
             editor.PutString("Username", "");
             editor.PutString("Password", "");
             editor.PutString("Movil", "");
-            editor.PutString("DeviceId", "");
+            editor.PutString("idMobile", "");
             editor.PutString("Empresa", "");
             editor.Commit();
         }

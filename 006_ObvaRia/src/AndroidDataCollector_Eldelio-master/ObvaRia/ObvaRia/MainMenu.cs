@@ -329,8 +329,8 @@ namespace ObvaRia
 			_username = Preferences.GetString("Username", "");
 			_password = Preferences.GetString("Password", "");
 			_movilpref = Preferences.GetString("Movil", "");
-			_empresa = Preferences.GetString("DeviceId", "");
-			_deviceId = Preferences.GetString("Empresa", "");
+			_empresa = Preferences.GetString("Empresa", "");
+			_deviceId = Preferences.GetString("idMobile", "");
 			if (_username == "" || _password == "" || _movilpref == "" || _empresa == "" || _deviceId == "")
 			{
 				CleanSharedPreference();
@@ -367,6 +367,17 @@ namespace ObvaRia
 			}
 
             btnIngreso.Click += btnIngresarGuias_Click;
+			btnRevisarGuias = FindViewById<ImageButton>(Resource.Id.btnRevisarGuias);
+			btnRevisarGuias.Click += btnRevisarGuias_Click;
+			btnOrdenarGuias = FindViewById<ImageButton>(Resource.Id.btnOrdenarGuias);
+			btnOrdenarGuias.Click += btnOrdenarGuias_Click;
+			btnRutas = FindViewById<ImageButton>(Resource.Id.btnRutas);
+			btnRutas.Click += btnRutas_Click;
+			btnCerrarViaje = FindViewById<ImageButton>(Resource.Id.btnCerrarViaje);
+			btnCerrarViaje.Click += btnCerrarViaje_Click;
+			btnMsje = FindViewById<ImageButton>(Resource.Id.btnMsje);
+			btnMsje.Click += btnMsje_Click;
+			FindViewById<ImageButton>(Resource.Id.btnMantencion).Click += btnMantencion_Click;
 			btnIVT.Click += btnIVT_Click;
 			btnLogOff.Click += btnLogOff_Click;
 
@@ -814,7 +825,7 @@ namespace ObvaRia
 			editor.PutString("Username", "");
 			editor.PutString("Password", "");
 			editor.PutString("Movil", "");
-			editor.PutString("DeviceId", "");
+			editor.PutString("idMobile", "");
 			editor.PutString("Empresa", "");
 			editor.PutBoolean("logeado", false);
 			editor.PutBoolean("EnviarVersion", false);
@@ -1079,6 +1090,7 @@ namespace ObvaRia
 
 		public void OnInit(OperationResult status)
 		{
+			puedeHablar = status == OperationResult.Success;
 		}
 
 		public void OnConnected(Bundle p0)

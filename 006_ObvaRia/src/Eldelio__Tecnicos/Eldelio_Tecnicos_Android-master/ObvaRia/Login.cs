@@ -394,6 +394,7 @@ namespace ObvaRia
             editor.PutBoolean("isPrimerLogin", true);
             editor.PutBoolean("EnviarVersion", true);
             editor.Commit();
+            GetSharedPreferences("UserPreferences", FileCreationMode.Private).Edit().PutString("Movil", txMovil.Text.ToString()).Commit();
                         
             
         }
@@ -516,7 +517,7 @@ namespace ObvaRia
             }
             finally {
                 fsqlite.CloseConection(sqlConn);
-                envioDatos.EnviarListaMensajes(idMobile, this); 
+                envioDatos.EnviarListaMensajes(deviceId, this); 
             }
 
             return seCreo;

@@ -495,7 +495,7 @@ namespace ObvaRia
         }
         public void OnInit(global::Android.Speech.Tts.OperationResult status)
         {
-
+            puedeHablar = status == global::Android.Speech.Tts.OperationResult.Success;
         }
 
     }
