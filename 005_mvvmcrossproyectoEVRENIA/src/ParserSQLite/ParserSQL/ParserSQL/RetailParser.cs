@@ -237,7 +237,14 @@ namespace ParserSQL
 								"Horometro ntext, Sintomas ntext, Causa ntext, " +
 								"Trabajos ntext, Observaciones ntext, Cli_nombre ntext, " +
 								"Cli_cargo ntext, Estado ntext, cli_direccion ntext, " +
-								"cli_lat ntext, cli_lon, Latitud ntext, Longitud ntext)";
+								"cli_lat ntext, cli_lon, Latitud ntext, Longitud ntext, " +
+								"Direccion ntext, FechaAtencion ntext, FechaEmi ntext, Comentarios ntext, Ingresado ntext, " +
+								"DESP_FECHAHORA ntext, Fecha_recibido ntext, AccionFalla ntext, Medidas ntext, Descuento ntext, " +
+								"Secuencia INTEGER DEFAULT 0, latcli ntext, loncli ntext, Nombre ntext, Rut ntext, MODIFICADO ntext, " +
+								"Cod_tec ntext, Operador ntext, DañosCliente ntext, NombreFirma ntext, CargoFirma ntext, SinFirma ntext, " +
+								"Lubricacion ntext, Desgaste ntext, Neumatico ntext, Evaluacion ntext, Hhs ntext, UltimaMP ntext, MP ntext, " +
+								"NumPPT ntext, Impacto ntext, NumReclamo ntext, NumIVT ntext, Sucursal ntext, Faena ntext, " +
+								"Repuestos ntext, Falla ntext, Medida ntext)";
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
