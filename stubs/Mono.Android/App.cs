@@ -62,6 +62,7 @@ namespace Android.App
 
 		public static void Iniciar (Intent intent, Activity llamador, int requestCode)
 		{
+			if (intent.Action == Android.Provider.MediaStore.ActionImageCapture) { HiloUI.Publicar (() => Camara (intent, llamador, requestCode)); return; }
 			if (intent.Component == null) return;
 			HiloUI.Publicar (() => Crear (intent, llamador, requestCode));
 		}
@@ -89,6 +90,20 @@ namespace Android.App
 				anterior.Detener ();
 				if (anterior.GetType ().GetCustomAttribute<ActivityAttribute> ()?.NoHistory == true) Destruir (anterior);
 			}
+		}
+
+		// the camera app: a small blank JPEG at the file it is asked for, and the caller gets OK back
+		static void Camara (Intent intent, Activity llamador, int requestCode)
+		{
+			var salida = intent.Extras?.Get (Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
+			if (salida != null) {
+				System.IO.Directory.CreateDirectory (System.IO.Path.GetDirectoryName (salida.Path));
+				System.IO.File.WriteAllBytes (salida.Path, Android.Graphics.Imagen.Jpeg (640, 480));
+			}
+			if (llamador == null) return;
+			llamador.Detener ();
+			if (requestCode >= 0) llamador.EntregarResultado (requestCode, salida != null ? Result.Ok : Result.Canceled, new Intent ());
+			llamador.Mostrar (true);
 		}
 
 		static void Destruir (Activity a)
