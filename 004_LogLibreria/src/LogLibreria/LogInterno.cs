@@ -186,7 +186,7 @@ namespace LogLibreria
 			}
 			catch
 			{
-				return false;
+				return true;
 			}
 		}
 
