@@ -83,6 +83,16 @@ namespace ObvaRia.Tests
 		}
 
 		[Fact]
+		public void SinBaseDeDatosUnErrorNoSeGuardaNiCae ()
+		{
+			string db = System.IO.Path.Combine (Carpeta, "Documents", "GPS_MOBILE.db3");
+			Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools ();
+			System.IO.File.Delete (db);
+			new LogInterno ().ingresarError (Errores.BD);
+			Assert.False (System.IO.File.Exists (db));
+		}
+
+		[Fact]
 		public void ElLoginSeRecuerdaYSeOlvida ()
 		{
 			var login = new LoginClass ();
