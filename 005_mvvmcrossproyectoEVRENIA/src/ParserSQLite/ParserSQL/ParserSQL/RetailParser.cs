@@ -549,6 +549,10 @@ namespace ParserSQL
 							UpdateTBT_IN (id);
 							flag = true;
 							break;
+						case "MP":
+							InsertWtcDespachosMP (mensaje);
+							UpdateTBT_IN (id);
+							break;
 						case "Mje":
 							InsertMensajeria (mensaje);
 							UpdateTBT_IN (id);
