@@ -851,7 +851,8 @@ namespace ObvaRia
         private void SaveDataBill(Intent intent)
         {
             string guia = txtAfi.Text + "-" + txtHorometro.Text;
-            intent.PutExtra("nro_guia", guia);               //Numero de guia 
+            intent.PutExtra("guia", guia);               //Numero de guia 
+            intent.PutExtra("NumInformeTecnico", guia);
             intent.PutExtra("TipoTarea", "IHO");                               //Tipo de Tarea
             intent.PutExtra("AFI", txtAfi.Text.ToString());
             intent.PutExtra("Cod_tec", "");
@@ -861,7 +862,7 @@ namespace ObvaRia
             intent.PutExtra("Observaciones", txObservaciones.Text.ToString());
             intent.PutExtra("NombreFirma", txtNombre.Text.ToString());
             intent.PutExtra("CargoFirma", txtCargo.Text.ToString());
-            intent.PutExtra("SinFirma", chkSinFirma.Checked.ToString());
+            intent.PutExtra("SinFirma", convertBit(chkSinFirma.Checked.ToString()));
             intent.PutExtra("Lubricacion", spnLubricacion.SelectedItemId.ToString());
             intent.PutExtra("Desgaste", spnDesgaste.SelectedItemId.ToString());
             intent.PutExtra("Neumatico", spnNeumatico.SelectedItemId.ToString());

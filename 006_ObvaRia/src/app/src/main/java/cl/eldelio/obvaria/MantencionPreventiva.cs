@@ -193,7 +193,7 @@ namespace ObvaRia
             btnFirma.Click += btnFirma_Click;
 
             InicializaSpinner();
-            if (Intent.GetStringExtra("nro_guia") == null)
+            if (Intent.GetStringExtra("guia") == null)
             {
                 myAFI = Intent.GetStringExtra("myAFI");
                 BuscaGuia(myAFI);
@@ -781,7 +781,8 @@ namespace ObvaRia
 
         void SaveDataBill(Intent intent)
         {
-            intent.PutExtra("nro_guia", this.guia);
+            intent.PutExtra("guia", this.guia);
+            intent.PutExtra("NumInformeTecnico", this.guia);
 
             intent.PutExtra("TipoTarea", "MP");
 
@@ -854,7 +855,7 @@ namespace ObvaRia
             this.spnDesgaste.SetSelection(int.Parse(Intent.GetStringExtra("Desgaste")));
             this.spnNeumatico.SetSelection(int.Parse(Intent.GetStringExtra("Neumatico")));
             this.spnEvaluacion.SetSelection(int.Parse(Intent.GetStringExtra("Evaluacion")));
-            this.guia = Intent.GetStringExtra("nro_guia");
+            this.guia = Intent.GetStringExtra("guia");
         }
 
         bool convertBool(string dato)
