@@ -426,7 +426,7 @@ namespace ObvaRia
             }
             if (txtDanosClientes.Text == "")
             {
-                showDialogResponse("Debe ingresar datos en el campo AFI", "Error al ingreso de datos");
+                showDialogResponse("Debe ingresar datos en el campo Daños Cliente", "Error al ingreso de datos");
                 return false;
             }
 
