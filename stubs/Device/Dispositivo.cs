@@ -152,6 +152,18 @@ namespace ObvaRiaDispositivo
 			else if (Actual is Activity a && !a.OnKeyDown (Keycode.Back, new KeyEvent (KeyEventActions.Down, Keycode.Back))) a.OnBackPressed ();
 		});
 
+		// a finger on the view: down at the first point, moving through the others, up at the last (a tap: one point);
+		// a group hands each touch to its children first, the one on top first, as they cover it
+		public void Tocar (string id, params (float x, float y)[] trazo) => Hacer (() => {
+			var v = Vista (id);
+			if (trazo.Length == 0) trazo = new[] { (v.Width / 2f, v.Height / 2f) };
+			for (int i = 0; i <= trazo.Length; i++) {
+				var (x, y) = trazo [Math.Min (i, trazo.Length - 1)];
+				Tocar (v, new MotionEvent (i == 0 ? MotionEventActions.Down : i == trazo.Length ? MotionEventActions.Up : MotionEventActions.Move, x, y));
+			}
+		});
+		static bool Tocar (View v, MotionEvent e) => v is ViewGroup g && g.Hijos.Reverse ().Any (h => Tocar (h, e)) || v.Tocar (e);
+
 		public void Gps (double lat, double lng) { Android.Locations.LocationManager.Fijar (lat, lng); Esperar (); }
 
 		public void Red (bool activa) => Android.Net.ConnectivityManager.RedActiva = activa;

@@ -9,7 +9,7 @@ namespace ObvaRiaDispositivo
 {
 	static class Program
 	{
-		const string Ayuda = "comandos: type ID TEXTO | click ID | check ID | pick ID N|TEXTO | item ID N|TEXTO | menu ID|home | dialog BOTON | back"
+		const string Ayuda = "comandos: type ID TEXTO | click ID | touch ID [X,Y ...] | check ID | pick ID N|TEXTO | item ID N|TEXTO | menu ID|home | dialog BOTON | back"
 			+ " | gps LAT LNG | net on|off | scan TEXTO | push TEXTO | start CLASE [clave=valor ...] | show | quit";
 
 		static int Main (string[] args)
@@ -35,6 +35,7 @@ namespace ObvaRiaDispositivo
 					switch (p [0]) {
 					case "type": d.Escribir (p [1], p.Length > 2 ? p [2] : ""); break;
 					case "click": d.Pulsar (p [1]); break;
+					case "touch": d.Tocar (p [1], resto.Split (' ', StringSplitOptions.RemoveEmptyEntries).Skip (1).Select (x => x.Split (',')).Select (x => (float.Parse (x [0], System.Globalization.CultureInfo.InvariantCulture), float.Parse (x [1], System.Globalization.CultureInfo.InvariantCulture))).ToArray ()); break;
 					case "check": d.Marcar (p [1]); break;
 					case "pick": d.Elegir (p [1], p [2]); break;
 					case "item": d.Item (p [1], p [2]); break;
