@@ -545,7 +545,8 @@ namespace Android.Widget
 			if (position < 0 || position >= Count) return;
 			bool cambia = position != posicion;
 			posicion = position;
-			if (cambia) Android.OS.HiloUI.Publicar (() => { if (posicion == position) ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, null, position, GetItemIdAtPosition (position))); });
+			// a spinner that is gone is never laid out: it announces nothing
+			if (cambia) Android.OS.HiloUI.Publicar (() => { if (posicion == position && Visibility != ViewStates.Gone) ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, null, position, GetItemIdAtPosition (position))); });
 		}
 
 		public override IEnumerable<View> Filas ()
