@@ -339,7 +339,10 @@ namespace Android.Views
 
 		public void Inflate (int menuRes, IMenu menu)
 		{
-			var doc = Resources.Archivo ("menu/" + Resources.Nombre (menuRes) + ".xml") ?? throw new Resources.NotFoundException ("menu " + menuRes);
+			// like getLayout(id): the XML the id names, a menu written in the layout folder too
+			string nombre = Resources.Nombre (menuRes);
+			var doc = Resources.Archivo (menuRes == Resources.Id ("Layout", nombre) ? "layout/" + nombre + ".axml" : "menu/" + nombre + ".xml")
+				?? throw new Resources.NotFoundException ("menu " + menuRes);
 			foreach (var item in doc.Descendants ("item")) {
 				string id = (string)item.Attribute (Resources.android + "id") ?? "";
 				menu.Add (0, Resources.Id ("Id", id.Substring (id.IndexOf ('/') + 1)), 0, Resources.Texto ((string)item.Attribute (Resources.android + "title")));
