@@ -1507,7 +1507,7 @@ namespace ObvaRia
 
         void SaveDataBill(Intent intent, string botton)
         {
-            intent.PutExtra("NumInformeTecnico", this.txtNumInformeTecnico.Text.ToString());
+            intent.PutExtra("guia", this.txtNumInformeTecnico.Text.ToString());
             intent.PutExtra("Cliente", this.txtCodCliente.Text.ToString());
             intent.PutExtra("CodEmpresa", this.txtCodEmpresa.Text.ToString());
             intent.PutExtra("CodSolucion", this.txtCodSolucion.Text.ToString());
@@ -1951,7 +1951,7 @@ namespace ObvaRia
                     }
                     return true;
                 }
-                if (BuscaTrabajos() == "Recamb. Tecnológico")
+                if (BuscaTrabajos() == "Recamb.Tecnológico")
                 {
                     if (this.txtIdGpsIN.Text == "")
                     {
@@ -3048,6 +3048,9 @@ namespace ObvaRia
                         i++;
                     }
 
+
+                    adapterEmpresa = new CompanySpinAdapter(this, Android.Resource.Layout.SimpleSpinnerItem, empresas);
+                    adapterEmpresa.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
                     spnEmpresa = FindViewById<EditText>(Resource.Id.snpEmpresa);
                     SpinerspnEmpresaDialog = new SpinnerDialog(this, SpinnerEmpresaString, "Buscar Empresa");

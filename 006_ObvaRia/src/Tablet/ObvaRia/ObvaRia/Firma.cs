@@ -300,7 +300,7 @@ namespace ObvaRia
 		public void cargaBundle()
 		{
 
-			NumInformeTecnico = Intent.GetStringExtra("NumInformeTecnico");
+			NumInformeTecnico = Intent.GetStringExtra("guia");
 			Cliente = Intent.GetStringExtra("Cliente");
 			CodEmpresa = Intent.GetStringExtra("CodEmpresa");
 			CodSolucion = Intent.GetStringExtra("CodSolucion");
