@@ -250,34 +250,17 @@ namespace ParserSQL
 
 				String TblContenido2 = "CREATE TABLE IF NOT EXISTS TBT_SK_VISITA_TERRENO(" +
 										"ID INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, " +
-										"NUM_INFORME ntext UNIQUE, " +
-										"CLIENTE ntext, " +
-										"COD_SOLUCION ntext, " +
-										"COD_REGION ntext, " +
-										"COMUNA ntext, " +
-										"DIRECCION ntext, " +
-										"LLEGADA ntext, " +
-										"INICIO ntext, " +
-										"FIN ntext, " +
-										"SALIDA ntext, " +
-										"PATENTE ntext, " +
-										"MARCA ntext, " +
-										"MODELO ntext, " +
-										"YEAR ntext, " +
-										"IDGPS_IN ntext, " +
-										"SIM_IN ntext, " +
-										"SIM2_IN ntext, " +
-										"IDGPS_OUT ntext, " +
-										"SIM_OUT ntext, " +
-										"SIM2_OUT ntext, " +
-										"OBSERVACIONES ntext, " +
-										"NOMBRE_FIRMA ntext, " +
-										"RUT_FIRMA ntext, " +
-										"CARGO_FIRMA ntext, " +
-										"OBSERVACIONES_CLIENTE ntext, " +
-										"LATITUD ntext, " +
-										"LONGITUD ntext, " +
-										"FECHA_FIN ntext)";
+										"ot_Numero ntext, ot_Trabajo ntext, ot_FechaSol ntext, ot_Tecnico ntext, ot_estado ntext, ot_Fechafin ntext, " +
+										"ot_Latitud ntext, ot_Longitud ntext, tipo_actividad ntext, cli_nombre ntext, cli_direccion ntext, cli_Rut ntext, " +
+										"cli_telefono ntext, cli_contacto ntext, equip_marca ntext, equip_modelo ntext, equip_Gama ntext, equip_Afi ntext, " +
+										"equip_serie ntext, equip_motor ntext, equip_sisHorometro ntext, equip_sisOdometro ntext, equip_Mastil ntext, " +
+										"equip_SerieMastil ntext, equip_AlturaMastil ntext, equip_Horometro ntext, equip_Odometro ntext, serv_tipo ntext, " +
+										"serv_grupo ntext, serv_subgrupo ntext, serv_ambiente ntext, serv_aplicacion ntext, falla_cliente ntext, " +
+										"falla_Evaluacion ntext, falla_Trabajos ntext, falla_Observaciones ntext, chq_observaciones ntext, chq_Aspecto ntext, " +
+										"chq_Pintura ntext, chq_Neumaticos ntext, chq_Rodado ntext, chq_Desgaste ntext, chq_Accesorios ntext, " +
+										"chq_Lubricacion ntext, info_Matris ntext, info_TechTool ntext, info_Assist ntext, info_CantidadAceite ntext, " +
+										"info_CantidadCombustible ntext, info_CheckList ntext, info_Fotos ntext, imp_Pregunta1 ntext, imp_Pregunta2 ntext, " +
+										"imp_Pregunta3 ntext, fin_Nombre ntext, fin_Rut ntext, fin_Cargo ntext, fin_observaciones ntext)";
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido2);
 
@@ -347,7 +330,9 @@ namespace ParserSQL
 									 "FECHA NTEXT," +
 									 "TECNICO NTEXT," +
 									 "ESTADO NTEXT," +
-									 "EMPRESA NTEXT)";
+									 "EMPRESA NTEXT," +
+									 "ot_Trabajo NTEXT," +
+									 "cli_nombre NTEXT)";
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 
@@ -425,6 +410,42 @@ namespace ParserSQL
 									"ID INTEGER PRIMARY KEY, " +
 									"DESCRIPCION NTEXT)";
 
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SEGURIDAD (Codigo ntext, Orden INTEGER, Pregunta ntext, Tipo ntext, AFI ntext, Riesgo ntext, Medida ntext, Grupo1 ntext, Grupo2 ntext, Fecha ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_SEGURIDAD (Codigo int PRIMARY KEY, Pregunta ntext, Tipo ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_REPUESTOS (codigo ntext, descripcion ntext, cantidad ntext, UM ntext, ot_numero ntext, SERIEANTIGUO ntext, SERIENUEVO ntext, INSTALADO ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_LUBRICANTES (codigo ntext, descripcion ntext, cantidad ntext, UM ntext, ot_numero ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_TRABAJOS_PARAMETRIZADOS (ID ntext PRIMARY KEY, global_servicio ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TrabajosParametrizados (Trabajo ntext, Causa ntext, Medida ntext, nro_guia ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_MAESTROS (id_item_acta ntext PRIMARY KEY, cod_modelo ntext, mod_nombre ntext, dia_nombre ntext, dia_unidad ntext, dia_critico ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_TIPO_SERVICIO (Codigo ntext PRIMARY KEY, Descripcion ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_GRUPO_SERVICIO (Codigo ntext PRIMARY KEY, Descripcion ntext, TIPO_SERVICIO ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_SUBGRUPO_SERVICIO (Codigo ntext PRIMARY KEY, Descripcion ntext, GRUPO_SERVICIO ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_APLICACION (Codigo ntext PRIMARY KEY, Descripcion ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SK_AMBIENTE (Codigo ntext PRIMARY KEY, Descripcion ntext)";
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 				return true;
@@ -587,6 +608,46 @@ namespace ParserSQL
 							break;
 						case "CLI":
 							InsertaClientes (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "SEG":
+							InsertaSeguridad (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "MAE":
+							InsertMaestros (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "TSE":
+							InsertaTipoServicio (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "GSE":
+							InsertaGrupoServicio (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "SGS":
+							InsertaSubGrupoServicio (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "APL":
+							InsertaAplicacion (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "AMB":
+							InsertaAmbiente (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "TPA":
+							InsertParametrizados (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "REP":
+							InsertRepuesto_ot (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "LUB":
+							InsertLubricantes_ot (mensaje);
 							UpdateTBT_IN (id);
 							break;
 						}
