@@ -100,8 +100,11 @@ namespace ObvaRiaDispositivo
 
 		public static List<Dialog> Dialogos () { lock (Dialog.Abiertos) return Dialog.Abiertos.ToList (); }
 
+		// a view by its id name; "LISTA/N/ID" is the view ID in row N of the list LISTA, as its adapter draws it
 		public View Vista (string id)
 		{
+			var p = id.Split ('/');
+			if (p.Length == 3) { var l = (AbsListView)Vista (p [0]); return l.Adapter.GetView (int.Parse (p [1]), null, l).FindViewById (Res.Id ("Id", p [2])); }
 			int n = Res.Id ("Id", id);
 			if (n == 0) throw new ArgumentException ("No hay id " + id);
 			View v = null;

@@ -195,13 +195,16 @@ namespace Android.Widget
 
 	public class Chronometer : TextView
 	{
-		public Chronometer (Context context) : base (context) { }
-		public Chronometer (Context context, IAttributeSet attrs) : base (context) { }
-		public long Base { get; set; }
+		// it counts from Base (the boot clock when it is made), and shows the time counted when started, stopped or rebased
+		long inicio = Android.OS.SystemClock.ElapsedRealtime ();
+		public Chronometer (Context context) : base (context) { Mostrar (); }
+		public Chronometer (Context context, IAttributeSet attrs) : base (context) { Mostrar (); }
+		public long Base { get => inicio; set { inicio = value; Mostrar (); } }
 		public string Format { get; set; }
 		public bool Corriendo { get; private set; }
-		public void Start () => Corriendo = true;
-		public void Stop () => Corriendo = false;
+		public void Start () { Corriendo = true; Mostrar (); }
+		public void Stop () { Corriendo = false; Mostrar (); }
+		void Mostrar () { long s = Math.Max (0, Android.OS.SystemClock.ElapsedRealtime () - inicio) / 1000; Text = $"{s / 60:00}:{s % 60:00}"; }
 		public event EventHandler ChronometerTick;
 	}
 
@@ -531,6 +534,8 @@ namespace Android.Widget
 		public string Prompt { get; set; }
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
+		// a new adapter starts over: its first item is selected and announced, as setAdapter does
+		public override ISpinnerAdapter Adapter { get => base.Adapter; set { posicion = -1; base.Adapter = value; } }
 
 		// as a spinner lays out: the first item is selected and announced once the adapter has data
 		protected override void AlCambiarDatos (object sender, EventArgs e)
