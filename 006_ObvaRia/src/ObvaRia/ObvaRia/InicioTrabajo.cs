@@ -355,7 +355,7 @@ namespace ObvaRia
 
         private void SaveDataBill(Intent intent)
         {
-            intent.PutExtra("myAFI",txtAfi.Text);
+            intent.PutExtra("ot",txtAfi.Text);
             intent.PutExtra("fromSign", "false");
 
         }

@@ -337,7 +337,7 @@ namespace ObvaRia
         #region Linkeo
         private void SaveDataBill(Intent intent)
         {
-            intent.PutExtra("guia", guia);
+            intent.PutExtra("ot", guia);
         }
 
         private void cargaCronometro()

@@ -313,6 +313,7 @@ namespace ObvaRia
         private void SaveDataBill(Intent intent)
         {
             intent.PutExtra("myAFI", txtAFI.Text.ToString());
+            intent.PutExtra("guia", txtAFI.Text.ToString());
             intent.PutExtra("fromSign", "false");
         }
 
