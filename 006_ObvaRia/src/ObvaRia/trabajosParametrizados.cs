@@ -445,6 +445,8 @@ namespace ObvaRia
         {
             Intent myIntent = new Intent(this, typeof(InformeVisitaTerreno));
             myIntent.PutExtra("nro_guia", guia);
+            myIntent.PutExtra("ot", guia);
+            myIntent.PutExtra("txtNumeroOT", guia);
             myIntent.PutExtra("TipoTarea", TipoTarea);
             myIntent.PutExtra("AFI", AFI);
             myIntent.PutExtra("Cod_tec", Cod_tec);

@@ -367,6 +367,7 @@ namespace ObvaRia
             btnImagenes.Click += btnImagenes_Click;
 
             btnRepuesto.Click += btnRepuesto_Click;
+            FindViewById<Button>(Resource.Id.btnLubricante).Click += btnLubricante_Click;
 
             GetServiceTypeList();
             GetStatusList();
@@ -950,6 +951,8 @@ namespace ObvaRia
         {
             Intent Firma = new Intent(this, typeof(Firma));
             SaveDataBill(Firma, "btnFirma");
+            Firma.PutExtra("guia", guia);
+            Firma.PutExtra("NumInformeTecnico", guia);
             StartActivity(Firma);
             Finish();
         }
@@ -1078,16 +1081,16 @@ namespace ObvaRia
             if (Intent.GetStringExtra("txtFotos") == "No") { ChkFotos.Checked = false; }
             // si no hay data en los spinner, debemos recoger esta data para buscarla en la base de datos
             CodigoAmbiente = Intent.GetStringExtra("CodigoAmbiente");
-            obtenerCodigoSeleccionadoAmbiente(int.Parse(CodigoAmbiente));
+            obtenerCodigoSeleccionadoAmbiente(Convert.ToInt32(CodigoAmbiente));
             CodigoAplicacion = Intent.GetStringExtra("CodigoAplicacion");
-            obtenerCodigoSeleccionadoAplicacion(int.Parse(CodigoAplicacion));
+            obtenerCodigoSeleccionadoAplicacion(Convert.ToInt32(CodigoAplicacion));
             CodigoTipoServicio = Intent.GetStringExtra("CodigoTipoServicio");
-            obtenerCodigoSeleccionadoTipoServicio(int.Parse(CodigoTipoServicio));
+            obtenerCodigoSeleccionadoTipoServicio(Convert.ToInt32(CodigoTipoServicio));
             CodigoGrupoServicio = Intent.GetStringExtra("CodigoGrupoServicio");
-            obtenerCodigoSeleccionadoGrupoServicio(int.Parse(CodigoGrupoServicio));
+            obtenerCodigoSeleccionadoGrupoServicio(Convert.ToInt32(CodigoGrupoServicio));
             CodigoSubGrupoServicio = Intent.GetStringExtra("CodigoSubGrupoServicio");
-            obtenerCodigoSeleccionadoSubGrupoServicio(int.Parse(CodigoSubGrupoServicio));
-            string botton = Intent.GetStringExtra("botton").ToString();
+            obtenerCodigoSeleccionadoSubGrupoServicio(Convert.ToInt32(CodigoSubGrupoServicio));
+            string botton = Intent.GetStringExtra("botton");
             if (botton == "btnFirma")
             {
                 txtNombreFirma.RequestFocus();

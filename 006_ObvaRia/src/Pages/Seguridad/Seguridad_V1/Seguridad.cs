@@ -216,6 +216,7 @@ namespace ObvaRia
             {
                 Intent nextActivity = new Intent(this, typeof(InformeVisitaTerreno));
                 SaveDataBill(nextActivity);
+                nextActivity.PutExtra("guia", txtAfi.Text);
                 StartActivity(nextActivity);
                 Finish();
 
