@@ -15,8 +15,6 @@ namespace ObvaRia.Tests
 		{
 			Ingresar ();
 			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM WTC_DESPACHOS WHERE TipoTarea = 'MP'").Rows.Count > 0));
-			// the table Seguridad's own save writes, which the work-orders issue brings into the schema
-			ConDatos.Ejecuta ("CREATE TABLE IF NOT EXISTS TBT_SEGURIDAD (AFI ntext, Riesgo ntext, Medida ntext, Grupo1 ntext, Grupo2 ntext, Fecha ntext)");
 			Telefono.Abrir ("Seguridad", ("myAFI", "AFI-0101"), ("TipoTarea", "MP"));
 			Telefono.Pulsar ("btnIngresarGuia");
 			Telefono.Escribir ("txtHorometro", "990");
