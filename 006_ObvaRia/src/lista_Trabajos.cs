@@ -381,7 +381,7 @@ namespace ObvaRia
 				sqlConn = fsqlite.OpenConection(dataBaseName);
 				try
 				{
-					this.list_otTrabajo = fsqlite.ExecuteCommandReturn(sqlConn, "select * from WTC_PLANIFICACION WHERE lower(TECNICO) = '" + tecnico.ToLower().Replace("'", "''") + "' ORDER BY FECHA DESC, TECNICO ASC");
+					this.list_otTrabajo = fsqlite.ExecuteCommandReturn(sqlConn, "select P.*, V.ot_Trabajo, V.cli_nombre from WTC_PLANIFICACION P LEFT JOIN TBT_SK_VISITA_TERRENO V ON V.ot_Numero = P.ID WHERE lower(P.TECNICO) = '" + tecnico.ToLower().Replace("'", "''") + "' ORDER BY P.FECHA DESC, P.TECNICO ASC");
 					int cont = 0;
 
 					if (list_otTrabajo != null)

@@ -22,7 +22,7 @@ namespace ObvaRia.Tests
 		{
 			IngresarConOrdenes ();
 			Telefono.Pulsar ("btnCerrarViaje");
-			Assert.Equal (new[] { "Minera Los Bronces--", "Constructora Andes--" }, Telefono.Filas ("spnTrabajos"));
+			Assert.Equal (new[] { "Minera Los Bronces-Reparación sistema hidráulico-Minera Los Bronces", "Constructora Andes-Mantención preventiva 500 h-Constructora Andes" }, Telefono.Filas ("spnTrabajos"));
 
 			Telefono.Elegir ("spnTrabajos", "1");
 			Telefono.Pulsar ("btnVisitaGuardar");

@@ -330,9 +330,7 @@ namespace ParserSQL
 									 "FECHA NTEXT," +
 									 "TECNICO NTEXT," +
 									 "ESTADO NTEXT," +
-									 "EMPRESA NTEXT," +
-									 "ot_Trabajo NTEXT," +
-									 "cli_nombre NTEXT)";
+									 "EMPRESA NTEXT)";
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 
