@@ -132,7 +132,7 @@ namespace ObvaRiaDispositivo
 		public void Item (string id, string item) => Hacer (() => {
 			var l = (AbsListView)Vista (id);
 			int i = int.TryParse (item, out int n) ? n : Filas (l).FindIndex (f => f.Contains (item));
-			l.PerformItemClick (l.Adapter.GetView (i, null, l), i, l.Adapter.GetItemId (i));
+			l.PerformItemClick (l.GetChildAt (i) ?? l.Adapter.GetView (i, null, l), i, l.Adapter.GetItemId (i));
 		});
 
 		public void Menu (string item) => Hacer (() => {

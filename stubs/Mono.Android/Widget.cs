@@ -512,6 +512,23 @@ namespace Android.Widget
 		public int DividerHeight { get; set; }
 		public event EventHandler<ChildViewRemovedEventArgs> ChildViewRemoved;
 		public class ChildViewRemovedEventArgs : EventArgs { public View Child { get; set; } public View Parent { get; set; } }
+
+		// its rows are its children, laid out on the UI thread's next pass; a new adapter first removes the rows shown
+		// (as resetList does, announced by ChildViewRemoved). The screen's id lookups don't reach into the rows.
+		bool porDisponer;
+		protected override void AlCambiarDatos (object sender, EventArgs e)
+		{
+			if (sender == this)
+				foreach (var h in Hijos.ToList ()) { RemoveView (h); ChildViewRemoved?.Invoke (this, new ChildViewRemovedEventArgs { Child = h, Parent = this }); }
+			if (!porDisponer) { porDisponer = true; Android.OS.HiloUI.Publicar (Disponer); }
+		}
+		void Disponer ()
+		{
+			porDisponer = false;
+			RemoveAllViews ();
+			for (int i = 0; i < Count; i++) AddView (Adapter.GetView (i, null, this));
+		}
+		public override View FindViewById (int id) => Id == id ? this : null;
 		public void AddHeaderView (View v) { }
 	}
 
