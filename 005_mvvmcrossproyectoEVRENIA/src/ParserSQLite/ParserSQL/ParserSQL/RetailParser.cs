@@ -248,6 +248,17 @@ namespace ParserSQL
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
+				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_ITEMS (nro_guia ntext, Cod_producto ntext, Importe ntext, UM ntext, " +
+							   "Descripcion ntext, Cantidad INTEGER, Rechazo INTEGER, Descuento INTEGER)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_TIPOPAGOS (Codigo INTEGER PRIMARY KEY, Descripcion ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
+				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_COBROS (nro_guia ntext, Descripcion ntext, TipoPago ntext, " +
+							   "Cod_TipoPago ntext, Importe ntext)";
+				Fun.ExecuteCommandNonReturn (sql, TblContenido);
+
 				String TblContenido2 = "CREATE TABLE IF NOT EXISTS TBT_SK_VISITA_TERRENO(" +
 										"ID INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, " +
 										"ot_Numero ntext, ot_Trabajo ntext, ot_FechaSol ntext, ot_Tecnico ntext, ot_estado ntext, ot_Fechafin ntext, " +
@@ -650,6 +661,18 @@ namespace ParserSQL
 							break;
 						case "LUB":
 							InsertLubricantes_ot (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "Gui":
+							InsertWtcDespachos (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "Ite":
+							InsertItems (mensaje);
+							UpdateTBT_IN (id);
+							break;
+						case "Tip":
+							InsertTP (mensaje);
 							UpdateTBT_IN (id);
 							break;
 						}
