@@ -223,10 +223,11 @@ namespace ObvaRia
         private void SaveDataBill(Intent intent)
         {
             intent.PutExtra("guia", autoTxtGuia.Text);
+            intent.PutExtra("NumInformeTecnico", autoTxtGuia.Text);
             intent.PutExtra("estado", "41");
             intent.PutExtra("AFI", txtAfi.Text);
             intent.PutExtra("accionFalla", txAccionFalla.Text);
-            intent.PutExtra("cliente", txtCliente.Text);
+            intent.PutExtra("Cliente", txtCliente.Text);
             intent.PutExtra("fechaAtencion", txtFechaAtencion.Text);
             intent.PutExtra("tipoTarea", txtTipoTarea.Text);
             intent.PutExtra("medidas", txMedidas.Text);
@@ -907,7 +908,7 @@ namespace ObvaRia
         {
             txAccionFalla.Text = "";
             txMedidas.Text = "";
-            Boolean fromSign = Intent.GetBooleanExtra("fromSing", false);
+            Boolean fromSign = Intent.GetBooleanExtra("fromSign", false);
         }
 
         private void CargaDataIntent()

@@ -684,7 +684,7 @@ namespace ObvaRia
                 listaLugares.Remove(lstCopia[value]);
             }
             listaLugares.AddRange(lstLugarAux.Select(x => x));
-            listaLugares.OrderBy(x => x.Secuencia);
+            listaLugares.Sort((a, b) => a.Secuencia.CompareTo(b.Secuencia));
             lstLugares.Adapter = listaAdapter;
             dialogo.Dismiss();
         }
