@@ -491,6 +491,10 @@ namespace ObvaRia
 			{
 				_timerLogOff.Dispose();
 			}
+			if (_timerData != null)
+			{
+				_timerData.Dispose();
+			}
 		}
 
 		public void EnviaPosicionamiento()
