@@ -249,7 +249,7 @@ namespace ParserSQL
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_ITEMS (nro_guia ntext, Cod_producto ntext, Importe ntext, UM ntext, " +
-							   "Descripcion ntext, Cantidad INTEGER, Rechazo INTEGER, Descuento INTEGER)";
+							   "Descripcion ntext, Cantidad INTEGER, Rechazo INTEGER, Descuento INTEGER, UNIQUE (nro_guia, Cod_producto))";
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_TIPOPAGOS (Codigo INTEGER PRIMARY KEY, Descripcion ntext)";
@@ -261,7 +261,7 @@ namespace ParserSQL
 
 				String TblContenido2 = "CREATE TABLE IF NOT EXISTS TBT_SK_VISITA_TERRENO(" +
 										"ID INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, " +
-										"ot_Numero ntext, ot_Trabajo ntext, ot_FechaSol ntext, ot_Tecnico ntext, ot_estado ntext, ot_Fechafin ntext, " +
+										"ot_Numero ntext UNIQUE, ot_Trabajo ntext, ot_FechaSol ntext, ot_Tecnico ntext, ot_estado ntext, ot_Fechafin ntext, " +
 										"ot_Latitud ntext, ot_Longitud ntext, tipo_actividad ntext, cli_nombre ntext, cli_direccion ntext, cli_Rut ntext, " +
 										"cli_telefono ntext, cli_contacto ntext, equip_marca ntext, equip_modelo ntext, equip_Gama ntext, equip_Afi ntext, " +
 										"equip_serie ntext, equip_motor ntext, equip_sisHorometro ntext, equip_sisOdometro ntext, equip_Mastil ntext, " +
@@ -421,7 +421,7 @@ namespace ParserSQL
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
-				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SEGURIDAD (Codigo ntext, Orden INTEGER, Pregunta ntext, Tipo ntext, AFI ntext, Riesgo ntext, Medida ntext, Grupo1 ntext, Grupo2 ntext, Fecha ntext)";
+				TblContenido = "CREATE TABLE IF NOT EXISTS TBT_SEGURIDAD (Codigo ntext UNIQUE, Orden INTEGER, Pregunta ntext, Tipo ntext, AFI ntext, Riesgo ntext, Medida ntext, Grupo1 ntext, Grupo2 ntext, Fecha ntext)";
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
 				TblContenido = "CREATE TABLE IF NOT EXISTS WTC_SEGURIDAD (Codigo int PRIMARY KEY, Pregunta ntext, Tipo ntext)";
