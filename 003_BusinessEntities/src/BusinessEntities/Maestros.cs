@@ -2,8 +2,8 @@ using System;
 
 namespace BusinessEntities
 {
-    // Empresa a la que pertenece el trabajo (WTC_EMPRESA)
-    public class Empresa
+    // Dato maestro de codigo y descripcion, como lo muestran los spinners
+    public class Maestro
     {
         public string code { get; set; }
         public string description { get; set; }
@@ -29,32 +29,15 @@ namespace BusinessEntities
         }
     }
 
-    // Cliente del trabajo (WTC_CLIENTES), con la base de datos que le corresponde
-    public class Cliente
+    // Empresa a la que pertenece el trabajo (WTC_EMPRESA)
+    public class Empresa : Maestro
     {
-        public string code { get; set; }
-        public string description { get; set; }
+    }
+
+    // Cliente del trabajo (WTC_CLIENTES), con la base de datos que le corresponde
+    public class Cliente : Maestro
+    {
         private string bd;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
 
         public void setBd(string bd)
         {
@@ -63,329 +46,69 @@ namespace BusinessEntities
     }
 
     // Solucion aplicada en la visita tecnica (WTC_SOLUCION)
-    public class Solucion
+    public class Solucion : Maestro
     {
-        public string code { get; set; }
-        public string description { get; set; }
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Region del pais donde se hizo el trabajo (TBT_REGIONES)
-    public class RegionNumero
+    public class RegionNumero : Maestro
     {
-        public string code { get; set; }
-        public string description { get; set; }
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Estado de una guia, informe o actividad
-    public class Estado
+    public class Estado : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Parentesco de quien recibe una guia
-    public class Parentesco
+    public class Parentesco : Maestro
     {
-        private string description;
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Tipo de servicio de una visita a terreno
-    public class TipoServicio
+    public class TipoServicio : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Grupo de servicio de una visita a terreno
-    public class GrupoServicio
+    public class GrupoServicio : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Subgrupo de servicio de una visita a terreno
-    public class SubGrupoServicio
+    public class SubGrupoServicio : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Aplicacion del equipo atendido en la visita a terreno
-    public class Aplicacion
+    public class Aplicacion : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Ambiente de trabajo del equipo atendido en la visita a terreno
-    public class Ambiente
+    public class Ambiente : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Modelo de equipo (TBT_SK_MAESTROS)
-    public class Modelo
+    public class Modelo : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Trabajo parametrizado (TBT_SK_TRABAJOS_PARAMETRIZADOS)
-    public class TrabajoParametrizado
+    public class TrabajoParametrizado : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Trabajo de una orden de trabajo asignada al tecnico
-    public class ot_trabajos
+    public class ot_trabajos : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 
     // Actividad de un trabajo (TBT_SK_ACTIVIDADES), con su tipo (IVT)
-    public class Actividades
+    public class Actividades : Maestro
     {
-        private string code;
-        private string description;
         private string type;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
 
         public void setType(string type)
         {
@@ -394,29 +117,7 @@ namespace BusinessEntities
     }
 
     // Forma de pago de un cobro
-    public class TipoPago
+    public class TipoPago : Maestro
     {
-        private string code;
-        private string description;
-
-        public void setCode(string code)
-        {
-            this.code = code;
-        }
-
-        public string getCode()
-        {
-            return code;
-        }
-
-        public void setDescription(string description)
-        {
-            this.description = description;
-        }
-
-        public string getDescription()
-        {
-            return description;
-        }
     }
 }

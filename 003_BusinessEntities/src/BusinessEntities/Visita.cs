@@ -77,8 +77,8 @@ namespace BusinessEntities
         }
     }
 
-    // Tipo de uso del equipo, marcable; tipo "T" es un titulo de seccion
-    public class TipoDeUso
+    // Fila marcable de una lista de verificacion; tipo "T" es un titulo de seccion
+    public class ItemMarcable
     {
         private string codigo;
         private string descripcion;
@@ -115,86 +115,21 @@ namespace BusinessEntities
         {
             this.check = check;
         }
+    }
+
+    // Tipo de uso del equipo, marcable; tipo "T" es un titulo de seccion
+    public class TipoDeUso : ItemMarcable
+    {
     }
 
     // Condicion del equipo, marcable; tipo "T" es un titulo de seccion
-    public class Condicion
+    public class Condicion : ItemMarcable
     {
-        private string codigo;
-        private string descripcion;
-        private string tipo;
-        private bool isGroupHeader;
-        private bool check;
-
-        public bool getIsGroupHeader()
-        {
-            return isGroupHeader;
-        }
-
-        public string getTitle(int index)
-        {
-            switch (index)
-            {
-                case 1:
-                    return codigo;
-                case 2:
-                    return descripcion;
-                case 3:
-                    return tipo;
-                default:
-                    return "";
-            }
-        }
-
-        public bool getCheck()
-        {
-            return check;
-        }
-
-        public void setCheck(bool check)
-        {
-            this.check = check;
-        }
     }
 
     // Trabajo realizado en el equipo, marcable; tipo "T" es un titulo de seccion
-    public class Trabajos
+    public class Trabajos : ItemMarcable
     {
-        private string codigo;
-        private string descripcion;
-        private string tipo;
-        private bool isGroupHeader;
-        private bool check;
-
-        public bool getIsGroupHeader()
-        {
-            return isGroupHeader;
-        }
-
-        public string getTitle(int index)
-        {
-            switch (index)
-            {
-                case 1:
-                    return codigo;
-                case 2:
-                    return descripcion;
-                case 3:
-                    return tipo;
-                default:
-                    return "";
-            }
-        }
-
-        public bool getCheck()
-        {
-            return check;
-        }
-
-        public void setCheck(bool check)
-        {
-            this.check = check;
-        }
     }
 
     // Lubricante usado en el trabajo, marcable: codigo, descripcion, cantidad y unidad de medida
