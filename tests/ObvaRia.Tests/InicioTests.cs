@@ -16,6 +16,8 @@ namespace ObvaRia.Tests
 			Assert.IsType<MainMenu> (Telefono.Actual);
 			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM WTC_CLIENTES").Rows.Count > 0));
 			Assert.NotEmpty (Consulta ("SELECT * FROM WTC_EMPRESA").Rows);
+			Assert.True (Telefono.EsperarQue (() => Enviados ("Ver").Length > 0));
+			Assert.Empty (Enviados ("err"));
 		}
 
 		[Fact]
@@ -38,6 +40,12 @@ namespace ObvaRia.Tests
 			Telefono.Apagar ();
 			Telefono.Encender ();
 			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is MainMenu));
+			Telefono.Pulsar ("btnMsje");
+			Telefono.Escribir ("edtMensaje", "Sigo en ruta");
+			Telefono.Pulsar ("btnEnviar");
+			Assert.Contains ("Sigo en ruta", Enviados ("MSJ"));
+			Assert.Contains ("tec1 dice:", Dispositivo.Texto (Telefono.Vista ("lyMensaje")));
+			Telefono.Atras ();
 
 			Telefono.Pulsar ("imgBtn_LogOff");
 			Telefono.Dialogo ("Aceptar");
@@ -48,6 +56,22 @@ namespace ObvaRia.Tests
 			Telefono.Escribir ("login2", "clave1");
 			Telefono.Pulsar ("btnLogin1");
 			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is MainMenu));
+			Telefono.Red (true);
+			Telefono.Pulsar ("btnMsje");
+			Telefono.Atras ();
+			Assert.True (Telefono.EsperarQue (() => Enviados ("Log").Any (l => l.StartsWith ("tec1|"))));
+		}
+
+		[Fact]
+		public void UnaOrdenDeCierreDelServidorDejaElTelefonoEnLogin ()
+		{
+			Ingresar ();
+			Servidor.Almacen.Encolar (Imei, "Off", "Cierre ordenado por central");
+			Telefono.Push ("nuevo");
+			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is Login, 45));
+			Telefono.Apagar ();
+			Telefono.Encender ();
+			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is Login));
 		}
 
 		[Fact]
@@ -68,6 +92,8 @@ namespace ObvaRia.Tests
 			Telefono.Push ("nuevo");
 			Assert.Contains (Dispositivo.Notificaciones (), n => n.Titulo == "Mensaje");
 			Assert.Contains ("Llame a central", Dispositivo.Dichos ());
+			Telefono.Pulsar ("btnMsje");
+			Assert.DoesNotContain (Dispositivo.Notificaciones (), n => n.Titulo == "Mensaje");
 		}
 	}
 }

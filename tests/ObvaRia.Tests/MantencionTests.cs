@@ -7,15 +7,17 @@ using Xunit;
 
 namespace ObvaRia.Tests
 {
-	// Preventive maintenance (from the old checklist Seguridad) and hour-meter readings, driven from the app's start.
+	// Preventive maintenance (from the menu through the safety survey) and hour-meter readings, driven from the app's start.
 	public class MantencionTests : ConTelefono
 	{
-		// tec1's maintenance order MP-1001 (server data) for AFI-0101, opened from the checklist
+		// tec1's maintenance order MP-1001 (server data) for AFI-0101, opened from the menu through the safety survey
 		void AbrirMantencion ()
 		{
 			Ingresar ();
 			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM WTC_DESPACHOS WHERE TipoTarea = 'MP'").Rows.Count > 0));
-			Telefono.Abrir ("Seguridad", ("myAFI", "AFI-0101"), ("TipoTarea", "MP"));
+			Telefono.Pulsar ("btnMantencion");
+			Telefono.Escribir ("txtAfi", "AFI-0101");
+			foreach (int fila in new[] { 1, 2, 4, 5 }) Telefono.Pulsar ($"PreguntasListView/{fila}/radioB31");
 			Telefono.Pulsar ("btnIngresarGuia");
 			Telefono.Escribir ("txtHorometro", "990");
 		}
@@ -62,8 +64,10 @@ namespace ObvaRia.Tests
 			Telefono.Escribir ("txtAfi", "AFI-0202");
 			Telefono.Escribir ("txtHorometro", "1500");
 			Telefono.Escribir ("txtFirmaName", "Ana Fuentes");
+			Telefono.Gps (-33.4372, -70.6506);
 			Telefono.Pulsar ("btnAccept");
 			Assert.Contains ($"AFI-0202-{DateTime.Now:yyyyMMdd}|IHO|AFI-0202||1500|", Enviados ("IHO").FirstOrDefault ());
+			Assert.Contains ("|-33.4372|-70.6506|", Enviados ("IHO").FirstOrDefault ());
 
 			Telefono.Menu ("menu_pausa");
 			Telefono.Pulsar ("btnColacion");

@@ -80,6 +80,8 @@ namespace ObvaRia.Tests
 			var reloj = Telefono.Vista<Chronometer> ("tiempoStop");
 			Assert.True (reloj.Corriendo);
 			Assert.InRange (SystemClock.ElapsedRealtime () - reloj.Base, 1500, 60000);
+			Telefono.Pulsar ("btnFinContadorMenu");
+			Assert.Equal ("1001", Telefono.Vista<EditText> ("txtAfi").Text);
 		}
 
 		[Fact]

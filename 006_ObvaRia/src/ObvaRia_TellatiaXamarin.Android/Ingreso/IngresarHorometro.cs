@@ -525,6 +525,12 @@ namespace ObvaRia
         /// <summary>
         /// PROCESOS ADICIONALES
         /// </summary>
+        protected override void OnStart()
+        {
+            base.OnStart();
+            mLocationClient.Connect();
+        }
+
         protected override void OnStop()
         {
             base.OnStop();

@@ -303,6 +303,7 @@ namespace ObvaRia
         private void SaveDataBill(Intent intent)
         {
             intent.PutExtra("tViaje_Tiempo", tViaje_Tiempo);
+            intent.PutExtra("guia", Intent.GetStringExtra("ot"));
         }
 
         private void cargaDatos()

@@ -57,7 +57,7 @@ namespace ParserSQL
 			string fechaHoy = DateTime.Now.ToString ("yyyy-MM-dd");
 
 			string TblContenido;
-			TblContenido =  "DELETE FROM WTC_VISITA_TECNICA WHERE (ot_estado = '41' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=1) OR (ot_estado = '40' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=2 )";
+			TblContenido =  "DELETE FROM WTC_VISITA_TECNICA WHERE (INFORME_ESTADO = '41' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=1) OR (INFORME_ESTADO = '40' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=2 )";
 
 			SqliteConnection sql = new SqliteConnection ();
 			sql = Fun.OpenConection (BaseName);
@@ -66,7 +66,7 @@ namespace ParserSQL
 				DataTable datairow = new DataTable ();
 				string query = "";
 				string nro_guia = "";
-				query = "Select NUM_INFORME, julianday(strftime('%Y-%m-%d', FECHA_FIN)) as DiaJuliano, julianday(FECHA_FIN) as FECHA_FIN, julianday(strftime('%Y-%m-%d','" + fechaHoy + "')) as FechaFormato FROM WTC_VISITA_TECNICA WHERE (ot_estado = '41' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=1) OR (ot_estado = '40' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=2)";
+				query = "Select NUM_INFORME, julianday(strftime('%Y-%m-%d', FECHA_FIN)) as DiaJuliano, julianday(FECHA_FIN) as FECHA_FIN, julianday(strftime('%Y-%m-%d','" + fechaHoy + "')) as FechaFormato FROM WTC_VISITA_TECNICA WHERE (INFORME_ESTADO = '41' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=1) OR (INFORME_ESTADO = '40' and abs(julianday(strftime('%Y-%m-%d', FECHA_FIN)) - julianday(strftime('%Y-%m-%d','" + fechaHoy + "')))>=2)";
 				datairow = Fun.ExecuteCommandReturn (sql, query);
 				if (datairow != null && datairow.Rows.Count > 0) {
 					for (int i = 0; i < datairow.Rows.Count; i++) {

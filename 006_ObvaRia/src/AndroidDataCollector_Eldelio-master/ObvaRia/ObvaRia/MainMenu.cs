@@ -794,6 +794,7 @@ namespace ObvaRia
 
 		void serverOrderLogOff(string msj)
 		{
+			new ParserSQL.LoginClass().BorraLogin();
 			CleanSharedPreference();
 			guardarDatos();
 			ISharedPreferencesEditor editor = PreferenceManager.GetDefaultSharedPreferences(this).Edit();

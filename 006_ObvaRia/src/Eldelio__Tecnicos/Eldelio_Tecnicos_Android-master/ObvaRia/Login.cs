@@ -97,6 +97,8 @@ namespace ObvaRia
                             if (parametros.Usuario != null  && parametros.Usuario!="")
                             {
                                 UserGuardado = true;
+                                txUsername.Text = txMovil.Text = parametros.Usuario;
+                                txPass.Text = parametros.Pass;
  
                                 var success = iniciarSession2(parametros.Usuario, parametros.Pass);
 
@@ -639,6 +641,7 @@ namespace ObvaRia
 
         protected void loginWithoutWS()
         {
+            SaveInSharedPref();
             _progressDialog = new ProgressDialog(this);
             _progressDialog.SetCancelable(false);
             _progressDialog.SetMessage("Iniciando Sesión, por favor espere...");

@@ -394,7 +394,14 @@ namespace ObvaRia
                 string[] valores = { _numGuia, _estado };
                 string[] parametros = { "@nro_guia", "@estado" };
                 var resActWms = retail.UpdateIVTSeguridad(sqlConn, valores, parametros);
-                if (resActWms)
+                if (resActWms && "MP".Equals(this.Intent.GetStringExtra("TipoTarea")))
+                {
+                    Intent nextActivity = new Intent(this, typeof(MantencionPreventiva));
+                    nextActivity.PutExtra("myAFI", _numGuia);
+                    StartActivity(nextActivity);
+                    Finish();
+                }
+                else if (resActWms)
                 {
                     Intent nextActivity = new Intent(this, typeof(InformeVisitaTerreno));
                     SaveDataBill(nextActivity);

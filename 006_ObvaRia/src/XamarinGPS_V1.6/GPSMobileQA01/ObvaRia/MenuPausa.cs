@@ -373,6 +373,7 @@ namespace ObvaRia
         private void savedata(Intent intent)
         {
             intent.PutExtra("tViaje_Tiempo", tViaje_Tiempo);
+            intent.PutExtra("ot", Intent.GetStringExtra("ot"));
         }
 
     }

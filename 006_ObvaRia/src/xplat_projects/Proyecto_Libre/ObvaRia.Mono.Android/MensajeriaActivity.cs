@@ -365,7 +365,7 @@ namespace ObvaRia
             base.OnResume();
             PushHandlerService.isMensajeriaActiva = true;
             NotificationManager nManager = ((NotificationManager)GetSystemService(Context.NotificationService));
-            nManager.Cancel(0);
+            nManager.Cancel(1);
         }
      
         protected override void OnPause()
