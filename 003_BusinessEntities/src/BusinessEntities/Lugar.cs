@@ -21,12 +21,12 @@ namespace BusinessEntities
         }
 
         public Lugar(string cliente, string direccion, double lat, double lng, string numeroGuia)
-            : this(cliente, direccion, lat, lng, numeroGuia, null)
+            : this(cliente, direccion, lat, lng, numeroGuia, "")
         {
         }
 
         public Lugar(string cliente, double lat, double lng, string numeroGuia)
-            : this(cliente, "", lat, lng, numeroGuia, null)
+            : this(cliente, "", lat, lng, numeroGuia, "")
         {
         }
 

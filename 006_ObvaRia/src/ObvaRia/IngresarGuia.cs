@@ -223,7 +223,6 @@ namespace ObvaRia
         private void SaveDataBill(Intent intent)
         {
             intent.PutExtra("guia", autoTxtGuia.Text);
-            intent.PutExtra("NumInformeTecnico", autoTxtGuia.Text);
             intent.PutExtra("estado", "41");
             intent.PutExtra("AFI", txtAfi.Text);
             intent.PutExtra("accionFalla", txAccionFalla.Text);

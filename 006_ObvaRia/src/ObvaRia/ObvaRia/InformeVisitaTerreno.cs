@@ -952,7 +952,6 @@ namespace ObvaRia
             Intent Firma = new Intent(this, typeof(Firma));
             SaveDataBill(Firma, "btnFirma");
             Firma.PutExtra("guia", guia);
-            Firma.PutExtra("NumInformeTecnico", guia);
             StartActivity(Firma);
             Finish();
         }

@@ -852,7 +852,6 @@ namespace ObvaRia
         {
             string guia = txtAfi.Text + "-" + txtHorometro.Text;
             intent.PutExtra("guia", guia);               //Numero de guia 
-            intent.PutExtra("NumInformeTecnico", guia);
             intent.PutExtra("TipoTarea", "IHO");                               //Tipo de Tarea
             intent.PutExtra("AFI", txtAfi.Text.ToString());
             intent.PutExtra("Cod_tec", "");

@@ -329,8 +329,8 @@ namespace ObvaRia
 			_username = Preferences.GetString("Username", "");
 			_password = Preferences.GetString("Password", "");
 			_movilpref = Preferences.GetString("Movil", "");
-			_empresa = Preferences.GetString("Empresa", "");
-			_deviceId = Preferences.GetString("idMobile", "");
+			_empresa = Preferences.GetString("DeviceId", "");
+			_deviceId = Preferences.GetString("Empresa", "");
 			if (_username == "" || _password == "" || _movilpref == "" || _empresa == "" || _deviceId == "")
 			{
 				CleanSharedPreference();

@@ -52,8 +52,8 @@ namespace ObvaRia
             view.FindViewById<TextView>(Resource.Id.tvwNroGuiaCurva).Text = (listaLugares[position].NumeroGuia).ToString();
             view.FindViewById<TextView>(Resource.Id.tvwCnuCurva).Text = listaLugares[position].Direccion;
             view.FindViewById<TextView>(Resource.Id.tvwReferenciaCurva).Text = listaLugares[position].Secuencia.ToString();
-            view.FindViewById<TextView>(Resource.Id.tvwCantidadCurva).Text = listaLugares[position].Cliente;
-            view.FindViewById<TextView>(Resource.Id.tvwFechaCurva).Text = listaLugares[position].Fecha_emi;
+            view.FindViewById<TextView>(Resource.Id.tvwCantidadCurva).Text = (listaLugares[position].Cliente).ToString();
+            view.FindViewById<TextView>(Resource.Id.tvwFechaCurva).Text = (listaLugares[position].Fecha_emi).ToString();
        if(listaLugares[position].Distancia == 2000000)
                     {
                         view.SetBackgroundColor(Color.Red);

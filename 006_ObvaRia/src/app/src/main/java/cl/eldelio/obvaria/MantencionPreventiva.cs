@@ -782,7 +782,6 @@ namespace ObvaRia
         void SaveDataBill(Intent intent)
         {
             intent.PutExtra("guia", this.guia);
-            intent.PutExtra("NumInformeTecnico", this.guia);
 
             intent.PutExtra("TipoTarea", "MP");
 
