@@ -357,6 +357,7 @@ namespace ObvaRia
 
             LayoutEstadoItem = FindViewById<LinearLayout>(Resource.Id.LayoutEstadoItem);
             btnRepuesto = FindViewById<Button>(Resource.Id.btnRepuesto);
+            btnLubricante = FindViewById<Button>(Resource.Id.btnLubricante);
             LyGrupoTrabajos = FindViewById<LinearLayout>(Resource.Id.LayoutGrupoTrabajos);
             LayoutGeneral = FindViewById<LinearLayout>(Resource.Id.LayoutGeneral);
             btnGuardar = FindViewById<Button>(Resource.Id.btnGuardar);
@@ -367,7 +368,7 @@ namespace ObvaRia
             btnImagenes.Click += btnImagenes_Click;
 
             btnRepuesto.Click += btnRepuesto_Click;
-            FindViewById<Button>(Resource.Id.btnLubricante).Click += btnLubricante_Click;
+            btnLubricante.Click += btnLubricante_Click;
 
             GetServiceTypeList();
             GetStatusList();

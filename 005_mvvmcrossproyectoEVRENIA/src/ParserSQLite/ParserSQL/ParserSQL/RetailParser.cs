@@ -238,13 +238,44 @@ namespace ParserSQL
 								"Trabajos ntext, Observaciones ntext, Cli_nombre ntext, " +
 								"Cli_cargo ntext, Estado ntext, cli_direccion ntext, " +
 								"cli_lat ntext, cli_lon, Latitud ntext, Longitud ntext, " +
-								"Direccion ntext, FechaAtencion ntext, FechaEmi ntext, Comentarios ntext, Ingresado ntext, " +
-								"DESP_FECHAHORA ntext, Fecha_recibido ntext, AccionFalla ntext, Medidas ntext, Descuento ntext, " +
-								"Secuencia INTEGER DEFAULT 0, latcli ntext, loncli ntext, Nombre ntext, Rut ntext, MODIFICADO ntext, " +
-								"Cod_tec ntext, Operador ntext, DañosCliente ntext, NombreFirma ntext, CargoFirma ntext, SinFirma ntext, " +
-								"Lubricacion ntext, Desgaste ntext, Neumatico ntext, Evaluacion ntext, Hhs ntext, UltimaMP ntext, MP ntext, " +
-								"NumPPT ntext, Impacto ntext, NumReclamo ntext, NumIVT ntext, Sucursal ntext, Faena ntext, " +
-								"Repuestos ntext, Falla ntext, Medida ntext)";
+								"Direccion ntext, " +
+								"FechaAtencion ntext, " +
+								"FechaEmi ntext, " +
+								"Comentarios ntext, " +
+								"Ingresado ntext, " +
+								"DESP_FECHAHORA ntext, " +
+								"Fecha_recibido ntext, " +
+								"AccionFalla ntext, " +
+								"Medidas ntext, " +
+								"Descuento ntext, " +
+								"Secuencia INTEGER DEFAULT 0, " +
+								"latcli ntext, " +
+								"loncli ntext, " +
+								"Nombre ntext, " +
+								"Rut ntext, " +
+								"MODIFICADO ntext, " +
+								"Cod_tec ntext, " +
+								"Operador ntext, " +
+								"DañosCliente ntext, " +
+								"NombreFirma ntext, " +
+								"CargoFirma ntext, " +
+								"SinFirma ntext, " +
+								"Lubricacion ntext, " +
+								"Desgaste ntext, " +
+								"Neumatico ntext, " +
+								"Evaluacion ntext, " +
+								"Hhs ntext, " +
+								"UltimaMP ntext, " +
+								"MP ntext, " +
+								"NumPPT ntext, " +
+								"Impacto ntext, " +
+								"NumReclamo ntext, " +
+								"NumIVT ntext, " +
+								"Sucursal ntext, " +
+								"Faena ntext, " +
+								"Repuestos ntext, " +
+								"Falla ntext, " +
+								"Medida ntext)";
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido);
 
@@ -261,17 +292,64 @@ namespace ParserSQL
 
 				String TblContenido2 = "CREATE TABLE IF NOT EXISTS TBT_SK_VISITA_TERRENO(" +
 										"ID INTEGER NOT NULL PRIMARY KEY AUTOINCREMENT, " +
-										"ot_Numero ntext UNIQUE, ot_Trabajo ntext, ot_FechaSol ntext, ot_Tecnico ntext, ot_estado ntext, ot_Fechafin ntext, " +
-										"ot_Latitud ntext, ot_Longitud ntext, tipo_actividad ntext, cli_nombre ntext, cli_direccion ntext, cli_Rut ntext, " +
-										"cli_telefono ntext, cli_contacto ntext, equip_marca ntext, equip_modelo ntext, equip_Gama ntext, equip_Afi ntext, " +
-										"equip_serie ntext, equip_motor ntext, equip_sisHorometro ntext, equip_sisOdometro ntext, equip_Mastil ntext, " +
-										"equip_SerieMastil ntext, equip_AlturaMastil ntext, equip_Horometro ntext, equip_Odometro ntext, serv_tipo ntext, " +
-										"serv_grupo ntext, serv_subgrupo ntext, serv_ambiente ntext, serv_aplicacion ntext, falla_cliente ntext, " +
-										"falla_Evaluacion ntext, falla_Trabajos ntext, falla_Observaciones ntext, chq_observaciones ntext, chq_Aspecto ntext, " +
-										"chq_Pintura ntext, chq_Neumaticos ntext, chq_Rodado ntext, chq_Desgaste ntext, chq_Accesorios ntext, " +
-										"chq_Lubricacion ntext, info_Matris ntext, info_TechTool ntext, info_Assist ntext, info_CantidadAceite ntext, " +
-										"info_CantidadCombustible ntext, info_CheckList ntext, info_Fotos ntext, imp_Pregunta1 ntext, imp_Pregunta2 ntext, " +
-										"imp_Pregunta3 ntext, fin_Nombre ntext, fin_Rut ntext, fin_Cargo ntext, fin_observaciones ntext)";
+										"ot_Numero ntext UNIQUE, " +
+										"ot_Trabajo ntext, " +
+										"ot_FechaSol ntext, " +
+										"ot_Tecnico ntext, " +
+										"ot_estado ntext, " +
+										"ot_Fechafin ntext, " +
+										"ot_Latitud ntext, " +
+										"ot_Longitud ntext, " +
+										"tipo_actividad ntext, " +
+										"cli_nombre ntext, " +
+										"cli_direccion ntext, " +
+										"cli_Rut ntext, " +
+										"cli_telefono ntext, " +
+										"cli_contacto ntext, " +
+										"equip_marca ntext, " +
+										"equip_modelo ntext, " +
+										"equip_Gama ntext, " +
+										"equip_Afi ntext, " +
+										"equip_serie ntext, " +
+										"equip_motor ntext, " +
+										"equip_sisHorometro ntext, " +
+										"equip_sisOdometro ntext, " +
+										"equip_Mastil ntext, " +
+										"equip_SerieMastil ntext, " +
+										"equip_AlturaMastil ntext, " +
+										"equip_Horometro ntext, " +
+										"equip_Odometro ntext, " +
+										"serv_tipo ntext, " +
+										"serv_grupo ntext, " +
+										"serv_subgrupo ntext, " +
+										"serv_ambiente ntext, " +
+										"serv_aplicacion ntext, " +
+										"falla_cliente ntext, " +
+										"falla_Evaluacion ntext, " +
+										"falla_Trabajos ntext, " +
+										"falla_Observaciones ntext, " +
+										"chq_observaciones ntext, " +
+										"chq_Aspecto ntext, " +
+										"chq_Pintura ntext, " +
+										"chq_Neumaticos ntext, " +
+										"chq_Rodado ntext, " +
+										"chq_Desgaste ntext, " +
+										"chq_Accesorios ntext, " +
+										"chq_Lubricacion ntext, " +
+										"info_Matris ntext, " +
+										"info_TechTool ntext, " +
+										"info_Assist ntext, " +
+										"info_CantidadAceite ntext, " +
+										"info_CantidadCombustible ntext, " +
+										"info_CheckList ntext, " +
+										"info_Fotos ntext, " +
+										"imp_Pregunta1 ntext, " +
+										"imp_Pregunta2 ntext, " +
+										"imp_Pregunta3 ntext, " +
+										"fin_Nombre ntext, " +
+										"fin_Rut ntext, " +
+										"fin_Cargo ntext, " +
+										"fin_observaciones ntext)";
 
 				Fun.ExecuteCommandNonReturn (sql, TblContenido2);
 
