@@ -102,5 +102,12 @@ namespace ObvaRia.Tests
 			login.BorraLogin ();
 			Assert.Null (login.RetornaLogin ().Usuario);
 		}
+
+		[Fact]
+		public void ElRutSeValidaPorSuDigitoVerificador ()
+		{
+			Assert.True (new ValidarRut (12345678, "5").ObtenerValidezRut ());
+			Assert.False (new ValidarRut (96765432, "1").ObtenerValidezRut ());
+		}
 	}
 }

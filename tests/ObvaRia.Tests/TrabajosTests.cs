@@ -34,6 +34,13 @@ namespace ObvaRia.Tests
 			Assert.Contains (Enviados ("CHK"), c => c.StartsWith ("1001|2|"));
 			Assert.IsType<InformeVisitaTerreno> (Telefono.Actual);
 			Assert.Equal ("Constructora Andes", Telefono.Vista<EditText> ("txtCliente").Text);
+			Assert.Equal ("1001", Telefono.Vista<EditText> ("txtNumeroOT").Text);
+			Assert.Equal ("AFI-0101", Telefono.Vista<EditText> ("txtAfi").Text);
+			Assert.Equal ("Ruido en frenos", Telefono.Vista<EditText> ("txtDescripcionCliente").Text);
+			Assert.Equal (new[] { "1-Mantención", "2-Reparación", "3-Instalación" }, Telefono.Filas ("spnTipoServicio"));
+			Assert.Equal (new[] { "1-Preventiva", "3-Predictiva" }, Telefono.Filas ("spnGrupoServicio"));
+			Assert.Equal (3, Telefono.Filas ("spnAplicacion").Count);
+			Assert.Equal (new[] { "FIL-100 | Filtro de aceite | 2" }, Telefono.Filas ("RepuestosListView"));
 		}
 
 		[Fact]
