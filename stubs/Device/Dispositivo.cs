@@ -100,11 +100,11 @@ namespace ObvaRiaDispositivo
 
 		public static List<Dialog> Dialogos () { lock (Dialog.Abiertos) return Dialog.Abiertos.ToList (); }
 
-		// a view by its id name; "LISTA/N/ID" is the view ID in row N of the list LISTA, as its adapter draws it
+		// a view by its id name; "LISTA/N/ID" is the view ID in row N of the list LISTA, as laid out on screen
 		public View Vista (string id)
 		{
 			var p = id.Split ('/');
-			if (p.Length == 3) { var l = (AbsListView)Vista (p [0]); return l.Adapter.GetView (int.Parse (p [1]), null, l).FindViewById (Res.Id ("Id", p [2])); }
+			if (p.Length == 3) return Fila ((AbsListView)Vista (p [0]), int.Parse (p [1])).FindViewById (Res.Id ("Id", p [2]));
 			int n = Res.Id ("Id", id);
 			if (n == 0) throw new ArgumentException ("No hay id " + id);
 			View v = null;
@@ -132,8 +132,11 @@ namespace ObvaRiaDispositivo
 		public void Item (string id, string item) => Hacer (() => {
 			var l = (AbsListView)Vista (id);
 			int i = int.TryParse (item, out int n) ? n : Filas (l).FindIndex (f => f.Contains (item));
-			l.PerformItemClick (l.GetChildAt (i) ?? l.Adapter.GetView (i, null, l), i, l.Adapter.GetItemId (i));
+			l.PerformItemClick (Fila (l, i), i, l.Adapter.GetItemId (i));
 		});
+
+		// row N of a list: the one laid out on screen, or as its adapter draws it where the list lays out none
+		static View Fila (AbsListView l, int n) => l.GetChildAt (n) ?? l.Adapter.GetView (n, null, l);
 
 		public void Menu (string item) => Hacer (() => {
 			var a = Actual;

@@ -182,7 +182,8 @@ namespace Android.App
 
 		internal void Pausar () { if (!reanudada) return; reanudada = false; OnPause (); }
 		internal void Detener () { Pausar (); if (detenida) return; detenida = true; OnStop (); }
-		internal void Destruir () { if (destruida) return; Detener (); destruida = true; OnDestroy (); }
+		// its dialogs go with its window
+		internal void Destruir () { if (destruida) return; Detener (); destruida = true; OnDestroy (); lock (Dialog.Abiertos) Dialog.Abiertos.RemoveAll (d => d.Context == this); }
 
 		protected virtual void OnCreate (Bundle savedInstanceState) { }
 		protected virtual void OnPostCreate (Bundle savedInstanceState) { }

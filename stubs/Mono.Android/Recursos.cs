@@ -1,5 +1,6 @@
 // Stand-in for the resources of an Android app (Android.Content.Res, aapt's R): ids are read from the app's own
-// generated Resource class, layouts, menus and values from the app's Resources/ files shipped in its assembly.
+// generated Resource class, layouts, menus and values from the app's Resources/ files shipped in its assembly, the
+// package's version from its manifest shipped there too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,7 +113,8 @@ namespace Android.Content.PM
 
 	public class PackageInfo : Java.Lang.Object
 	{
-		public string VersionName => "3.2";
+		// as the app's manifest, shipped in its assembly, says
+		public string VersionName => (string)Android.Content.Res.Resources.Archivo ("AndroidManifest.xml")?.Root.Attribute (Android.Content.Res.Resources.android + "versionName");
 		public int VersionCode => 32;
 		public string PackageName => "cl.eldelio.obvaria";
 	}

@@ -1,5 +1,6 @@
 // Stand-ins for Android.Support.V4 (permissions, notifications, task stacks) and PushSharp.Client (GCM push):
-// the device grants every permission; registration hands the app's push service an id; a push reaches its OnMessage.
+// the device grants every permission; registration hands the app's push service an id, kept in the app's
+// preferences; a push reaches its OnMessage.
 using System;
 using System.Linq;
 using Android.App;
@@ -63,21 +64,23 @@ namespace PushSharp.Client
 	{
 		// the registration id GCM would give this device
 		public static string IdRegistro => "gcm-" + Android.Telephony.TelephonyManager.Imei;
-		static bool registrado;
+
+		// kept, as GCMRegistrar keeps it, in the app's preferences: it outlives a restart
+		static ISharedPreferences Registro (Context context) => context.GetSharedPreferences ("com.google.android.gcm", FileCreationMode.Private);
 
 		public static void CheckDevice (Context context) { }
 		public static void CheckManifest (Context context) { }
-		public static bool IsRegistered (Context context) => registrado;
-		public static string GetRegistrationId (Context context) => registrado ? IdRegistro : "";
+		public static bool IsRegistered (Context context) => GetRegistrationId (context) != "";
+		public static string GetRegistrationId (Context context) => Registro (context).GetString ("regId", "");
 
 		public static void Register (Context context, params string[] senderIds)
 		{
-			registrado = true;
+			Registro (context).Edit ().PutString ("regId", IdRegistro).Commit ();
 			var servicio = Servicio ();
 			if (servicio != null) new System.Threading.Thread (() => servicio.Registrado (context, IdRegistro)).Start ();
 		}
 
-		public static void UnRegister (Context context) => registrado = false;
+		public static void UnRegister (Context context) => Registro (context).Edit ().Remove ("regId").Commit ();
 
 		// the app's push service, named by its PushHandlerBroadcastReceiverBase<T>
 		internal static PushHandlerServiceBase Servicio ()

@@ -82,8 +82,11 @@ namespace Mono.Data.Sqlite
 			this.lector = lector;
 		}
 
-		public override object this [int ordinal] => lector [ordinal];
-		public override object this [string name] => lector [name];
+		// Mono gives a column declared bit or boolean as a bool, where Microsoft.Data.Sqlite gives its Int64
+		bool Logico (int ordinal) => Regex.IsMatch (lector.GetDataTypeName (ordinal), "^(bit|bool|boolean)$", RegexOptions.IgnoreCase);
+
+		public override object this [int ordinal] => GetValue (ordinal);
+		public override object this [string name] => GetValue (GetOrdinal (name));
 		public override int Depth => lector.Depth;
 		public override int FieldCount => lector.FieldCount;
 		public override bool HasRows => lector.HasRows;
@@ -98,8 +101,8 @@ namespace Mono.Data.Sqlite
 		public override DateTime GetDateTime (int ordinal) => lector.GetDateTime (ordinal);
 		public override decimal GetDecimal (int ordinal) => lector.GetDecimal (ordinal);
 		public override double GetDouble (int ordinal) => lector.GetDouble (ordinal);
-		public override IEnumerator GetEnumerator () => lector.GetEnumerator ();
-		public override Type GetFieldType (int ordinal) => lector.GetFieldType (ordinal);
+		public override IEnumerator GetEnumerator () => new DbEnumerator (this);
+		public override Type GetFieldType (int ordinal) => Logico (ordinal) ? typeof (bool) : lector.GetFieldType (ordinal);
 		public override float GetFloat (int ordinal) => lector.GetFloat (ordinal);
 		public override Guid GetGuid (int ordinal) => lector.GetGuid (ordinal);
 		public override short GetInt16 (int ordinal) => lector.GetInt16 (ordinal);
@@ -108,12 +111,29 @@ namespace Mono.Data.Sqlite
 		public override string GetName (int ordinal) => lector.GetName (ordinal);
 		public override int GetOrdinal (string name) => lector.GetOrdinal (name);
 		public override string GetString (int ordinal) => lector.GetString (ordinal);
-		public override object GetValue (int ordinal) => lector.GetValue (ordinal);
-		public override int GetValues (object[] values) => lector.GetValues (values);
+		public override object GetValue (int ordinal) => Logico (ordinal) && !lector.IsDBNull (ordinal) ? lector.GetBoolean (ordinal) : lector.GetValue (ordinal);
+
+		public override int GetValues (object[] values)
+		{
+			int n = Math.Min (values.Length, FieldCount);
+			for (int i = 0; i < n; i++)
+				values [i] = GetValue (i);
+			return n;
+		}
+
 		public override bool IsDBNull (int ordinal) => lector.IsDBNull (ordinal);
 		public override bool NextResult () => lector.NextResult ();
 		public override bool Read () => lector.Read ();
-		public override DataTable GetSchemaTable () => lector.GetSchemaTable ();
+
+		public override DataTable GetSchemaTable ()
+		{
+			var esquema = lector.GetSchemaTable ();
+			foreach (DataRow columna in esquema.Rows)
+				if (Logico ((int)columna ["ColumnOrdinal"]))
+					columna ["DataType"] = typeof (bool);
+			return esquema;
+		}
+
 		public override void Close () => lector.Close ();
 	}
 }

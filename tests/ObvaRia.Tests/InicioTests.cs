@@ -69,5 +69,20 @@ namespace ObvaRia.Tests
 			Assert.Contains (Dispositivo.Notificaciones (), n => n.Titulo == "Mensaje");
 			Assert.Contains ("Llame a central", Dispositivo.Dichos ());
 		}
+
+		[Fact]
+		public void LaMensajeriaMuestraLoRecibidoEnElMenuSinError ()
+		{
+			Ingresar ();
+			Servidor.Almacen.Encolar (Imei, "Mje", "Pase por bodega");
+			Telefono.Push ("nuevo");
+			Telefono.Pulsar ("btnMsje");
+			Assert.Contains ("Pase por bodega", Dispositivo.Texto (Telefono.Vista ("lyMensaje")));
+
+			Telefono.Escribir ("edtMensaje", "Voy");
+			Telefono.Pulsar ("btnEnviar");
+			Assert.Contains ("Voy", Enviados ("MSJ"));
+			Assert.DoesNotContain ("Error en Mensajeria", Enviados ("err"));
+		}
 	}
 }
