@@ -18,20 +18,14 @@ namespace Android.App
 		public string Label { get; set; }
 		public string Theme { get; set; }
 		public string Icon { get; set; }
-		public string Name { get; set; }
-		public bool Exported { get; set; }
 		public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
-		public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
-		public Android.Views.SoftInput WindowSoftInputMode { get; set; }
-		public Android.Content.PM.LaunchMode LaunchMode { get; set; }
-		public Type ParentActivity { get; set; }
 	}
 
 	[AttributeUsage (AttributeTargets.Class)]
-	public class ServiceAttribute : Attribute { public string Name { get; set; } public bool Exported { get; set; } }
+	public class ServiceAttribute : Attribute { }
 
 	[AttributeUsage (AttributeTargets.Class)]
-	public class BroadcastReceiverAttribute : Attribute { public string Permission { get; set; } public bool Enabled { get; set; } public bool Exported { get; set; } }
+	public class BroadcastReceiverAttribute : Attribute { public string Permission { get; set; } }
 
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public class IntentFilterAttribute : Attribute
@@ -39,7 +33,6 @@ namespace Android.App
 		public IntentFilterAttribute (string[] actions) { Actions = actions; }
 		public string[] Actions { get; }
 		public string[] Categories { get; set; }
-		public string DataScheme { get; set; }
 	}
 
 	public class Application : ContextWrapper
@@ -112,7 +105,7 @@ namespace Android.App
 			a.Destruir ();
 		}
 
-		// a finished activity leaves the stack; the one below comes back, with the result it asked for
+		// a finished activity leaves the stack; the one below comes back, told Canceled if it asked for a result
 		internal static void Quitar (Activity a)
 		{
 			if (a.destruida) return;
@@ -120,7 +113,7 @@ namespace Android.App
 			if (visible && a.reanudada) a.Pausar ();
 			lock (Pila) Pila.Remove (a);
 			if (a.llamador != null && Pila.Contains (a.llamador))
-				a.llamador.EntregarResultado (a.codigoPedido, a.resultado, a.datosResultado);
+				a.llamador.EntregarResultado (a.codigoPedido, Result.Canceled, null);
 			var debajo = Visible;
 			if (visible && debajo != null && !debajo.IsFinishing) debajo.Mostrar (true);
 			a.Destruir ();
@@ -131,8 +124,6 @@ namespace Android.App
 	{
 		internal Activity llamador;
 		internal int codigoPedido = -1;
-		internal Result resultado = Result.Canceled;
-		internal Intent datosResultado;
 		internal bool creada, reanudada, detenida, destruida;
 		View contenido;
 		Window ventana;
@@ -143,7 +134,6 @@ namespace Android.App
 
 		public Intent Intent { get; set; }
 		public bool IsFinishing { get; private set; }
-		public bool IsDestroyed => destruida;
 		public string Title { get; set; }
 		public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
 		public Window Window => ventana ??= new Window (this);
@@ -151,11 +141,8 @@ namespace Android.App
 		public LayoutInflater LayoutInflater => new LayoutInflater (this);
 		public MenuInflater MenuInflater => new MenuInflater (this);
 		public FragmentManager FragmentManager => new FragmentManager (this);
-		public Application Application => (Application)Android.App.Application.Context;
 		public View ContentView => contenido;
 		public IMenu MenuDeOpciones => menu;
-		public View CurrentFocus => null;
-		public Activity Parent => null;
 
 		internal void Crear ()
 		{
@@ -199,19 +186,15 @@ namespace Android.App
 		public virtual void OnBackPressed () => Finish ();
 		public virtual bool OnKeyDown (Keycode keyCode, KeyEvent e) => false;
 		public virtual bool OnCreateOptionsMenu (IMenu menu) => true;
-		public virtual bool OnPrepareOptionsMenu (IMenu menu) => true;
 		public virtual bool OnOptionsItemSelected (IMenuItem item) => false;
 		public virtual void OnConfigurationChanged (Android.Content.Res.Configuration newConfig) { }
 		public virtual void OnRequestPermissionsResult (int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
-		public virtual void OnUserInteraction () { }
 
 		public void SetContentView (int layoutResID) => SetContentView (LayoutInflater.Inflate (layoutResID, null));
 		public void SetContentView (View view) => contenido = view;
 		public View FindViewById (int id) => contenido?.FindViewById (id);
 		public T FindViewById<T> (int id) where T : View => (T)FindViewById (id);
 		public bool RequestWindowFeature (WindowFeatures featureId) => true;
-		public void SetTitle (int titleId) => Title = GetString (titleId);
-		public void InvalidateOptionsMenu () { }
 
 		public void RunOnUiThread (Action action)
 		{
@@ -220,9 +203,6 @@ namespace Android.App
 
 		public override void StartActivity (Intent intent) => PilaDeActividades.Iniciar (intent, this, -1);
 		public void StartActivityForResult (Intent intent, int requestCode) => PilaDeActividades.Iniciar (intent, this, requestCode);
-		public void StartActivityForResult (Type activityType, int requestCode) => StartActivityForResult (new Intent (this, activityType), requestCode);
-		public void SetResult (Result resultCode) => resultado = resultCode;
-		public void SetResult (Result resultCode, Intent data) { resultado = resultCode; datosResultado = data; }
 
 		public virtual void Finish ()
 		{
@@ -237,11 +217,7 @@ namespace Android.App
 
 	public class ContextThemeWrapper : ContextWrapper { }
 
-	public class Service : ContextWrapper
-	{
-		public virtual void OnCreate () { }
-		public virtual void OnDestroy () { }
-	}
+	public class Service : ContextWrapper { }
 
 	public abstract class IntentService : Service
 	{
@@ -256,44 +232,28 @@ namespace Android.App
 	{
 		public readonly List<Tab> Tabs = new List<Tab> ();
 		public ActionBarNavigationMode NavigationMode { get; set; }
-		public string Title { get; set; }
-		public string Subtitle { get; set; }
 		public void SetDisplayHomeAsUpEnabled (bool showHomeAsUp) { }
 		public void SetDisplayUseLogoEnabled (bool useLogo) { }
-		public void SetHomeButtonEnabled (bool enabled) { }
-		public void SetDisplayShowHomeEnabled (bool show) { }
-		public void SetDisplayShowTitleEnabled (bool show) { }
-		public void SetIcon (int resId) { }
-		public void Hide () { }
-		public void Show () { }
 		public Tab NewTab () => new Tab ();
 		public void AddTab (Tab tab) => Tabs.Add (tab);
 
 		public interface ITabListener { }
 
-		public class TabEventArgs : EventArgs
-		{
-			public TabEventArgs (FragmentTransaction ft) { FragmentTransaction = ft; }
-			public FragmentTransaction FragmentTransaction { get; }
-		}
+		public class TabEventArgs : EventArgs { }
 
 		public class Tab : Java.Lang.Object
 		{
 			public string Text { get; private set; }
 			public Tab SetText (string text) { Text = text; return this; }
-			public Tab SetText (int resId) { Text = Application.Context.GetString (resId); return this; }
 			public Tab SetIcon (int resId) => this;
 			public Tab SetTabListener (ITabListener listener) => this;
 			public event EventHandler<TabEventArgs> TabSelected;
 			public event EventHandler<TabEventArgs> TabReselected;
-			public event EventHandler<TabEventArgs> TabUnselected;
-			public void Seleccionar (bool otraVez) => (otraVez ? TabReselected : TabSelected)?.Invoke (this, new TabEventArgs (new FragmentTransaction ()));
 		}
 	}
 
 	public class Fragment : Java.Lang.Object
 	{
-		public View View { get; protected internal set; }
 		public Activity Activity { get; internal set; }
 	}
 
@@ -302,18 +262,7 @@ namespace Android.App
 		readonly Activity actividad;
 		public FragmentManager (Activity actividad) { this.actividad = actividad; }
 		public Fragment FindFragmentById (int id) => (actividad.FindViewById (id) as Android.Views.FragmentView)?.Fragmento;
-		public FragmentTransaction BeginTransaction () => new FragmentTransaction ();
 	}
 
-	public class FragmentTransaction : Java.Lang.Object
-	{
-		public FragmentTransaction Add (int containerViewId, Fragment fragment) => this;
-		public FragmentTransaction Replace (int containerViewId, Fragment fragment) => this;
-		public int Commit () => 0;
-	}
-}
-
-namespace Android.Content.PM
-{
-	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+	public class FragmentTransaction : Java.Lang.Object { }
 }

@@ -20,7 +20,6 @@ namespace Android.Content
 		public const string LayoutInflaterService = "layout_inflater";
 		public const string InputMethodService = "input_method";
 		public const string VibratorService = "vibrator";
-		public const string WifiService = "wifi";
 
 		public virtual string PackageName => "cl.eldelio.obvaria";
 
@@ -31,10 +30,6 @@ namespace Android.Content
 		public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager ();
 
 		public virtual ContentResolver ContentResolver => new ContentResolver ();
-
-		public virtual Java.IO.File FilesDir => new Java.IO.File (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create));
-
-		public virtual Java.IO.File GetExternalFilesDir (string type) => new Java.IO.File (FilesDir, type ?? "");
 
 		public virtual Java.Lang.Object GetSystemService (string name)
 		{
@@ -83,8 +78,6 @@ namespace Android.Content
 			foreach (var r in destino)
 				Android.OS.HiloUI.Publicar (() => r.receptor.OnReceive (r.contexto, intent));
 		}
-
-		public virtual void StartService (Intent service) { }
 	}
 
 	public class ContextWrapper : Context { }
@@ -101,12 +94,9 @@ namespace Android.Content
 	public class IntentFilter : Java.Lang.Object
 	{
 		readonly List<string> acciones = new List<string> ();
-		public IntentFilter () { }
 		public IntentFilter (string action) { acciones.Add (action); }
-		public void AddAction (string action) => acciones.Add (action);
 		public void AddCategory (string category) { }
 		public bool HasAction (string action) => acciones.Contains (action);
-		public int Priority { get; set; }
 	}
 
 	[Flags]
@@ -115,20 +105,13 @@ namespace Android.Content
 	public class Intent : Java.Lang.Object
 	{
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
-		public const string ActionView = "android.intent.action.VIEW";
-		public const string ActionMain = "android.intent.action.MAIN";
-		public const string ActionDial = "android.intent.action.DIAL";
-		public const string ActionCall = "android.intent.action.CALL";
 		public const string ActionSend = "android.intent.action.SEND";
-		public const string ExtraText = "android.intent.extra.TEXT";
 		public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
 
 		Android.OS.Bundle extras;
 		public Intent () { }
 		public Intent (string action) { Action = action; }
-		public Intent (string action, Android.Net.Uri uri) { Action = action; Data = uri; }
 		public Intent (Context packageContext, Type type) { Component = type; }
-		public Intent (Intent o) { Action = o.Action; Component = o.Component; Data = o.Data; Flags = o.Flags; if (o.extras != null) extras = new Android.OS.Bundle (o.extras); }
 
 		public Type Component { get; set; }
 		public string Action { get; set; }
@@ -137,10 +120,8 @@ namespace Android.Content
 		public Android.OS.Bundle Extras => extras;
 
 		public Intent SetAction (string action) { Action = action; return this; }
-		public Intent SetClass (Context packageContext, Type type) { Component = type; return this; }
 		public Intent SetData (Android.Net.Uri data) { Data = data; return this; }
 		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
-		public Intent AddFlags (ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent AddCategory (string category) => this;
 		public Intent SetType (string type) => this;
 
@@ -148,24 +129,13 @@ namespace Android.Content
 		public Intent PutExtra (string name, string value) => Poner (name, value);
 		public Intent PutExtra (string name, int value) => Poner (name, value);
 		public Intent PutExtra (string name, long value) => Poner (name, value);
-		public Intent PutExtra (string name, double value) => Poner (name, value);
-		public Intent PutExtra (string name, float value) => Poner (name, value);
 		public Intent PutExtra (string name, bool value) => Poner (name, value);
-		public Intent PutExtra (string name, string[] value) => Poner (name, value);
-		public Intent PutExtra (string name, Android.OS.Bundle value) => Poner (name, value);
 		public Intent PutExtra (string name, Java.Lang.Object value) => Poner (name, value);
-		public Intent PutExtras (Android.OS.Bundle b) { (extras ??= new Android.OS.Bundle ()).PutAll (b); return this; }
 		public void RemoveExtra (string name) => extras?.Remove (name);
-		public bool HasExtra (string name) => extras != null && extras.ContainsKey (name);
 
 		public string GetStringExtra (string name) => extras?.GetString (name);
-		public int GetIntExtra (string name, int defaultValue) => extras == null ? defaultValue : extras.GetInt (name, defaultValue);
 		public long GetLongExtra (string name, long defaultValue) => extras == null ? defaultValue : extras.GetLong (name, defaultValue);
-		public double GetDoubleExtra (string name, double defaultValue) => extras == null ? defaultValue : extras.GetDouble (name, defaultValue);
 		public bool GetBooleanExtra (string name, bool defaultValue) => extras == null ? defaultValue : extras.GetBoolean (name, defaultValue);
-		public string[] GetStringArrayExtra (string name) => extras?.GetStringArray (name);
-		public Android.OS.Bundle GetBundleExtra (string name) => extras?.Get (name) as Android.OS.Bundle;
-		public Java.Lang.Object GetParcelableExtra (string name) => extras?.Get (name) as Java.Lang.Object;
 	}
 
 	public interface IDialogInterface
@@ -182,13 +152,8 @@ namespace Android.Content
 
 	public interface ISharedPreferences
 	{
-		IDictionary<string, object> All { get; }
-		bool Contains (string key);
 		string GetString (string key, string defValue);
 		bool GetBoolean (string key, bool defValue);
-		int GetInt (string key, int defValue);
-		long GetLong (string key, long defValue);
-		float GetFloat (string key, float defValue);
 		ISharedPreferencesEditor Edit ();
 	}
 
@@ -196,13 +161,7 @@ namespace Android.Content
 	{
 		ISharedPreferencesEditor PutString (string key, string value);
 		ISharedPreferencesEditor PutBoolean (string key, bool value);
-		ISharedPreferencesEditor PutInt (string key, int value);
-		ISharedPreferencesEditor PutLong (string key, long value);
-		ISharedPreferencesEditor PutFloat (string key, float value);
-		ISharedPreferencesEditor Remove (string key);
-		ISharedPreferencesEditor Clear ();
 		bool Commit ();
-		void Apply ();
 	}
 
 	// One file a name, read on each access so that every Context sees the same values.
@@ -230,39 +189,25 @@ namespace Android.Content
 			return Leer ().TryGetValue (key, out object v) && v != null ? (T)Convert.ChangeType (v, typeof (T)) : defValue;
 		}
 
-		public IDictionary<string, object> All => Leer ();
-		public bool Contains (string key) => Leer ().ContainsKey (key);
 		public string GetString (string key, string defValue) => Leer ().TryGetValue (key, out object v) ? v?.ToString () : defValue;
 		public bool GetBoolean (string key, bool defValue) => Valor (key, defValue);
-		public int GetInt (string key, int defValue) => Valor (key, defValue);
-		public long GetLong (string key, long defValue) => Valor (key, defValue);
-		public float GetFloat (string key, float defValue) => Valor (key, defValue);
 		public ISharedPreferencesEditor Edit () => new Editor (this);
 
 		class Editor : ISharedPreferencesEditor
 		{
 			readonly SharedPreferences prefs;
 			readonly Dictionary<string, object> cambios = new Dictionary<string, object> ();
-			readonly HashSet<string> quitar = new HashSet<string> ();
-			bool limpiar;
 
 			public Editor (SharedPreferences prefs) { this.prefs = prefs; }
 
-			ISharedPreferencesEditor Poner (string key, object value) { cambios [key] = value; quitar.Remove (key); return this; }
+			ISharedPreferencesEditor Poner (string key, object value) { cambios [key] = value; return this; }
 			public ISharedPreferencesEditor PutString (string key, string value) => Poner (key, value);
 			public ISharedPreferencesEditor PutBoolean (string key, bool value) => Poner (key, value);
-			public ISharedPreferencesEditor PutInt (string key, int value) => Poner (key, value);
-			public ISharedPreferencesEditor PutLong (string key, long value) => Poner (key, value);
-			public ISharedPreferencesEditor PutFloat (string key, float value) => Poner (key, value);
-			public ISharedPreferencesEditor Remove (string key) { quitar.Add (key); cambios.Remove (key); return this; }
-			public ISharedPreferencesEditor Clear () { limpiar = true; return this; }
-			public void Apply () => Commit ();
 
 			public bool Commit ()
 			{
 				lock (candado) {
-					var datos = limpiar ? new Dictionary<string, object> () : prefs.Leer ();
-					foreach (var k in quitar) datos.Remove (k);
+					var datos = prefs.Leer ();
 					foreach (var par in cambios) datos [par.Key] = par.Value;
 					Directory.CreateDirectory (Path.GetDirectoryName (prefs.ruta));
 					File.WriteAllText (prefs.ruta, JsonConvert.SerializeObject (datos));

@@ -14,30 +14,23 @@ namespace Android.App
 		public static readonly List<Dialog> Abiertos = new List<Dialog> ();
 
 		public Dialog (Context context) { Context = context; }
-		public Dialog (Context context, int theme) : this (context) { }
 
 		public Context Context { get; }
 		public string Titulo { get; protected set; }
 		public View Contenido { get; private set; }
 		public bool Cancelable { get; private set; } = true;
 		public bool IsShowing { get { lock (Abiertos) return Abiertos.Contains (this); } }
-		public Window Window => new Window (Context);
 		public event EventHandler DismissEvent;
 		public event EventHandler CancelEvent;
 
 		public void SetTitle (string title) => Titulo = title;
-		public void SetTitle (int titleId) => Titulo = Context.GetString (titleId);
 		public void SetCancelable (bool flag) => Cancelable = flag;
-		public void SetCanceledOnTouchOutside (bool cancel) { }
-		public void SetContentView (int layoutResID) => Contenido = new LayoutInflater (Context).Inflate (layoutResID, null);
 		public void SetContentView (View view) => Contenido = view;
 		public View FindViewById (int id) => Contenido?.FindViewById (id);
 		public T FindViewById<T> (int id) where T : View => (T)FindViewById (id);
-		public bool RequestWindowFeature (int featureId) => true;
 		public virtual void Show () { lock (Abiertos) if (!Abiertos.Contains (this)) Abiertos.Add (this); }
 		public virtual void Dismiss () { bool estaba; lock (Abiertos) estaba = Abiertos.Remove (this); if (estaba) DismissEvent?.Invoke (this, EventArgs.Empty); }
 		public void Cancel () { CancelEvent?.Invoke (this, EventArgs.Empty); Dismiss (); }
-		public void Hide () => Dismiss ();
 	}
 
 	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
@@ -47,14 +40,10 @@ namespace Android.App
 		// the buttons as the dialog shows them: text and what a press does
 		public readonly List<(string texto, Action accion)> Botones = new List<(string, Action)> ();
 		public string Mensaje { get; protected set; }
-		public string[] Elementos { get; private set; }
-		EventHandler<DialogClickEventArgs> alElegir;
 
 		protected AlertDialog (Context context) : base (context) { }
 
 		public void SetMessage (string message) => Mensaje = message;
-		public void SetIcon (int iconId) { }
-		public void SetView (View view) => SetContentView (view);
 		void Boton (DialogButtonType tipo, string texto, EventHandler<DialogClickEventArgs> handler)
 		{
 			Botones.RemoveAll (b => b.texto == texto);
@@ -62,53 +51,33 @@ namespace Android.App
 		}
 		public void SetButton (string text, EventHandler<DialogClickEventArgs> handler) => Boton (DialogButtonType.Positive, text, handler);
 		public void SetButton2 (string text, EventHandler<DialogClickEventArgs> handler) => Boton (DialogButtonType.Negative, text, handler);
-		public void SetButton3 (string text, EventHandler<DialogClickEventArgs> handler) => Boton (DialogButtonType.Neutral, text, handler);
-		public void SetButton (int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => Boton ((DialogButtonType)whichButton, text, handler);
 
-		// presses the button with that text, or picks the item with that text
+		// presses the button with that text
 		public bool Pulsar (string texto)
 		{
 			var b = Botones.FirstOrDefault (x => x.texto == texto);
 			if (b.accion != null) { b.accion (); return true; }
-			int i = Array.IndexOf (Elementos ?? new string [0], texto);
-			if (i < 0) return false;
-			alElegir?.Invoke (this, new DialogClickEventArgs (i));
-			Dismiss ();
-			return true;
+			return false;
 		}
 
 		public class Builder : Java.Lang.Object
 		{
 			readonly AlertDialog d;
 			public Builder (Context context) { d = new AlertDialog (context); }
-			public Builder (Context context, int theme) : this (context) { }
 			public Builder SetTitle (string title) { d.Titulo = title; return this; }
-			public Builder SetTitle (int titleId) { d.SetTitle (titleId); return this; }
 			public Builder SetMessage (string message) { d.Mensaje = message; return this; }
-			public Builder SetIcon (int iconId) => this;
-			public Builder SetCancelable (bool cancelable) { d.SetCancelable (cancelable); return this; }
 			public Builder SetView (View view) { d.SetContentView (view); return this; }
-			public Builder SetView (int layoutResId) { d.SetContentView (layoutResId); return this; }
 			public Builder SetPositiveButton (string text, EventHandler<DialogClickEventArgs> handler) { d.Boton (DialogButtonType.Positive, text, handler); return this; }
 			public Builder SetNegativeButton (string text, EventHandler<DialogClickEventArgs> handler) { d.Boton (DialogButtonType.Negative, text, handler); return this; }
-			public Builder SetNeutralButton (string text, EventHandler<DialogClickEventArgs> handler) { d.Boton (DialogButtonType.Neutral, text, handler); return this; }
-			public Builder SetItems (string[] items, EventHandler<DialogClickEventArgs> handler) { d.Elementos = items; d.alElegir = handler; return this; }
 			public AlertDialog Create () => d;
 			public AlertDialog Show () { d.Show (); return d; }
 		}
 	}
 
-	public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
-
 	public class ProgressDialog : AlertDialog
 	{
 		public ProgressDialog (Context context) : base (context) { }
-		public int Max { get; set; } = 100;
-		public int Progress { get; set; }
 		public bool Indeterminate { get; set; }
-		public void SetProgressStyle (ProgressDialogStyle style) { }
-		public void SetIndeterminate (bool indeterminate) => Indeterminate = indeterminate;
-		public static ProgressDialog Show (Context context, string title, string message) => Show (context, title, message, true);
 		public static ProgressDialog Show (Context context, string title, string message, bool indeterminate) => Show (context, title, message, indeterminate, false);
 		public static ProgressDialog Show (Context context, string title, string message, bool indeterminate, bool cancelable)
 		{
@@ -134,9 +103,6 @@ namespace Android.App
 			public Builder SetContentTitle (string title) { n.Titulo = title; return this; }
 			public Builder SetContentText (string text) { n.Texto = text; return this; }
 			public Builder SetContentIntent (PendingIntent intent) { n.Intencion = intent; return this; }
-			public Builder SetSmallIcon (int icon) => this;
-			public Builder SetAutoCancel (bool autoCancel) => this;
-			public Builder SetWhen (long when) => this;
 			public Notification Build () => n;
 		}
 	}
@@ -149,7 +115,6 @@ namespace Android.App
 		public static readonly Dictionary<int, Notification> Mostradas = new Dictionary<int, Notification> ();
 		public void Notify (int id, Notification notification) { lock (Mostradas) Mostradas [id] = notification; }
 		public void Cancel (int id) { lock (Mostradas) Mostradas.Remove (id); }
-		public void CancelAll () { lock (Mostradas) Mostradas.Clear (); }
 	}
 
 	[Flags]
@@ -159,7 +124,5 @@ namespace Android.App
 	{
 		public Intent Intent { get; private set; }
 		public static PendingIntent GetActivity (Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { Intent = intent };
-		public static PendingIntent GetBroadcast (Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { Intent = intent };
-		public void Send () => Android.App.Application.Context.StartActivity (Intent);
 	}
 }

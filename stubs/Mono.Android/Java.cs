@@ -6,8 +6,6 @@ namespace Java.Lang
 {
 	public class Object : IDisposable
 	{
-		public IntPtr Handle => IntPtr.Zero;
-
 		public virtual void Dispose () { }
 
 		// what Xamarin's implicit conversions give: a Java object around a .NET value
@@ -15,13 +13,11 @@ namespace Java.Lang
 		public static implicit operator Object (int valor) => new Integer (valor);
 		public static implicit operator Object (Object[] valores) => valores == null ? null : new JavaHolder (valores);
 		public static explicit operator int (Object o) => o is Integer i ? i.IntValue () : Convert.ToInt32 (((JavaHolder)o).Instance);
-		public static explicit operator Object[] (Object o) => (Object[])((JavaHolder)o).Instance;
 	}
 
 	public interface ICharSequence
 	{
 		int Length ();
-		char CharAt (int index);
 		string ToString ();
 	}
 
@@ -30,7 +26,6 @@ namespace Java.Lang
 		readonly string valor;
 		public String (string valor) { this.valor = valor ?? ""; }
 		public int Length () => valor.Length;
-		public char CharAt (int index) => valor [index];
 		public override string ToString () => valor;
 		public override bool Equals (object obj) => obj is String s && s.valor == valor;
 		public override int GetHashCode () => valor.GetHashCode ();
@@ -43,21 +38,8 @@ namespace Java.Lang
 		public static Integer ValueOf (int valor) => new Integer (valor);
 		public int IntValue () => valor;
 		public override string ToString () => valor.ToString ();
-		public static implicit operator int (Integer i) => i.valor;
-		public static implicit operator Integer (int valor) => new Integer (valor);
 		public override bool Equals (object obj) => obj is Integer i && i.valor == valor;
 		public override int GetHashCode () => valor;
-	}
-
-	public class Boolean : Object
-	{
-		readonly bool valor;
-		public Boolean (bool valor) { this.valor = valor; }
-		public static Boolean True => new Boolean (true);
-		public static Boolean False => new Boolean (false);
-		public bool BooleanValue () => valor;
-		public static implicit operator Boolean (bool valor) => new Boolean (valor);
-		public override string ToString () => valor ? "true" : "false";
 	}
 
 	public class Class : Object
@@ -65,7 +47,6 @@ namespace Java.Lang
 		public Type Tipo { get; }
 		Class (Type tipo) { Tipo = tipo; }
 		public static Class FromType (Type tipo) => new Class (tipo);
-		public string Name => Tipo.FullName;
 	}
 
 	public class IllegalArgumentException : System.ArgumentException
@@ -92,16 +73,11 @@ namespace Java.IO
 		public File (File parent, string child) : this (parent?.ruta, child) { }
 		public string AbsolutePath => System.IO.Path.GetFullPath (ruta);
 		public string Path => ruta;
-		public string Name => System.IO.Path.GetFileName (ruta);
-		public string Parent => System.IO.Path.GetDirectoryName (ruta);
-		public File ParentFile => new File (Parent);
 		public bool Exists () => System.IO.File.Exists (ruta) || System.IO.Directory.Exists (ruta);
-		public bool IsDirectory => System.IO.Directory.Exists (ruta);
 		public bool Mkdirs () { if (Exists ()) return false; System.IO.Directory.CreateDirectory (ruta); return true; }
 		public bool Mkdir () => Mkdirs ();
 		public bool Delete () { if (!System.IO.File.Exists (ruta)) return false; System.IO.File.Delete (ruta); return true; }
 		public string[] List () => System.IO.Directory.Exists (ruta) ? System.IO.Directory.GetFileSystemEntries (ruta).Select (System.IO.Path.GetFileName).ToArray () : null;
-		public long Length () => System.IO.File.Exists (ruta) ? new System.IO.FileInfo (ruta).Length : 0;
 		public bool CreateNewFile () { if (Exists ()) return false; System.IO.File.Create (ruta).Dispose (); return true; }
 		public override string ToString () => ruta;
 	}
@@ -112,11 +88,7 @@ namespace Java.IO
 		public FileOutputStream (File file) : this (file.Path) { }
 		public FileOutputStream (string path) { flujo = new System.IO.FileStream (path, System.IO.FileMode.Create); }
 		public void Write (byte[] buffer) => flujo.Write (buffer, 0, buffer.Length);
-		public void Write (byte[] buffer, int offset, int count) => flujo.Write (buffer, offset, count);
-		public void Flush () => flujo.Flush ();
 		public void Close () => flujo.Dispose ();
 		public override void Dispose () => flujo.Dispose ();
-		// Xamarin hands such a stream to Bitmap.Compress as a .NET Stream
-		public static implicit operator System.IO.Stream (FileOutputStream salida) => salida.flujo;
 	}
 }

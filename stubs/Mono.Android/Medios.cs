@@ -7,7 +7,6 @@ using System.IO;
 namespace Android.Speech.Tts
 {
 	public enum OperationResult { Success = 0, Error = -1 }
-	public enum LanguageAvailableResult { Available = 0, MissingData = -1, NotSupported = -2 }
 	public enum QueueMode { Flush = 0, Add = 1 }
 
 	public class TextToSpeech : Java.Lang.Object
@@ -19,28 +18,9 @@ namespace Android.Speech.Tts
 		{
 			Android.OS.HiloUI.Publicar (() => listener?.OnInit (OperationResult.Success));
 		}
-		public LanguageAvailableResult SetLanguage (Java.Util.Locale loc) => LanguageAvailableResult.Available;
 		public OperationResult Speak (string text, QueueMode queueMode, IDictionary<string, string> @params) { lock (Dichos) Dichos.Add (text); return OperationResult.Success; }
-		public OperationResult Speak (string text, QueueMode queueMode, Android.OS.Bundle @params, string utteranceId) => Speak (text, queueMode, (IDictionary<string, string>)null);
-		public void SetPitch (float pitch) { }
-		public void SetSpeechRate (float rate) { }
-		public OperationResult Stop () => OperationResult.Success;
-		public void Shutdown () { }
 
 		public interface IOnInitListener { void OnInit (OperationResult status); }
-	}
-}
-
-namespace Java.Util
-{
-	public class Locale : Java.Lang.Object
-	{
-		readonly string idioma, pais;
-		public Locale (string language) : this (language, "") { }
-		public Locale (string language, string country) { idioma = language; pais = country; }
-		public static Locale Default => new Locale ("es", "CL");
-		public static Locale Us => new Locale ("en", "US");
-		public override string ToString () => pais == "" ? idioma : idioma + "_" + pais;
 	}
 }
 
@@ -62,8 +42,6 @@ namespace Android.Text
 		public Spanned (string texto) : base (texto) { }
 	}
 
-	public interface ITextWatcher { void AfterTextChanged (IEditable s); }
-
 	public class TextChangedEventArgs : EventArgs
 	{
 		public TextChangedEventArgs (string text, int start, int before, int after) { Text = text; Start = start; BeforeCount = before; AfterCount = after; }
@@ -83,22 +61,7 @@ namespace Android.Text
 	{
 		// the text a TextView would show for that HTML
 		public static ISpanned FromHtml (string source) => new Spanned (System.Net.WebUtility.HtmlDecode (System.Text.RegularExpressions.Regex.Replace (source ?? "", "<br\\s*/?>", "\n").Replace ("</p>", "\n")).Trim ());
-		public static ISpanned FromHtml (string source, FromHtmlOptions flags) => FromHtml (source);
 	}
-
-	public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
-
-	public static class TextUtils { public static bool IsEmpty (string str) => string.IsNullOrEmpty (str); }
-}
-
-namespace Android.Text.Method
-{
-	public interface IKeyListener { }
-}
-
-namespace Android.Views.InputMethods
-{
-	public enum ImeAction { Done = 6, Go = 2, Next = 5, Search = 3, Send = 4 }
 }
 
 namespace Android.Net
@@ -110,7 +73,6 @@ namespace Android.Net
 		public static Uri Parse (string uriString) => new Uri (uriString);
 		public static Uri FromFile (Java.IO.File file) => new Uri ("file://" + file.AbsolutePath);
 		public string Path => texto.StartsWith ("file://") ? texto.Substring (7) : new System.Uri (texto).AbsolutePath;
-		public string Scheme => texto.Contains (":") ? texto.Substring (0, texto.IndexOf (':')) : null;
 		public override string ToString () => texto;
 	}
 }
@@ -130,36 +92,18 @@ namespace Android.Webkit
 	public class WebSettings : Java.Lang.Object
 	{
 		public bool JavaScriptEnabled { get; set; }
-		public bool BuiltInZoomControls { get; set; }
-		public bool LoadWithOverviewMode { get; set; }
-		public bool UseWideViewPort { get; set; }
-		public bool DomStorageEnabled { get; set; }
-		public bool JavaScriptCanOpenWindowsAutomatically { get; set; }
-		public void SetSupportZoom (bool support) { }
 	}
 
-	public class WebViewClient : Java.Lang.Object
-	{
-		public virtual bool ShouldOverrideUrlLoading (WebView view, string url) => false;
-		public virtual void OnPageFinished (WebView view, string url) { }
-	}
-
-	public class WebChromeClient : Java.Lang.Object { }
+	public class WebViewClient : Java.Lang.Object { }
 
 	// records the URL it is given and fetches nothing (a renderer is not rebuilt)
 	public class WebView : Android.Widget.FrameLayout
 	{
-		public WebView (Android.Content.Context context) : base (context) { }
 		public WebView (Android.Content.Context context, Android.Views.IAttributeSet attrs) : base (context) { }
 		public WebSettings Settings { get; } = new WebSettings ();
 		public string Url { get; private set; }
 		public void LoadUrl (string url) => Url = url;
 		public void SetWebViewClient (WebViewClient client) { }
-		public void SetWebChromeClient (WebChromeClient client) { }
-		public void AddJavascriptInterface (Java.Lang.Object obj, string name) { }
-		public void Reload () { }
-		public bool CanGoBack () => false;
-		public void GoBack () { }
 	}
 }
 
@@ -171,7 +115,6 @@ namespace Android.Graphics
 		public Color (int r, int g, int b) : this (r, g, b, 255) { }
 		public Color (int r, int g, int b, int a) { R = (byte)r; G = (byte)g; B = (byte)b; A = (byte)a; }
 		public static Color Argb (int a, int r, int g, int b) => new Color (r, g, b, a);
-		public static Color Rgb (int r, int g, int b) => new Color (r, g, b);
 		public static Color ParseColor (string colorString)
 		{
 			var h = colorString.TrimStart ('#');
@@ -183,40 +126,20 @@ namespace Android.Graphics
 		public static Color White => new Color (255, 255, 255);
 		public static Color Black => new Color (0, 0, 0);
 		public static Color Red => new Color (255, 0, 0);
-		public static Color Green => new Color (0, 255, 0);
 		public static Color Blue => new Color (0, 0, 255);
-		public static Color Gray => new Color (136, 136, 136);
-		public static Color LightGray => new Color (204, 204, 204);
-		public static Color DarkGray => new Color (68, 68, 68);
-		public static Color Yellow => new Color (255, 255, 0);
-		public static Color Orange => new Color (255, 165, 0);
 		public static Color DarkCyan => new Color (0, 139, 139);
 		public static Color Transparent => new Color (0, 0, 0, 0);
-	}
-
-	public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
-
-	public class Typeface : Java.Lang.Object
-	{
-		public static Typeface Default => new Typeface ();
-		public static Typeface DefaultBold => new Typeface ();
-		public static Typeface Create (Typeface family, TypefaceStyle style) => new Typeface ();
 	}
 
 	public class Bitmap : Java.Lang.Object
 	{
 		public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
-		public sealed class Config { public static readonly Config Argb8888 = new Config (); public static readonly Config Rgb565 = new Config (); }
+		public sealed class Config { public static readonly Config Argb8888 = new Config (); }
 
 		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public bool IsRecycled { get; private set; }
 
 		public static Bitmap CreateBitmap (int width, int height, Config config) => new Bitmap { Width = width, Height = height };
-		public static Bitmap CreateScaledBitmap (Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap { Width = dstWidth, Height = dstHeight };
-		public static Bitmap CreateBitmap (Bitmap source) => new Bitmap { Width = source.Width, Height = source.Height };
-		public void Recycle () => IsRecycled = true;
-		public int ByteCount => Width * Height * 4;
 
 		// a blank image of the bitmap's size: the smallest valid file of that format
 		public bool Compress (CompressFormat format, int quality, Stream stream)
@@ -243,10 +166,8 @@ namespace Android.Graphics
 			public int InSampleSize { get; set; } = 1;
 			public int OutHeight { get; set; }
 			public int OutWidth { get; set; }
-			public bool InPurgeable { get; set; }
 		}
 
-		public static Bitmap DecodeFile (string pathName) => DecodeFile (pathName, null);
 		public static Bitmap DecodeFile (string pathName, Options opts)
 		{
 			if (!File.Exists (pathName)) return null;
@@ -260,39 +181,21 @@ namespace Android.Graphics
 			if (opts != null) { opts.OutWidth = 128; opts.OutHeight = 128; if (opts.InJustDecodeBounds) return null; }
 			return DecodeResource (res, id);
 		}
-		public static Bitmap DecodeByteArray (byte[] data, int offset, int length) => Bitmap.CreateBitmap (640, 480, Bitmap.Config.Argb8888);
 	}
 
 	public class Canvas : Java.Lang.Object
 	{
-		public Canvas () { }
-		public Canvas (Bitmap bitmap) { }
-		public void DrawColor (Color color) { }
 		public void DrawPath (Path path, Paint paint) { }
-		public void DrawBitmap (Bitmap bitmap, float left, float top, Paint paint) { }
-		public void DrawLine (float startX, float startY, float stopX, float stopY, Paint paint) { }
-		public void DrawText (string text, float x, float y, Paint paint) { }
 	}
 
 	public class Paint : Java.Lang.Object
 	{
 		public enum Style { Fill, Stroke, FillAndStroke }
-		public enum Cap { Butt, Round, Square }
-		public enum Join { Miter, Round, Bevel }
 		public Paint () { }
-		public Paint (PaintFlags flags) { }
 		public Color Color { get; set; }
 		public bool AntiAlias { get; set; }
-		public bool Dither { get; set; }
-		public float StrokeWidth { get; set; }
-		public float TextSize { get; set; }
 		public void SetStyle (Style style) { }
-		public void SetARGB (int a, int r, int g, int b) { }
-		public Cap StrokeCap { get; set; }
-		public Join StrokeJoin { get; set; }
 	}
-
-	[Flags] public enum PaintFlags { AntiAlias = 1, Dither = 4 }
 
 	public class Path : Java.Lang.Object
 	{
@@ -300,27 +203,10 @@ namespace Android.Graphics
 		public readonly List<(float x, float y)> Puntos = new List<(float, float)> ();
 		public void MoveTo (float x, float y) => Puntos.Add ((x, y));
 		public void LineTo (float x, float y) => Puntos.Add ((x, y));
-		public void QuadTo (float x1, float y1, float x2, float y2) => Puntos.Add ((x2, y2));
-		public void Reset () => Puntos.Clear ();
-		public bool IsEmpty => Puntos.Count == 0;
 	}
 }
 
 namespace Android.Graphics.Drawables
 {
-	public class Drawable : Java.Lang.Object
-	{
-		public Drawable () { }
-		public Drawable (int recurso) { Recurso = recurso; }
-		public int Recurso { get; }
-	}
-
-	public class ColorDrawable : Drawable { public ColorDrawable (Android.Graphics.Color color) { } }
-
-	public class BitmapDrawable : Drawable
-	{
-		public BitmapDrawable (Android.Graphics.Bitmap bitmap) { Bitmap = bitmap; }
-		public BitmapDrawable (Android.Content.Res.Resources res, Android.Graphics.Bitmap bitmap) { Bitmap = bitmap; }
-		public Android.Graphics.Bitmap Bitmap { get; }
-	}
+	public class Drawable : Java.Lang.Object { }
 }

@@ -25,9 +25,6 @@ namespace Android.Util
 		static int Escribir (string nivel, string tag, string msg) { Console.Error.WriteLine (nivel + "/" + tag + ": " + msg); return 0; }
 		public static int Error (string tag, string msg) => Escribir ("E", tag, msg);
 		public static int Error (string tag, string format, params object[] args) => Escribir ("E", tag, string.Format (format, args));
-		public static int Info (string tag, string format, params object[] args) => Escribir ("I", tag, string.Format (format, args));
-		public static int Debug (string tag, string format, params object[] args) => Escribir ("D", tag, string.Format (format, args));
-		public static int Warn (string tag, string msg) => Escribir ("W", tag, msg);
 		public static int Info (string tag, string msg) => Escribir ("I", tag, msg);
 		public static int Debug (string tag, string msg) => Escribir ("D", tag, msg);
 		public static int Verbose (string tag, string msg) => Escribir ("V", tag, msg);
@@ -50,7 +47,6 @@ namespace Android.Provider
 	{
 		public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
 		public const string ExtraOutput = "output";
-		public static class Images { public static class Media { public static Android.Graphics.Bitmap GetBitmap (Android.Content.ContentResolver cr, Android.Net.Uri uri) => Android.Graphics.BitmapFactory.DecodeFile (uri.Path); } }
 	}
 }
 
@@ -61,7 +57,6 @@ namespace Android.Telephony
 		// the device's IMEI
 		public static string Imei = "356938035643809";
 		public string DeviceId => Imei;
-		public string Line1Number => "";
 	}
 }
 

@@ -8,24 +8,16 @@ namespace Android.Net
 		// the device's network switch (`net on` / `net off`)
 		public static bool RedActiva = true;
 
-		public NetworkInfo ActiveNetworkInfo => RedActiva ? new NetworkInfo (ConnectivityType.Wifi) : null;
+		public NetworkInfo ActiveNetworkInfo => RedActiva ? new NetworkInfo () : null;
 
-		public NetworkInfo GetNetworkInfo (ConnectivityType networkType) => new NetworkInfo (networkType);
+		public NetworkInfo GetNetworkInfo (ConnectivityType networkType) => new NetworkInfo ();
 	}
 
 	public class NetworkInfo : Java.Lang.Object
 	{
 		public enum State { Connected, Connecting, Disconnected, Disconnecting, Suspended, Unknown }
 
-		readonly ConnectivityType tipo;
-
-		public NetworkInfo (ConnectivityType tipo) { this.tipo = tipo; }
-
-		public ConnectivityType Type => tipo;
-
 		public bool IsConnected => ConnectivityManager.RedActiva;
-
-		public bool IsConnectedOrConnecting => IsConnected;
 
 		public State GetState () => IsConnected ? State.Connected : State.Disconnected;
 	}

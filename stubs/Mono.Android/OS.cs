@@ -62,64 +62,25 @@ namespace Android.OS
 		public static bool HayDemorados => Volatile.Read (ref demorados) > 0;
 	}
 
-	public class Looper : Java.Lang.Object
-	{
-		public static Looper MainLooper { get; } = new Looper ();
-		public static Looper MyLooper () => HiloUI.EsHiloUI ? MainLooper : null;
-		public static void Prepare () { }
-	}
-
 	public class Handler : Java.Lang.Object
 	{
 		public Handler () { }
-		public Handler (Looper looper) { }
-		public bool Post (Action action) { HiloUI.Publicar (action); return true; }
 		public bool PostDelayed (Action action, long delayMillis) { HiloUI.PublicarTras (action, delayMillis); return true; }
-		public void RemoveCallbacksAndMessages (Java.Lang.Object token) { }
 	}
 
 	public class BaseBundle : Java.Lang.Object
 	{
 		internal readonly Dictionary<string, object> valores = new Dictionary<string, object> ();
-		public bool ContainsKey (string key) => valores.ContainsKey (key);
 		public object Get (string key) => valores.TryGetValue (key, out object v) ? v : null;
 		public void Remove (string key) => valores.Remove (key);
-		public ICollection<string> KeySet () => valores.Keys;
-		public bool IsEmpty => valores.Count == 0;
-		public int Size () => valores.Count;
-		public void PutString (string key, string value) => valores [key] = value;
-		public void PutInt (string key, int value) => valores [key] = value;
-		public void PutLong (string key, long value) => valores [key] = value;
-		public void PutDouble (string key, double value) => valores [key] = value;
-		public void PutBoolean (string key, bool value) => valores [key] = value;
-		public void PutStringArray (string key, string[] value) => valores [key] = value;
 		public string GetString (string key) => Get (key)?.ToString ();
-		public string GetString (string key, string defaultValue) => GetString (key) ?? defaultValue;
-		public int GetInt (string key, int defaultValue = 0) => Get (key) is int v ? v : defaultValue;
 		public long GetLong (string key, long defaultValue = 0) => Get (key) is long v ? v : defaultValue;
-		public double GetDouble (string key, double defaultValue = 0) => Get (key) is double v ? v : defaultValue;
 		public bool GetBoolean (string key, bool defaultValue = false) => Get (key) is bool v ? v : defaultValue;
-		public string[] GetStringArray (string key) => Get (key) as string[];
 	}
 
 	public class Bundle : BaseBundle
 	{
 		public Bundle () { }
-		public Bundle (Bundle b) { foreach (var par in b.valores) valores [par.Key] = par.Value; }
-		public void PutAll (Bundle b) { foreach (var par in b.valores) valores [par.Key] = par.Value; }
-	}
-
-	public enum BuildVersionCodes { Base = 1, Lollipop = 21, M = 23, N = 24, O = 26 }
-
-	public static class Build
-	{
-		public static class VERSION
-		{
-			public static BuildVersionCodes SdkInt => BuildVersionCodes.M;
-			public static string Release => "6.0";
-		}
-		public static string Model => "ObvaRia device";
-		public static string Manufacturer => "stand-in";
 	}
 
 	[Flags]
@@ -147,17 +108,12 @@ namespace Android.OS
 	public static class SystemClock
 	{
 		public static long ElapsedRealtime () => System.Environment.TickCount64;
-		public static long UptimeMillis () => System.Environment.TickCount64;
-		public static void Sleep (long ms) => Thread.Sleep ((int)ms);
 	}
 
 	public static class Environment
 	{
 		public static string DirectoryPictures = "Pictures";
-		public static string DirectoryDcim = "DCIM";
 		public static Java.IO.File ExternalStorageDirectory => new Java.IO.File (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create));
 		public static Java.IO.File GetExternalStoragePublicDirectory (string type) => new Java.IO.File (ExternalStorageDirectory, type);
-		public static string ExternalStorageState => MediaMounted;
-		public const string MediaMounted = "mounted";
 	}
 }

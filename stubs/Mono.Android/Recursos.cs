@@ -67,10 +67,7 @@ namespace Android.Content.Res
 		}
 
 		public string GetString (int id) => Valor ("string", id)?.Value ?? throw new NotFoundException ("String resource ID #0x" + id.ToString ("x"));
-		public string GetText (int id) => GetString (id);
 		public string[] GetStringArray (int id) => Valor ("string-array", id)?.Elements ("item").Select (i => Texto (i.Value)).ToArray () ?? throw new NotFoundException ("Array resource ID #0x" + id.ToString ("x"));
-		public Android.Graphics.Color GetColor (int id) => Android.Graphics.Color.ParseColor (Valor ("color", id)?.Value ?? "#000000");
-		public Android.Graphics.Drawables.Drawable GetDrawable (int id) => new Android.Graphics.Drawables.Drawable (id);
 		public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics ();
 		public Configuration Configuration { get; } = new Configuration ();
 
@@ -104,7 +101,6 @@ namespace Android.Content.PM
 
 	public class PackageManager : Java.Lang.Object
 	{
-		public PackageInfo GetPackageInfo (string packageName, PackageInfoFlags flags) => new PackageInfo ();
 		public PackageInfo GetPackageInfo (string packageName, int flags) => new PackageInfo ();
 		// the device has a camera app and nothing else that answers an intent
 		public System.Collections.Generic.IList<ResolveInfo> QueryIntentActivities (Intent intent, PackageInfoFlags flags) =>
@@ -115,8 +111,6 @@ namespace Android.Content.PM
 	{
 		// as the app's manifest, shipped in its assembly, says
 		public string VersionName => (string)Android.Content.Res.Resources.Archivo ("AndroidManifest.xml")?.Root.Attribute (Android.Content.Res.Resources.android + "versionName");
-		public int VersionCode => 32;
-		public string PackageName => "cl.eldelio.obvaria";
 	}
 }
 
@@ -128,9 +122,5 @@ namespace Android.Util
 		public int WidthPixels => 1200;
 		public int HeightPixels => 1920;
 		public float Density => 2f;
-		public float ScaledDensity => 2f;
-		public int DensityDpi => 320;
-		public float Xdpi => 320f;
-		public float Ydpi => 320f;
 	}
 }

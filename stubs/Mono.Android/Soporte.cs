@@ -11,8 +11,6 @@ namespace Android.Support.V4.Content
 	public static class ContextCompat
 	{
 		public static int CheckSelfPermission (Context context, string permission) => (int)Android.Content.PM.Permission.Granted;
-		public static Android.Graphics.Color GetColor (Context context, int id) => context.Resources.GetColor (id);
-		public static Android.Graphics.Drawables.Drawable GetDrawable (Context context, int id) => context.Resources.GetDrawable (id);
 	}
 }
 
@@ -24,8 +22,6 @@ namespace Android.Support.V4.App
 
 		public static void RequestPermissions (Activity activity, string[] permissions, int requestCode) =>
 			Android.OS.HiloUI.Publicar (() => activity.OnRequestPermissionsResult (requestCode, permissions, permissions.Select (_ => Android.Content.PM.Permission.Granted).ToArray ()));
-
-		public static bool ShouldShowRequestPermissionRationale (Activity activity, string permission) => false;
 	}
 
 	public class NotificationCompat
@@ -79,8 +75,6 @@ namespace PushSharp.Client
 			var servicio = Servicio ();
 			if (servicio != null) new System.Threading.Thread (() => servicio.Registrado (context, IdRegistro)).Start ();
 		}
-
-		public static void UnRegister (Context context) => Registro (context).Edit ().Remove ("regId").Commit ();
 
 		// the app's push service, named by its PushHandlerBroadcastReceiverBase<T>
 		internal static PushHandlerServiceBase Servicio ()

@@ -17,9 +17,6 @@ namespace Android.Locations
 		public float Speed { get; set; }
 		public float Accuracy { get; set; } = 5;
 		public long Time { get; set; }
-		public bool HasAccuracy => true;
-		public bool HasSpeed => true;
-		public float DistanceTo (Location dest) { var r = new float [1]; DistanceBetween (Latitude, Longitude, dest.Latitude, dest.Longitude, r); return r [0]; }
 
 		// great-circle distance in metres, as Location.distanceBetween gives it
 		public static void DistanceBetween (double startLatitude, double startLongitude, double endLatitude, double endLongitude, float[] results)
@@ -32,28 +29,14 @@ namespace Android.Locations
 		}
 	}
 
-	public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
-
 	public interface ILocationListener
 	{
 		void OnLocationChanged (Location location);
-		void OnProviderDisabled (string provider);
-		void OnProviderEnabled (string provider);
-		void OnStatusChanged (string provider, Availability status, Android.OS.Bundle extras);
 	}
-
-	public class Criteria : Java.Lang.Object
-	{
-		public Accuracy Accuracy { get; set; }
-		public Power PowerRequirement { get; set; }
-	}
-
-	public enum Accuracy { NoRequirement = 0, Fine = 1, Coarse = 2 }
-	public enum Power { NoRequirement = 0, Low = 1, Medium = 2, High = 3 }
 
 	public class LocationManager : Java.Lang.Object
 	{
-		public const string GpsProvider = "gps", NetworkProvider = "network", PassiveProvider = "passive";
+		public const string GpsProvider = "gps";
 
 		// the device's position: the last fix given and who listens for the next
 		public static Location Ultima;
@@ -73,12 +56,6 @@ namespace Android.Locations
 		}
 
 		public bool IsProviderEnabled (string provider) => true;
-		public IList<string> GetProviders (bool enabledOnly) => new List<string> { GpsProvider, NetworkProvider };
-		public IList<string> AllProviders => GetProviders (false);
-		public string GetBestProvider (Criteria criteria, bool enabledOnly) => GpsProvider;
-		public Location GetLastKnownLocation (string provider) => Ultima;
-		public void RequestLocationUpdates (string provider, long minTime, float minDistance, ILocationListener listener) { lock (oyentes) if (!oyentes.Contains (listener)) oyentes.Add (listener); }
-		public void RemoveUpdates (ILocationListener listener) { lock (oyentes) oyentes.Remove (listener); }
 	}
 }
 
@@ -86,8 +63,7 @@ namespace Android.Gms.Common
 {
 	public class ConnectionResult : Java.Lang.Object
 	{
-		public const int Success = 0, ServiceMissing = 1;
-		public int ErrorCode => Success;
+		public const int Success = 0;
 	}
 
 	public static class GooglePlayServicesUtil
@@ -120,15 +96,11 @@ namespace Android.Gms.Location
 
 	public class LocationRequest : Java.Lang.Object
 	{
-		public const int PriorityHighAccuracy = 100, PriorityBalancedPowerAccuracy = 102;
+		public const int PriorityHighAccuracy = 100;
 		public static LocationRequest Create () => new LocationRequest ();
 		public LocationRequest SetPriority (int priority) => this;
 		public LocationRequest SetInterval (long millis) => this;
 		public LocationRequest SetFastestInterval (long millis) => this;
-		public LocationRequest SetSmallestDisplacement (float meters) => this;
-		public int Priority { get; set; }
-		public long Interval { get; set; }
-		public long FastestInterval { get; set; }
 	}
 
 	// the old Play services location client
@@ -140,7 +112,6 @@ namespace Android.Gms.Location
 			alConectar = connectionCallbacks;
 		}
 		public bool IsConnected { get; private set; }
-		public bool IsConnecting => false;
 		public Android.Locations.Location LastLocation => Android.Locations.LocationManager.Ultima;
 		public void Connect ()
 		{
@@ -150,6 +121,5 @@ namespace Android.Gms.Location
 		}
 		public void Disconnect () { IsConnected = false; lock (Android.Locations.LocationManager.oyentes) Android.Locations.LocationManager.oyentes.RemoveAll (o => o is ILocationListener); }
 		public void RequestLocationUpdates (LocationRequest request, ILocationListener listener) { lock (Android.Locations.LocationManager.oyentes) if (!Android.Locations.LocationManager.oyentes.Contains (listener)) Android.Locations.LocationManager.oyentes.Add (listener); }
-		public void RemoveLocationUpdates (ILocationListener listener) { lock (Android.Locations.LocationManager.oyentes) Android.Locations.LocationManager.oyentes.Remove (listener); }
 	}
 }

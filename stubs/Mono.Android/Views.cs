@@ -12,7 +12,6 @@ namespace Android.Views
 	public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
 	public enum WindowFeatures { NoTitle = 1, ActionBar = 8, IndeterminateProgress = 5 }
 	[Flags] public enum SoftInput { StateAlwaysHidden = 3, StateHidden = 2, AdjustResize = 16, AdjustPan = 32, StateVisible = 4 }
-	[Flags] public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
 	[Flags] public enum GravityFlags { Center = 17, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterHorizontal = 1, CenterVertical = 16, Start = 8388611, End = 8388613 }
 	public enum Keycode { Back = 4, Home = 3, Menu = 82, Enter = 66 }
 	public enum KeyEventActions { Down = 0, Up = 1 }
@@ -36,20 +35,13 @@ namespace Android.Views
 		public float GetY () => Y;
 	}
 
-	public interface IAttributeSet { string GetAttributeValue (string ns, string name); }
+	public interface IAttributeSet { }
 
-	class Atributos : IAttributeSet
-	{
-		readonly XElement e;
-		public Atributos (XElement e) { this.e = e; }
-		public string GetAttributeValue (string ns, string name) => (string)e.Attribute (XName.Get (name, ns ?? ""));
-	}
+	class Atributos : IAttributeSet { }
 
 	public class View : Java.Lang.Object
 	{
 		public View (Context context) { Context = context; }
-		public View (Context context, IAttributeSet attrs) : this (context) { }
-		public View (Context context, IAttributeSet attrs, int defStyle) : this (context) { }
 
 		public Context Context { get; }
 		public int Id { get; set; } = -1;
@@ -58,29 +50,21 @@ namespace Android.Views
 		public bool Clickable { get; set; }
 		public bool Focusable { get; set; }
 		public bool FocusableInTouchMode { get; set; }
-		public bool Selected { get; set; }
-		public bool Activated { get; set; }
 		public Java.Lang.Object Tag { get; set; }
 		readonly Dictionary<int, Java.Lang.Object> etiquetas = new Dictionary<int, Java.Lang.Object> ();
 		public void SetTag (int key, Java.Lang.Object tag) => etiquetas [key] = tag;
 		public Java.Lang.Object GetTag (int key) => etiquetas.TryGetValue (key, out var t) ? t : null;
 		public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams (-2, -2);
 		public IViewParent Parent { get; internal set; }
-		public View RootView => Parent is View p ? p.RootView : this;
 		public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 100;
 		public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 100;
-		public float Alpha { get; set; } = 1;
-		public bool IsShown => Visibility == ViewStates.Visible && (!(Parent is View p) || p.IsShown);
 
 		public event EventHandler Click;
-		public event EventHandler<LongClickEventArgs> LongClick;
 		public event EventHandler<TouchEventArgs> Touch;
 		public event EventHandler<FocusChangeEventArgs> FocusChange;
-		public event EventHandler<KeyEventArgs> KeyPress;
 
 		public virtual View FindViewById (int id) => Id == id ? this : null;
 		public T FindViewById<T> (int id) where T : View => (T)FindViewById (id);
-		public View FindViewWithTag (Java.Lang.Object tag) => Equals (Tag, tag) ? this : null;
 
 		public virtual bool PerformClick ()
 		{
@@ -90,7 +74,6 @@ namespace Android.Views
 			return true;
 		}
 		internal virtual void AlPulsar () { }
-		public bool PerformLongClick () { LongClick?.Invoke (this, new LongClickEventArgs (true)); return true; }
 		public bool Tocar (MotionEvent e)
 		{
 			if (Touch != null) { Touch (this, new TouchEventArgs (true, e)); return true; }
@@ -98,42 +81,25 @@ namespace Android.Views
 		}
 		public virtual bool OnTouchEvent (MotionEvent e) => false;
 		protected virtual void OnDraw (Android.Graphics.Canvas canvas) { }
-		public void Dibujar (Android.Graphics.Canvas canvas) => OnDraw (canvas);
 		protected virtual void OnSizeChanged (int w, int h, int oldw, int oldh) { }
 		public bool RequestFocus () { FocusChange?.Invoke (this, new FocusChangeEventArgs (true)); return true; }
-		public void ClearFocus () { }
-		public bool HasFocus => false;
-		public bool IsFocused => false;
 		public void Invalidate () { }
-		public void RequestLayout () { }
 		public bool Post (Action action) { Android.OS.HiloUI.Publicar (action); return true; }
-		public bool PostDelayed (Action action, long ms) { Android.OS.HiloUI.PublicarTras (action, ms); return true; }
 		public void SetBackgroundColor (Android.Graphics.Color color) { }
 		public void SetBackgroundResource (int resid) { }
-		public void SetBackgroundDrawable (Android.Graphics.Drawables.Drawable d) { }
-		public Android.Graphics.Drawables.Drawable Background { get; set; }
 		public void SetPadding (int left, int top, int right, int bottom) { }
 		public void SetMinimumHeight (int minHeight) { }
 		public void SetMinimumWidth (int minWidth) { }
-		public void SetOnClickListener (IOnClickListener l) => Click += (s, e) => l.OnClick (this);
 		public void SetOnTouchListener (IOnTouchListener l) => Touch += (s, e) => e.Handled = l.OnTouch (this, e.Event);
 		public void StartAnimation (Android.Views.Animations.Animation animation) => Animation = animation;
 		public Android.Views.Animations.Animation Animation { get; set; }
-		public void ClearAnimation () { }
 		public Android.Graphics.Bitmap DrawingCache => Android.Graphics.Bitmap.CreateBitmap (Width, Height, Android.Graphics.Bitmap.Config.Argb8888);
 		public bool DrawingCacheEnabled { get; set; }
-		public void BuildDrawingCache () { }
-		public void DestroyDrawingCache () { }
 
-		public interface IOnClickListener { void OnClick (View v); }
 		public interface IOnTouchListener { bool OnTouch (View v, MotionEvent e); }
 
-		public class LongClickEventArgs : EventArgs { public LongClickEventArgs (bool handled) { Handled = handled; } public bool Handled { get; set; } }
 		public class TouchEventArgs : EventArgs { public TouchEventArgs (bool handled, MotionEvent e) { Handled = handled; Event = e; } public bool Handled { get; set; } public MotionEvent Event { get; } }
 		public class FocusChangeEventArgs : EventArgs { public FocusChangeEventArgs (bool hasFocus) { HasFocus = hasFocus; } public bool HasFocus { get; } }
-		public class KeyEventArgs : EventArgs { public bool Handled { get; set; } public Keycode KeyCode { get; set; } public KeyEvent Event { get; set; } }
-
-		public static class MeasureSpec { public static int GetSize (int spec) => spec; }
 	}
 
 	public interface IViewParent { void RequestDisallowInterceptTouchEvent (bool disallowIntercept); }
@@ -144,7 +110,6 @@ namespace Android.Views
 		readonly List<View> hijos = new List<View> ();
 
 		public ViewGroup (Context context) : base (context) { }
-		public ViewGroup (Context context, IAttributeSet attrs) : base (context) { }
 
 		public int ChildCount => hijos.Count;
 		public View GetChildAt (int index) => index >= 0 && index < hijos.Count ? hijos [index] : null;
@@ -156,8 +121,6 @@ namespace Android.Views
 			if (index < 0 || index > hijos.Count) hijos.Add (child); else hijos.Insert (index, child);
 			child.Parent = this;
 		}
-		public void AddView (View child, LayoutParams lp) { child.LayoutParameters = lp; AddView (child); }
-		public void AddView (View child, int width, int height) => AddView (child, new LayoutParams (width, height));
 		public void RemoveView (View view) { if (hijos.Remove (view)) view.Parent = null; }
 		public void RemoveViewAt (int index) { var v = hijos [index]; hijos.RemoveAt (index); v.Parent = null; }
 		public virtual void RemoveAllViews () { foreach (var v in hijos) v.Parent = null; hijos.Clear (); }
@@ -184,11 +147,6 @@ namespace Android.Views
 		public class MarginLayoutParams : LayoutParams
 		{
 			public MarginLayoutParams (int width, int height) : base (width, height) { }
-			public int LeftMargin { get; set; }
-			public int TopMargin { get; set; }
-			public int RightMargin { get; set; }
-			public int BottomMargin { get; set; }
-			public void SetMargins (int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
 		}
 	}
 
@@ -235,7 +193,7 @@ namespace Android.Views
 			} else {
 				var tipo = Tipo (e.Name.LocalName);
 				v = (View)(tipo.GetConstructor (new [] { typeof (Context), typeof (IAttributeSet) }) != null
-					? Activator.CreateInstance (tipo, contexto, new Atributos (e))
+					? Activator.CreateInstance (tipo, contexto, new Atributos ())
 					: Activator.CreateInstance (tipo, contexto));
 			}
 			string id = (string)e.Attribute (a + "id");
@@ -284,26 +242,13 @@ namespace Android.Views
 	{
 		int ItemId { get; }
 		string TitleFormatted { get; }
-		IMenuItem SetVisible (bool visible);
-		IMenuItem SetEnabled (bool enabled);
-		IMenuItem SetTitle (string title);
-		IMenuItem SetIcon (int iconRes);
-		IMenuItem SetShowAsAction (ShowAsAction actionEnum);
-		View ActionView { get; }
 		Java.Lang.Object ActionProvider { get; }
-		bool IsVisible { get; }
 	}
-
-	public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
 
 	public interface IMenu
 	{
-		IMenuItem Add (string title);
 		IMenuItem Add (int groupId, int itemId, int order, string title);
 		IMenuItem FindItem (int id);
-		IMenuItem GetItem (int index);
-		int Size ();
-		void Clear ();
 	}
 
 	public class MenuItem : Java.Lang.Object, IMenuItem
@@ -311,13 +256,6 @@ namespace Android.Views
 		public MenuItem (int id, string titulo) { ItemId = id; TitleFormatted = titulo; }
 		public int ItemId { get; }
 		public string TitleFormatted { get; private set; }
-		public bool IsVisible { get; private set; } = true;
-		public IMenuItem SetVisible (bool visible) { IsVisible = visible; return this; }
-		public IMenuItem SetEnabled (bool enabled) => this;
-		public IMenuItem SetTitle (string title) { TitleFormatted = title; return this; }
-		public IMenuItem SetIcon (int iconRes) => this;
-		public IMenuItem SetShowAsAction (ShowAsAction actionEnum) => this;
-		public View ActionView => null;
 		public Java.Lang.Object ActionProvider => null;
 	}
 
@@ -325,12 +263,8 @@ namespace Android.Views
 	{
 		public readonly List<MenuItem> Items = new List<MenuItem> ();
 		public Menu (Context contexto) { }
-		public IMenuItem Add (string title) => Add (0, 0, 0, title);
 		public IMenuItem Add (int groupId, int itemId, int order, string title) { var m = new MenuItem (itemId, title); Items.Add (m); return m; }
 		public IMenuItem FindItem (int id) => Items.FirstOrDefault (i => i.ItemId == id);
-		public IMenuItem GetItem (int index) => Items [index];
-		public int Size () => Items.Count;
-		public void Clear () => Items.Clear ();
 	}
 
 	public class MenuInflater : Java.Lang.Object
@@ -354,33 +288,18 @@ namespace Android.Views
 	{
 		public Window (Context contexto) { }
 		public void SetSoftInputMode (SoftInput mode) { }
-		public void AddFlags (WindowManagerFlags flags) { }
-		public void ClearFlags (WindowManagerFlags flags) { }
-		public void SetFlags (WindowManagerFlags flags, WindowManagerFlags mask) { }
-		public void SetLayout (int width, int height) { }
-		public void RequestFeature (WindowFeatures featureId) { }
-		public View DecorView => null;
 	}
 }
 
 namespace Android.Views.InputMethods
 {
-	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1 }
-	public enum ShowFlags { Implicit = 1, Forced = 2 }
-
-	public class InputMethodManager : Java.Lang.Object
-	{
-		public bool HideSoftInputFromWindow (Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
-		public void ShowSoftInput (Android.Views.View view, ShowFlags flags) { }
-		public void ToggleSoftInput (ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
-	}
+	public class InputMethodManager : Java.Lang.Object { }
 }
 
 namespace Android.Views.Animations
 {
 	public class Animation : Java.Lang.Object
 	{
-		public long Duration { get; set; }
 		public int RepeatCount { get; set; }
 		public void Reset () { }
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
@@ -391,6 +310,5 @@ namespace Android.Views.Animations
 
 namespace Android.OS
 {
-	public interface IBinder { }
-	public class Vibrator : Java.Lang.Object { public void Vibrate (long milliseconds) { } public bool HasVibrator => true; }
+	public class Vibrator : Java.Lang.Object { }
 }

@@ -35,11 +35,8 @@ namespace Android.Widget
 		public static readonly List<string> Mostrados = new List<string> ();
 		string texto;
 		public static Toast MakeText (Context context, string text, ToastLength duration) => new Toast { texto = text };
-		public static Toast MakeText (Context context, Java.Lang.ICharSequence text, ToastLength duration) => new Toast { texto = text?.ToString () };
 		public static Toast MakeText (Context context, int resId, ToastLength duration) => new Toast { texto = context.GetString (resId) };
 		public void Show () { lock (Mostrados) Mostrados.Add (texto); }
-		public void SetGravity (GravityFlags gravity, int xOffset, int yOffset) { }
-		public void Cancel () { }
 	}
 
 	public class TextView : View
@@ -63,37 +60,20 @@ namespace Android.Widget
 		}
 		public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String (Text); set => Text = value?.ToString (); }
 		public string Hint { get; set; }
-		public string Error { get; set; }
 		public Android.Text.InputTypes InputType { get; set; }
 		public GravityFlags Gravity { get; set; }
 		public float TextSize { get; set; } = 14;
 		public Android.Content.Res.ColorStateList TextColors => new Android.Content.Res.ColorStateList ();
-		public Android.Graphics.Typeface Typeface { get; set; }
-		public int Length () => Text.Length;
-		public Android.Text.IEditable EditableText => new Android.Text.Editable (Text);
-		public Android.Text.Method.IKeyListener KeyListener { get; set; }
 
 		public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 		public event EventHandler<Android.Text.TextChangedEventArgs> BeforeTextChanged;
 		public event EventHandler<Android.Text.AfterTextChangedEventArgs> AfterTextChanged;
-		public event EventHandler<EditorActionEventArgs> EditorAction;
 
 		public void SetText (string text, BufferType type) => Text = text;
-		public void SetText (Java.Lang.ICharSequence text, BufferType type) => Text = text?.ToString ();
-		public void SetText (int resid) => Text = Context.GetString (resid);
-		public void Append (string text) => Text += text;
 		public void SetTextColor (Android.Graphics.Color color) { }
 		public void SetTextColor (Android.Content.Res.ColorStateList colors) { }
 		public void SetTextSize (Android.Util.ComplexUnitType unit, float size) => TextSize = size;
-		public void SetTypeface (Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) => Typeface = tf;
-		public void SetTextAppearance (Context context, int resId) { }
-		public void SetSingleLine (bool singleLine) { }
-		public void SetLines (int lines) { }
-		public void SetMaxLines (int lines) { }
-		public void SetCompoundDrawablesWithIntrinsicBounds (int left, int top, int right, int bottom) { }
-		public void AddTextChangedListener (Android.Text.ITextWatcher watcher) => AfterTextChanged += (s, e) => watcher.AfterTextChanged (e.Editable);
 
-		public class EditorActionEventArgs : EventArgs { public bool Handled { get; set; } public Android.Views.InputMethods.ImeAction ActionId { get; set; } }
 		public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 	}
 
@@ -101,18 +81,13 @@ namespace Android.Widget
 	{
 		public EditText (Context context) : base (context) { }
 		public EditText (Context context, IAttributeSet attrs) : base (context) { }
-		public void SetSelection (int index) { }
 		public void SetHintTextColor (Android.Graphics.Color color) { }
-		public void SelectAll () { }
 	}
 
 	public class AutoCompleteTextView : EditText
 	{
-		public AutoCompleteTextView (Context context) : base (context) { }
 		public AutoCompleteTextView (Context context, IAttributeSet attrs) : base (context) { }
 		public IListAdapter Adapter { get; set; }
-		public int Threshold { get; set; }
-		public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
 	}
 
 	public class Button : TextView
@@ -125,7 +100,6 @@ namespace Android.Widget
 	{
 		bool marcado;
 		public CompoundButton (Context context) : base (context) { }
-		public CompoundButton (Context context, IAttributeSet attrs) : base (context) { }
 		public bool Checked
 		{
 			get => marcado;
@@ -140,25 +114,11 @@ namespace Android.Widget
 
 	public class CheckBox : CompoundButton
 	{
-		public CheckBox (Context context) : base (context) { }
 		public CheckBox (Context context, IAttributeSet attrs) : base (context) { }
-	}
-
-	public class Switch : CompoundButton
-	{
-		public Switch (Context context) : base (context) { }
-		public Switch (Context context, IAttributeSet attrs) : base (context) { }
-	}
-
-	public class ToggleButton : CompoundButton
-	{
-		public ToggleButton (Context context) : base (context) { }
-		public ToggleButton (Context context, IAttributeSet attrs) : base (context) { }
 	}
 
 	public class RadioButton : CompoundButton
 	{
-		public RadioButton (Context context) : base (context) { }
 		public RadioButton (Context context, IAttributeSet attrs) : base (context) { }
 		internal override void AlCambiar () { if (Checked && Parent is RadioGroup g) g.Marcar (this); }
 	}
@@ -170,42 +130,24 @@ namespace Android.Widget
 		public int Recurso { get; private set; }
 		public Android.Graphics.Bitmap Imagen { get; private set; }
 		public void SetImageResource (int resId) => Recurso = resId;
-		public void SetImageBitmap (Android.Graphics.Bitmap bm) => Imagen = bm;
 		public void SetImageDrawable (Android.Graphics.Drawables.Drawable drawable) { }
-		public void SetImageURI (Android.Net.Uri uri) { }
-		public void SetScaleType (ScaleType scaleType) { }
-		public void SetAdjustViewBounds (bool adjust) { }
-		public enum ScaleType { FitXy, CenterCrop, CenterInside, FitCenter, Center }
 	}
 
 	public class ImageButton : ImageView
 	{
-		public ImageButton (Context context) : base (context) { }
 		public ImageButton (Context context, IAttributeSet attrs) : base (context) { }
-	}
-
-	public class ProgressBar : View
-	{
-		public ProgressBar (Context context) : base (context) { }
-		public ProgressBar (Context context, IAttributeSet attrs) : base (context) { }
-		public int Progress { get; set; }
-		public int Max { get; set; } = 100;
-		public bool Indeterminate { get; set; }
 	}
 
 	public class Chronometer : TextView
 	{
 		// it counts from Base (the boot clock when it is made), and shows the time counted when started, stopped or rebased
 		long inicio = Android.OS.SystemClock.ElapsedRealtime ();
-		public Chronometer (Context context) : base (context) { Mostrar (); }
 		public Chronometer (Context context, IAttributeSet attrs) : base (context) { Mostrar (); }
 		public long Base { get => inicio; set { inicio = value; Mostrar (); } }
-		public string Format { get; set; }
 		public bool Corriendo { get; private set; }
 		public void Start () { Corriendo = true; Mostrar (); }
 		public void Stop () { Corriendo = false; Mostrar (); }
 		void Mostrar () { long s = Math.Max (0, Android.OS.SystemClock.ElapsedRealtime () - inicio) / 1000; Text = $"{s / 60:00}:{s % 60:00}"; }
-		public event EventHandler ChronometerTick;
 	}
 
 	public class LinearLayout : ViewGroup
@@ -219,7 +161,6 @@ namespace Android.Widget
 			public LayoutParams (int width, int height) : base (width, height) { }
 			public LayoutParams (int width, int height, float weight) : base (width, height) { Weight = weight; }
 			public float Weight { get; set; }
-			public GravityFlags Gravity { get; set; }
 		}
 	}
 
@@ -229,61 +170,23 @@ namespace Android.Widget
 	{
 		public RelativeLayout (Context context) : base (context) { }
 		public RelativeLayout (Context context, IAttributeSet attrs) : base (context) { }
-		public new class LayoutParams : MarginLayoutParams
-		{
-			public LayoutParams (int width, int height) : base (width, height) { }
-			public void AddRule (LayoutRules verb) { }
-			public void AddRule (LayoutRules verb, int anchor) { }
-		}
 	}
-
-	public enum LayoutRules { AlignParentLeft = 9, AlignParentRight = 11, Below = 3, CenterInParent = 13, RightOf = 1, LeftOf = 0 }
 
 	public class FrameLayout : ViewGroup
 	{
 		public FrameLayout (Context context) : base (context) { }
-		public FrameLayout (Context context, IAttributeSet attrs) : base (context) { }
 	}
 
 	public class ScrollView : FrameLayout
 	{
-		public ScrollView (Context context) : base (context) { }
 		public ScrollView (Context context, IAttributeSet attrs) : base (context) { }
 		public bool FullScroll (Android.Views.FocusSearchDirection direction) => true;
-		public void ScrollTo (int x, int y) { }
-		public void SmoothScrollTo (int x, int y) { }
-	}
-
-	public class HorizontalScrollView : FrameLayout
-	{
-		public HorizontalScrollView (Context context) : base (context) { }
-		public HorizontalScrollView (Context context, IAttributeSet attrs) : base (context) { }
-	}
-
-	public class TableLayout : LinearLayout
-	{
-		public TableLayout (Context context) : base (context) { }
-		public TableLayout (Context context, IAttributeSet attrs) : base (context) { }
-	}
-
-	public class TableRow : LinearLayout
-	{
-		public TableRow (Context context) : base (context) { }
-		public TableRow (Context context, IAttributeSet attrs) : base (context) { }
 	}
 
 	public class RadioGroup : LinearLayout
 	{
 		int marcado = -1;
-		public RadioGroup (Context context) : base (context) { }
 		public RadioGroup (Context context, IAttributeSet attrs) : base (context) { }
-		public int CheckedRadioButtonId => marcado;
-		public void Check (int id) { if (FindViewById (id) is RadioButton r) r.Checked = true; }
-		public void ClearCheck ()
-		{
-			foreach (var r in Botones ()) r.Checked = false;
-			if (marcado != -1) { marcado = -1; CheckedChange?.Invoke (this, new CheckedChangeEventArgs (-1)); }
-		}
 		IEnumerable<RadioButton> Botones () => Hijos.OfType<RadioButton> ();
 		internal void Marcar (RadioButton elegido)
 		{
@@ -299,30 +202,12 @@ namespace Android.Widget
 
 	public class TimePicker : FrameLayout
 	{
-		public TimePicker (Context context) : base (context) { }
 		public TimePicker (Context context, IAttributeSet attrs) : base (context) { }
 		public Java.Lang.Integer CurrentHour { get; set; } = new Java.Lang.Integer (DateTime.Now.Hour);
 		public Java.Lang.Integer CurrentMinute { get; set; } = new Java.Lang.Integer (DateTime.Now.Minute);
-		public int Hour { get => CurrentHour.IntValue (); set => CurrentHour = new Java.Lang.Integer (value); }
-		public int Minute { get => CurrentMinute.IntValue (); set => CurrentMinute = new Java.Lang.Integer (value); }
-		public void SetIs24HourView (Java.Lang.Boolean is24HourView) { }
 	}
 
-	public class DatePicker : FrameLayout
-	{
-		public DatePicker (Context context) : base (context) { }
-		public DatePicker (Context context, IAttributeSet attrs) : base (context) { }
-		public DateTime DateTime { get; set; } = DateTime.Today;
-		public int Year => DateTime.Year;
-		public int Month => DateTime.Month - 1;
-		public int DayOfMonth => DateTime.Day;
-		public void UpdateDate (int year, int month, int dayOfMonth) => DateTime = new DateTime (year, month + 1, dayOfMonth);
-	}
-
-	public class ShareActionProvider : Java.Lang.Object
-	{
-		public void SetShareIntent (Intent shareIntent) { }
-	}
+	public class ShareActionProvider : Java.Lang.Object { }
 
 	public interface IAdapter
 	{
@@ -347,8 +232,6 @@ namespace Android.Widget
 		public abstract long GetItemId (int position);
 		public abstract View GetView (int position, View convertView, ViewGroup parent);
 		public virtual View GetDropDownView (int position, View convertView, ViewGroup parent) => GetView (position, convertView, parent);
-		public virtual bool HasStableIds => false;
-		public virtual bool IsEmpty => Count == 0;
 		public virtual void NotifyDataSetChanged () => Cambio?.Invoke (this, EventArgs.Empty);
 		public virtual void NotifyDataSetInvalidated () => NotifyDataSetChanged ();
 	}
@@ -366,7 +249,6 @@ namespace Android.Widget
 		int recursoLista;
 		internal readonly List<object> datos;
 
-		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, 0, new List<object> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, System.Collections.IList objects) : this (context, textViewResourceId, 0, objects?.Cast<object> ()) { }
 		public static ArrayAdapter CreateFromResource (Context context, int textArrayResId, int textViewResId) => new ArrayAdapter (context, textViewResId, context.Resources.GetStringArray (textArrayResId));
 		internal ArrayAdapter (Context context, int resource, int textViewResourceId, IEnumerable<object> objects)
@@ -374,11 +256,9 @@ namespace Android.Widget
 			contexto = context; recurso = recursoLista = resource; campo = textViewResourceId; datos = new List<object> (objects ?? new object [0]);
 		}
 
-		public Context Context => contexto;
 		public override int Count => datos.Count;
 		public override Java.Lang.Object GetItem (int position) => datos [position] as Java.Lang.Object ?? new Java.Lang.JavaHolder (datos [position]);
 		public override long GetItemId (int position) => position;
-		public void Clear () { datos.Clear (); NotifyDataSetChanged (); }
 		public void SetDropDownViewResource (int resource) => recursoLista = resource;
 		public virtual Filter Filter => null;
 
@@ -395,18 +275,7 @@ namespace Android.Widget
 
 	public class ArrayAdapter<T> : ArrayAdapter
 	{
-		public ArrayAdapter (Context context, int textViewResourceId) : base (context, textViewResourceId, 0, null) { }
-		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects) : base (context, textViewResourceId, 0, objects?.Cast<object> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, T[] objects) : base (context, textViewResourceId, 0, objects?.Cast<object> ()) { }
-		public ArrayAdapter (Context context, int resource, int textViewResourceId, IList<T> objects) : base (context, resource, textViewResourceId, objects?.Cast<object> ()) { }
-		public ArrayAdapter (Context context, int resource, int textViewResourceId, T[] objects) : base (context, resource, textViewResourceId, objects?.Cast<object> ()) { }
-
-		public new virtual T GetItem (int position) => (T)datos [position];
-		public int GetPosition (T item) => datos.IndexOf (item);
-		public void Add (T item) { datos.Add (item); NotifyDataSetChanged (); }
-		public void AddAll (ICollection<T> items) { datos.AddRange (items.Cast<object> ()); NotifyDataSetChanged (); }
-		public void Insert (T item, int index) { datos.Insert (index, item); NotifyDataSetChanged (); }
-		public void Remove (T item) { datos.Remove (item); NotifyDataSetChanged (); }
 	}
 
 	public interface IFilterable { Filter Filter { get; } }
@@ -432,7 +301,6 @@ namespace Android.Widget
 	public abstract class AdapterView : ViewGroup
 	{
 		protected AdapterView (Context context) : base (context) { }
-		public const int InvalidPosition = -1;
 
 		public class ItemClickEventArgs : EventArgs
 		{
@@ -443,18 +311,10 @@ namespace Android.Widget
 			public long Id { get; }
 		}
 
-		public class ItemLongClickEventArgs : ItemClickEventArgs
-		{
-			public ItemLongClickEventArgs (bool handled, AdapterView parent, View view, int position, long id) : base (parent, view, position, id) { Handled = handled; }
-			public bool Handled { get; set; }
-		}
-
 		public class ItemSelectedEventArgs : ItemClickEventArgs
 		{
 			public ItemSelectedEventArgs (AdapterView parent, View view, int position, long id) : base (parent, view, position, id) { }
 		}
-
-		public class NothingSelectedEventArgs : EventArgs { }
 	}
 
 	public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
@@ -486,30 +346,17 @@ namespace Android.Widget
 	public abstract class AbsListView : AdapterView<IListAdapter>
 	{
 		protected AbsListView (Context context) : base (context) { }
-		public bool TextFilterEnabled { get; set; }
-		public ChoiceMode ChoiceMode { get; set; }
-		public bool FastScrollEnabled { get; set; }
-		public int CheckedItemPosition { get; private set; } = -1;
-		public void SetItemChecked (int position, bool value) => CheckedItemPosition = value ? position : -1;
-		public void SetSelection (int position) { }
-		public void SmoothScrollToPosition (int position) { }
 		public event EventHandler<ItemClickEventArgs> ItemClick;
-		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
 		public bool PerformItemClick (View view, int position, long id)
 		{
 			ItemClick?.Invoke (this, new ItemClickEventArgs (this, view, position, id));
 			return ItemClick != null;
 		}
-		public void PerformItemLongClick (View view, int position, long id) => ItemLongClick?.Invoke (this, new ItemLongClickEventArgs (true, this, view, position, id));
 	}
-
-	public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
 
 	public class ListView : AbsListView
 	{
-		public ListView (Context context) : base (context) { }
 		public ListView (Context context, IAttributeSet attrs) : base (context) { }
-		public int DividerHeight { get; set; }
 		public event EventHandler<ChildViewRemovedEventArgs> ChildViewRemoved;
 		public class ChildViewRemovedEventArgs : EventArgs { public View Child { get; set; } public View Parent { get; set; } }
 
@@ -529,28 +376,17 @@ namespace Android.Widget
 			for (int i = 0; i < Count; i++) AddView (Adapter.GetView (i, null, this));
 		}
 		public override View FindViewById (int id) => Id == id ? this : null;
-		public void AddHeaderView (View v) { }
-	}
-
-	public class GridView : AbsListView
-	{
-		public GridView (Context context) : base (context) { }
-		public GridView (Context context, IAttributeSet attrs) : base (context) { }
-		public int NumColumns { get; set; }
 	}
 
 	public class Spinner : AdapterView<ISpinnerAdapter>
 	{
 		int posicion = -1;
-		public Spinner (Context context) : base (context) { }
 		public Spinner (Context context, IAttributeSet attrs) : base (context) { }
 		public int SelectedItemPosition => posicion;
 		public long SelectedItemId => posicion < 0 ? long.MinValue : GetItemIdAtPosition (posicion);
 		public Java.Lang.Object SelectedItem => posicion < 0 ? null : GetItemAtPosition (posicion);
 		public View SelectedView => posicion < 0 ? null : Adapter.GetView (posicion, null, this);
-		public string Prompt { get; set; }
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 		// a new adapter starts over: its first item is selected and announced, as setAdapter does
 		public override ISpinnerAdapter Adapter { get => base.Adapter; set { posicion = -1; base.Adapter = value; } }
 
@@ -576,25 +412,6 @@ namespace Android.Widget
 			for (int i = 0; i < Count; i++) yield return Adapter.GetDropDownView (i, null, this);
 		}
 	}
-
-	public class SearchView : LinearLayout
-	{
-		public SearchView (Context context) : base (context) { }
-		public SearchView (Context context, IAttributeSet attrs) : base (context) { }
-		public string Query { get; private set; } = "";
-		public string QueryHint { get; set; }
-		public void SetQuery (string query, bool submit)
-		{
-			Query = query ?? "";
-			QueryTextChange?.Invoke (this, new QueryTextChangeEventArgs (true, Query));
-			if (submit) QueryTextSubmit?.Invoke (this, new QueryTextSubmitEventArgs (true, Query));
-		}
-		public void SetIconifiedByDefault (bool iconified) { }
-		public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
-		public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
-		public class QueryTextChangeEventArgs : EventArgs { public QueryTextChangeEventArgs (bool handled, string newText) { Handled = handled; NewText = newText; } public bool Handled { get; set; } public string NewText { get; } }
-		public class QueryTextSubmitEventArgs : EventArgs { public QueryTextSubmitEventArgs (bool handled, string query) { Handled = handled; Query = query; } public bool Handled { get; set; } public string Query { get; } }
-	}
 }
 
 namespace Android
@@ -604,7 +421,7 @@ namespace Android
 	{
 		public static class Id
 		{
-			public const int Home = 16908332, Text1 = 16908308, Text2 = 16908309, Icon = 16908294, Title = 16908310, Content = 16908290;
+			public const int Home = 16908332, Text1 = 16908308, Text2 = 16908309, Icon = 16908294, Title = 16908310;
 			internal static int Valor (string nombre) => nombre switch { "text1" => Text1, "text2" => Text2, "icon" => Icon, "title" => Title, "home" => Home, _ => 0 };
 		}
 		public static class Layout
@@ -613,11 +430,7 @@ namespace Android
 		}
 		public static class Drawable
 		{
-			public const int SymActionEmail = 17301570, IcDialogAlert = 17301543, IcMenuCamera = 17301559;
-		}
-		public static class Color
-		{
-			public const int White = 17170443, Black = 17170444, Transparent = 17170445;
+			public const int SymActionEmail = 17301570;
 		}
 	}
 
@@ -627,11 +440,8 @@ namespace Android
 		{
 			public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";
 			public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-			public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
 			public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-			public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
 			public const string Camera = "android.permission.CAMERA";
-			public const string CallPhone = "android.permission.CALL_PHONE";
 		}
 	}
 }
