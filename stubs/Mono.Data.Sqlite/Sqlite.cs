@@ -83,7 +83,7 @@ namespace Mono.Data.Sqlite
 		}
 
 		// Mono gives a column declared bit or boolean as a bool, where Microsoft.Data.Sqlite gives its Int64
-		bool Logico (int ordinal) => Regex.IsMatch (lector.GetDataTypeName (ordinal), "^(bit|bool|boolean)$", RegexOptions.IgnoreCase);
+		bool Logico (int ordinal) => lector.GetDataTypeName (ordinal).ToLowerInvariant () is "bit" or "bool" or "boolean";
 
 		public override object this [int ordinal] => GetValue (ordinal);
 		public override object this [string name] => GetValue (GetOrdinal (name));
