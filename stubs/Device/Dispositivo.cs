@@ -1,5 +1,5 @@
 // Stand-in for the phone the app runs on: it boots the app's launcher activity, takes a person's input (typing,
-// taps, lists, menus, dialogs, back, GPS fixes, network on/off, the scanner, push messages) and shows each screen as
+// taps, lists, menus, action-bar tabs, dialogs, back, GPS fixes, network on/off, the scanner, push messages) and shows each screen as
 // text. Its data folder is the phone's: $HOME, whose Documents folder is SpecialFolder.Personal.
 using System;
 using System.Collections.Generic;
@@ -170,6 +170,12 @@ namespace ObvaRiaDispositivo
 		});
 		static bool Tocar (View v, MotionEvent e) => v is ViewGroup g && g.Hijos.Reverse ().Any (h => Tocar (h, e)) || v.Tocar (e);
 
+		// a tap on the action bar's tab with that text
+		public void Pestana (string texto) => Hacer (() => {
+			var b = Actual.ActionBar;
+			b.SelectTab (b.Tabs.FirstOrDefault (t => t.Text == texto) ?? throw new ArgumentException ("No hay pestaña " + texto));
+		});
+
 		public void Gps (double lat, double lng) { Android.Locations.LocationManager.Fijar (lat, lng); Esperar (); }
 
 		public void Red (bool activa) => Android.Net.ConnectivityManager.RedActiva = activa;
@@ -201,6 +207,8 @@ namespace ObvaRiaDispositivo
 			HiloUI.Ejecutar (() => {
 				var a = Actual;
 				sb.AppendLine ("== " + (a == null ? "(ninguna actividad)" : a.GetType ().Name + ": " + a.Title));
+				if (a?.ActionBar.NavigationMode == ActionBarNavigationMode.Tabs)
+					foreach (var t in a.ActionBar.Tabs) sb.AppendLine ("  [pestaña] " + t.Text + (t == a.ActionBar.SelectedTab ? " (elegida)" : ""));
 				if (a?.ContentView != null) Escribir (sb, a.ContentView, 1);
 				foreach (var d in Dialogos ()) {
 					sb.AppendLine ("[dialogo] " + d.Titulo + (d is AlertDialog ad && ad.Mensaje != null ? ": " + ad.Mensaje : ""));
@@ -238,6 +246,7 @@ namespace ObvaRiaDispositivo
 			if (v is AbsListView l)
 				for (int i = 0; i < l.Count; i++) sb.AppendLine (new string (' ', nivel * 2 + 2) + $"{i}: " + Texto (l.Adapter.GetView (i, null, l)));
 			else if (v is Android.Views.FragmentView f && f.Fragmento is Android.Gms.Maps.MapFragment m) {
+				sb.AppendLine (new string (' ', nivel * 2 + 2) + $"[camara] {m.Map.Centro?.Latitude},{m.Map.Centro?.Longitude} zoom {m.Map.Zoom}");
 				foreach (var mk in m.Map.Marcadores) sb.AppendLine (new string (' ', nivel * 2 + 2) + $"[marcador] {mk.Title} {mk.Position?.Latitude},{mk.Position?.Longitude}");
 				foreach (var p in m.Map.Lineas) sb.AppendLine (new string (' ', nivel * 2 + 2) + $"[linea] {p.Puntos.Count} puntos");
 			} else if (v is ViewGroup g)

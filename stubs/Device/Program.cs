@@ -9,7 +9,7 @@ namespace ObvaRiaDispositivo
 {
 	static class Program
 	{
-		const string Ayuda = "comandos: type ID TEXTO | click ID | touch ID [X,Y ...] | check ID | pick ID N|TEXTO | item ID N|TEXTO | menu ID|home | dialog BOTON | back"
+		const string Ayuda = "comandos: type ID TEXTO | click ID | touch ID [X,Y ...] | check ID | pick ID N|TEXTO | item ID N|TEXTO | menu ID|home | tab TEXTO | dialog BOTON | back"
 			+ " | gps LAT LNG | net on|off | scan TEXTO | push TEXTO | start CLASE [clave=valor ...] | show | quit";
 
 		static int Main (string[] args)
@@ -41,6 +41,7 @@ namespace ObvaRiaDispositivo
 					case "item": d.Item (p [1], p [2]); break;
 					case "menu": d.Menu (p [1]); break;
 					case "dialog": if (!d.Dialogo (resto)) Console.WriteLine ("(no hay ese boton)"); break;
+					case "tab": d.Pestana (resto); break;
 					case "back": d.Atras (); break;
 					case "gps": d.Gps (double.Parse (p [1], System.Globalization.CultureInfo.InvariantCulture), double.Parse (p [2], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "net": d.Red (p [1] == "on"); break;

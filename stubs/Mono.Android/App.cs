@@ -234,21 +234,41 @@ namespace Android.App
 		public ActionBarNavigationMode NavigationMode { get; set; }
 		public void SetDisplayHomeAsUpEnabled (bool showHomeAsUp) { }
 		public void SetDisplayUseLogoEnabled (bool useLogo) { }
+		public Tab SelectedTab { get; private set; }
 		public Tab NewTab () => new Tab ();
-		public void AddTab (Tab tab) => Tabs.Add (tab);
+		// in tab mode the first tab added is selected at once
+		public void AddTab (Tab tab) { Tabs.Add (tab); if (SelectedTab == null && NavigationMode == ActionBarNavigationMode.Tabs) SelectTab (tab); }
 
-		public interface ITabListener { }
+		// a tap on a tab: the selected one is reselected; another unselects the old one, then is selected
+		public void SelectTab (Tab tab)
+		{
+			if (tab == SelectedTab) { tab.Reseleccionada (); return; }
+			var anterior = SelectedTab;
+			SelectedTab = tab;
+			anterior?.oyente?.OnTabUnselected (anterior, new FragmentTransaction ());
+			tab.Seleccionada ();
+		}
+
+		public interface ITabListener
+		{
+			void OnTabReselected (Tab tab, FragmentTransaction ft);
+			void OnTabSelected (Tab tab, FragmentTransaction ft);
+			void OnTabUnselected (Tab tab, FragmentTransaction ft);
+		}
 
 		public class TabEventArgs : EventArgs { }
 
 		public class Tab : Java.Lang.Object
 		{
+			internal ITabListener oyente;
 			public string Text { get; private set; }
 			public Tab SetText (string text) { Text = text; return this; }
 			public Tab SetIcon (int resId) => this;
-			public Tab SetTabListener (ITabListener listener) => this;
+			public Tab SetTabListener (ITabListener listener) { oyente = listener; return this; }
 			public event EventHandler<TabEventArgs> TabSelected;
 			public event EventHandler<TabEventArgs> TabReselected;
+			internal void Seleccionada () { TabSelected?.Invoke (this, new TabEventArgs ()); oyente?.OnTabSelected (this, new FragmentTransaction ()); }
+			internal void Reseleccionada () { TabReselected?.Invoke (this, new TabEventArgs ()); oyente?.OnTabReselected (this, new FragmentTransaction ()); }
 		}
 	}
 

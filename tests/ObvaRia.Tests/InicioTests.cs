@@ -21,22 +21,20 @@ namespace ObvaRia.Tests
 		}
 
 		[Fact]
-		public void UnaClaveMalaMuestraElMensajeDelServidor ()
+		public void UnaClaveMalaMuestraElMensajeDelServidorSinRedEntraLaUltimaAceptadaYUnSegundoInicioVaAlMenu ()
 		{
 			Telefono.Encender ();
 			Telefono.EsperarQue (() => Telefono.Actual is Login);
 			Telefono.Escribir ("login", "tec1");
-			Telefono.Escribir ("login2", "otra");
+			Telefono.Escribir ("login2", "malaclave");
 			Telefono.Pulsar ("btnLogin1");
-
 			Assert.IsType<Login> (Telefono.Actual);
 			Assert.Contains (Dispositivo.Dialogos ().OfType<AlertDialog> (), d => d.Mensaje == "Contraseña incorrecta.");
-		}
-
-		[Fact]
-		public void SinRedEntraQuienYaIngresoYUnSegundoInicioVaAlMenu ()
-		{
-			Ingresar ();
+			Telefono.Dialogo ("Aceptar");
+			Telefono.Escribir ("login2", "clave1");
+			Telefono.Pulsar ("btnLogin1");
+			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is MainMenu));
+			Telefono.Esperar ();
 			Telefono.Apagar ();
 			Telefono.Encender ();
 			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is MainMenu));
@@ -53,9 +51,14 @@ namespace ObvaRia.Tests
 
 			Telefono.Red (false);
 			Telefono.Escribir ("login", "tec1");
+			Telefono.Escribir ("login2", "malaclave");
+			Telefono.Pulsar ("btnLogin1");
+			Assert.Contains (Dispositivo.Dialogos ().OfType<AlertDialog> (), d => d.Mensaje == "Hubo un error al iniciar Session");
+			Telefono.Dialogo ("Aceptar");
 			Telefono.Escribir ("login2", "clave1");
 			Telefono.Pulsar ("btnLogin1");
 			Assert.True (Telefono.EsperarQue (() => Telefono.Actual is MainMenu));
+			Assert.Single (Consulta ("SELECT * FROM TBT_LOGIN WHERE Mov_codigo = 'tec1'").Rows);
 			Telefono.Red (true);
 			Telefono.Pulsar ("btnMsje");
 			Telefono.Atras ();
@@ -94,6 +97,8 @@ namespace ObvaRia.Tests
 			Assert.Contains ("Llame a central", Dispositivo.Dichos ());
 			Telefono.Pulsar ("btnMsje");
 			Assert.DoesNotContain (Dispositivo.Notificaciones (), n => n.Titulo == "Mensaje");
+			Telefono.Pestana ("Menú Principal");
+			Assert.IsType<MainMenu> (Telefono.Actual);
 		}
 
 		[Fact]

@@ -495,7 +495,7 @@ namespace ObvaRia
                                         "@Login_IDUsuario",
                                         "@Login_cliente"};
 
-            existeMovil(this.txUsername.Text.ToString());
+            seActualiza = existeMovil(this.txUsername.Text.ToString());
             if (seActualiza==false) 
             {
                     seCreo= retail.InsertaTBTLogin(sqlConn, datosLogin, atributos);
