@@ -22,8 +22,6 @@ namespace ObvaRia.Tests
 			Assert.True (Telefono.EsperarQue (() => Telefono.Filas ("lstLugares") [0].Contains ("G-1002")));
 		}
 
-		bool Subido (string prefijo) => Servidor.Almacen.Archivos ().Any (a => a.StartsWith (prefijo));
-
 		[Fact]
 		public void OrdenarGuiasLasOrdenaPorDistanciaYGuardaLaSecuencia ()
 		{

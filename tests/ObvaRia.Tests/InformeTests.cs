@@ -11,12 +11,6 @@ namespace ObvaRia.Tests
 	// lubricants, photo, signature and parameterised jobs.
 	public class InformeTests : ConTelefono
 	{
-		void IngresarConOrdenes ()
-		{
-			Ingresar ();
-			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM TBT_SK_VISITA_TERRENO").Rows.Count == 2));
-		}
-
 		// from the menu: order 1001, the IVT activity "Inspección del equipo"
 		void AbrirInforme ()
 		{

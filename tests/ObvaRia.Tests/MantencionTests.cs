@@ -22,8 +22,6 @@ namespace ObvaRia.Tests
 			Telefono.Escribir ("txtHorometro", "990");
 		}
 
-		bool Subido (string prefijo) => Servidor.Almacen.Archivos ().Any (a => a.StartsWith (prefijo));
-
 		[Fact]
 		public void LaOrdenLlenaElInformeYEsteLlegaConFotoYFirma ()
 		{

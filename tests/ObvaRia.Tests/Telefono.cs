@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ObvaRiaDispositivo;
 using ObvaRiaServidor;
+using Xunit;
 
 namespace ObvaRia.Tests
 {
@@ -34,10 +35,20 @@ namespace ObvaRia.Tests
 			Telefono.Esperar ();
 		}
 
+		// tec1 logged in, with the orders, activities and safety questions the server queued for it filed
+		protected void IngresarConOrdenes ()
+		{
+			Ingresar ();
+			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM TBT_SK_VISITA_TERRENO").Rows.Count == 2));
+		}
+
 		protected static DataTable Consulta (string sql) => ConDatos.Consulta (sql) ?? new DataTable ();
 
 		protected string[] Enviados (string codigo) =>
 			Servidor.Almacen.Recibidos (Imei).Where (m => m.Codigo == codigo).Select (m => m.Contenido).ToArray ();
+
+		// a file the server stand-in received, by the start of its name
+		protected bool Subido (string prefijo) => Servidor.Almacen.Archivos ().Any (a => a.StartsWith (prefijo));
 
 		public virtual void Dispose ()
 		{

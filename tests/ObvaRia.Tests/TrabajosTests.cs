@@ -10,13 +10,6 @@ namespace ObvaRia.Tests
 	// Work orders (lista_Trabajos), check-in, travel and pauses, the safety surveys, driven from the app's start.
 	public class TrabajosTests : ConTelefono
 	{
-		// tec1 logged in, with the orders, activities and safety questions the server queued for it filed
-		void IngresarConOrdenes ()
-		{
-			Ingresar ();
-			Assert.True (Telefono.EsperarQue (() => Consulta ("SELECT * FROM TBT_SK_VISITA_TERRENO").Rows.Count == 2));
-		}
-
 		[Fact]
 		public void CerrarViajeMuestraLasOrdenesYUnaActividadIVTAbreElInforme ()
 		{
