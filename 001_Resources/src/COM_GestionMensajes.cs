@@ -92,7 +92,7 @@ namespace BusinessLayer
             this.actividad = actividad;
             var conectivityManager = (ConnectivityManager)actividad.GetSystemService(Context.ConnectivityService);
             var activeConnection = conectivityManager.ActiveNetworkInfo;
-            NetworkInfo.State isConnect = conectivityManager.GetNetworkInfo(ConnectivityType.Mobile).GetState();
+            NetworkInfo.State isConnect = conectivityManager.GetNetworkInfo(ConnectivityType.Mobile)?.GetState();
             if ((activeConnection != null) && activeConnection.IsConnected 
                 || (isConnect == NetworkInfo.State.Connected))
             {
@@ -117,7 +117,7 @@ namespace BusinessLayer
         {
             var conectivityManager = (ConnectivityManager)actividad.GetSystemService(Context.ConnectivityService);
             var activeConnection = conectivityManager.ActiveNetworkInfo;
-            NetworkInfo.State isConnect = conectivityManager.GetNetworkInfo(ConnectivityType.Mobile).GetState();
+            NetworkInfo.State isConnect = conectivityManager.GetNetworkInfo(ConnectivityType.Mobile)?.GetState();
             if ((activeConnection != null) && activeConnection.IsConnected 
                 || (isConnect == NetworkInfo.State.Connected))
             {

@@ -15,7 +15,11 @@ namespace Android.Net
 
 	public class NetworkInfo : Java.Lang.Object
 	{
-		public enum State { Connected, Connecting, Disconnected, Disconnecting, Suspended, Unknown }
+		// a class, as Mono.Android binds Java's enum
+		public sealed class State : Java.Lang.Object
+		{
+			public static readonly State Connected = new State (), Disconnected = new State ();
+		}
 
 		public bool IsConnected => ConnectivityManager.RedActiva;
 
