@@ -203,7 +203,7 @@ namespace CrossCutting
                 Android.Util.Log.Error("COM_AccessUtilities.UpdateTableOUT", ex.Message);
                 LogInterno objLogError = new LogInterno();
                 objLogError.ingresarError(Errores.LeerMensajesMobileToDBs);
-                return true;
+                return false;
             }
             finally
             {
