@@ -252,6 +252,7 @@ namespace ConeccionesExternas
             string direccionA = "";
             string direccionB = "";
             string direccionBusquedaExert = "";
+            bool reintentado = false;
             for (int j = 0; j < listaPosicicones.Count; j++)
             {
                 Lugar temp = listaPosicicones[j];
@@ -270,11 +271,11 @@ namespace ConeccionesExternas
                     b1 = temp.Lat.ToString().Replace(",", ".");
                     b2 = temp.Lng.ToString().Replace(",", ".");
                 }
-                direccionA = (latInicio.Direccion).ToString();
-                direccionB = (temp.Direccion).ToString();
+                direccionA = Convert.ToString(latInicio.Direccion);
+                direccionB = Convert.ToString(temp.Direccion);
                 if (temp.Lat == 0 || temp.Lng == 0)
                 {
-                    if (latInicio.Lat == 0 || latInicio.Lng == 0)
+                    if (i != 0 && (latInicio.Lat == 0 || latInicio.Lng == 0))
                     {
                         direccionBusquedaExert = String.Format("?origin={0}&destination={1}&sensor=false&units=kml&mode=driving", direccionA, direccionB);
                     }
@@ -307,11 +308,17 @@ namespace ConeccionesExternas
                     retorno.Add(obtenerInstruciones(streamReader.ReadToEnd().Trim()));
                     latInicio = temp;
                     i++;
+                    reintentado = false;
                 }
                 catch (Exception e)
                 {
-                    j--;
                     Log.Error("Time out", e.Message);
+                    if (reintentado)
+                    {
+                        break;
+                    }
+                    reintentado = true;
+                    j--;
                 }
             }
             return retorno;
