@@ -8,6 +8,8 @@ namespace LogLibreria
 	public class LogInterno
 	{
 		private static string dataBaseName = "GPS_MOBILE";
+		[ThreadStatic]
+		private static bool registrandoError;
 
 		
 		public void ingresarError(Errores error)
@@ -215,8 +217,19 @@ namespace LogLibreria
 			}
 			catch
 			{
-				LogInterno log = new LogInterno ();
-				log.ingresarError (Errores.BD);
+				if (!registrandoError)
+				{
+					registrandoError = true;
+					try
+					{
+						LogInterno log = new LogInterno ();
+						log.ingresarError (Errores.BD);
+					}
+					finally
+					{
+						registrandoError = false;
+					}
+				}
 				return false;
 			}
 		}
