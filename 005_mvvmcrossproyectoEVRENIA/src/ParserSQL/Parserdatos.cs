@@ -122,7 +122,7 @@ namespace ParserSQL
 				var mFunction = new FunctionSqLite();
 				
 				if (tabla != "WTC_DESPACHOS") {
-					string datos = "INSERT INTO " + tabla + " (Codigo, Descripcion) VALUES (@Codigo,@Descrpicion)";
+					string datos = "INSERT INTO " + tabla + " (" + (tabla == "WTC_EMPRESA" ? "ID" : "Codigo") + ", Descripcion) VALUES (@Codigo,@Descrpicion)";
 					
 					mFunction.ExecuteCommandNonReturn(sql, datos, param, valores);					
 				} else {
@@ -145,7 +145,7 @@ namespace ParserSQL
 			{
 				var mFunction = new FunctionSqLite();				
 				
-				if ((tabla == "WTC_CODIGOS") || (tabla == "WTC_PARENTESCOS") || (tabla == "TBT_LOGIN")) {
+				if ((tabla == "WTC_CODIGOS") || (tabla == "WTC_PARENTESCO") || (tabla == "TBT_LOGIN")) {
 					
 					string sqlReplace = "INSERT INTO " + tabla + " (Codigo, Descripcion) VALUES (@Codigo,@Descrpicion)";
 					
