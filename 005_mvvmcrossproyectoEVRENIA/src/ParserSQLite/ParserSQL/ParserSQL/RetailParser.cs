@@ -1163,7 +1163,7 @@ namespace ParserSQL
 
 				Fun.ExecuteCommandNonReturn (sql, ruta, param, valores);
 
-				string ruta2 = "UPDATE WTC_DESPACHOS SET Ingresado = 0 WHERE nro_guia = @GUIA";
+				string ruta2 = "UPDATE WTC_DESPACHOS SET Ingresado = 0, MODIFICADO = 0 WHERE nro_guia = @GUIA";
 				string[] param2 = { "@GUIA" };
 				string[] valores2 = { Guia };
 
