@@ -56,7 +56,7 @@ namespace ParserSQL
 		{
 			try
 			{
-				var dbPath =  System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD + ".db3");
+				var dbPath =  System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD.Replace (".", "") + ".db3");
 
 				//verificar archivo db
 				var exists = System.IO.File.Exists (dbPath);
