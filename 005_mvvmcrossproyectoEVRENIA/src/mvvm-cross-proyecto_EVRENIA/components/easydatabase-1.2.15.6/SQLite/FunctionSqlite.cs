@@ -46,7 +46,7 @@ namespace ParserSQL
 		public bool ExistDataBase (string NombreBD)
 		{
 			try{
-				var dbPath = System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD + ".db3");
+				var dbPath = System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD.Replace(".","") + ".db3");
 
 				bool exists = System.IO.File.Exists (dbPath);
 				if (exists == true) {
@@ -70,7 +70,7 @@ namespace ParserSQL
 			{
 
 
-				var dbPath = System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD + ".db3");
+				var dbPath = System.IO.Path.Combine (System.Environment.GetFolderPath (Environment.SpecialFolder.Personal), NombreBD.Replace(".","") + ".db3");
 				var exists = System.IO.File.Exists (dbPath);
 				if (exists == true) {
 
