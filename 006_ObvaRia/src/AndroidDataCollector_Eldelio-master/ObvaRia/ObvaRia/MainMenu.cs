@@ -89,6 +89,7 @@ namespace ObvaRia
 		Retail retail;
 		RetailParser retailParser;
 		SqliteConnection sqlConn;
+		private readonly object dbLock = new object();
 		bool minSize = false;
 		int width;
 		int height;
@@ -466,7 +467,7 @@ namespace ObvaRia
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
-			if (mLocationClient.IsConnected)
+			if (mLocationClient != null && mLocationClient.IsConnected)
 			{
 				mLocationClient.Disconnect();
 			}
@@ -628,10 +629,13 @@ namespace ObvaRia
 				_progressDialog.SetMessage("Cerrando Viaje, por favor espere...");
 				_progressDialog.Show();
 
-				new Thread(new ThreadStart(() =>
+				Thread worker = new Thread(new ThreadStart(() =>
 				{
 					objMensaje = ClosingTrip();
-				})).Start();
+				}));
+				worker.Start();
+				worker.Join();
+				_progressDialog.Dismiss();
 			}
 			catch (System.Exception e)
 			{
@@ -927,6 +931,7 @@ namespace ObvaRia
 
 		private void hilo_DoWork(object sender, DoWorkEventArgs e)
 		{
+			if (_timerData != null) _timerData.Dispose();
 			_timerData = new System.Threading.Timer(o =>
 			{
 				cargoDatos();
@@ -939,7 +944,7 @@ namespace ObvaRia
 			{
                 _timer = new System.Threading.Timer(o =>
                 {
-                    EnviaPosicionamiento();
+                    lock (dbLock) { EnviaPosicionamiento(); }
                 }, null, 0, interval);
 			}
 		}
@@ -948,9 +953,10 @@ namespace ObvaRia
 		{
 			if (RESENDIMGS == true)
 			{
+                if (_timerImgs != null) _timerImgs.Dispose();
                 _timerImgs = new System.Threading.Timer(o =>
                 {
-                    ReenviaImagenes();
+                    lock (dbLock) { ReenviaImagenes(); }
                 }, null, 0, intervalImg);
 			}
 		}
@@ -959,6 +965,7 @@ namespace ObvaRia
 		{
 			if (CHECKLOFF == true)
 			{
+                if (_timerLogOff != null) _timerLogOff.Dispose();
                 _timerLogOff = new System.Threading.Timer(o =>
                 {
                     RevisaSesion();
