@@ -72,6 +72,8 @@ namespace ObvaRia
                     int indice = (int)buttonClicked.Tag;
                     var item = listaCobros[indice];
                     listaCobros.Remove(item);
+                    if (!ReferenceEquals(listaCobros, listaOriginal))
+                        listaOriginal.Remove(item);
                     NotifyDataSetChanged();
                 };
             }
@@ -216,6 +218,7 @@ namespace ObvaRia
         {
             if (results.Count == 0)
             {
+                listaAdapter.listaCobros = ListaOriginal;
                 listaAdapter.NotifyDataSetInvalidated();
             }
             else
