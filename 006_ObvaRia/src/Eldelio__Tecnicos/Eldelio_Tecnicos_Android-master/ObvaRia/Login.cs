@@ -100,12 +100,15 @@ namespace ObvaRia
                                 txUsername.Text = txMovil.Text = parametros.Usuario;
                                 txPass.Text = parametros.Pass;
  
-                                var success = iniciarSession2(parametros.Usuario, parametros.Pass);
-
-                                RunOnUiThread(() =>
+                                new Thread(new ThreadStart(delegate
                                 {
-                                    onSuccessfullLogin(success);
-                                });
+                                    var success = iniciarSession2(parametros.Usuario, parametros.Pass);
+
+                                    RunOnUiThread(() =>
+                                    {
+                                        onSuccessfullLogin(success);
+                                    });
+                                })).Start();
                             }
                         }
                         else
@@ -433,7 +436,7 @@ namespace ObvaRia
                 this.actividad = actividad;
                 var connectivityManager = (ConnectivityManager)actividad.GetSystemService(Context.ConnectivityService);
                 var activeConnection = connectivityManager.ActiveNetworkInfo;
-                var wifiOrMobileData = connectivityManager.GetNetworkInfo(ConnectivityType.Mobile).GetState();
+                var wifiOrMobileData = connectivityManager.GetNetworkInfo(ConnectivityType.Mobile)?.GetState();
 
                 if ((activeConnection != null) && activeConnection.IsConnected
                     || (wifiOrMobileData == NetworkInfo.State.Connected))
