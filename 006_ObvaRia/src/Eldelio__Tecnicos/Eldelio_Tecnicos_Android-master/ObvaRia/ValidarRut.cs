@@ -47,7 +47,7 @@ namespace ObvaRia
             for (int x = auxiliar.Length - 1; x >= 0; x--)
             {
                 total += cifras[posicionCifra] * Int32.Parse(auxiliar.Substring(x, 1));
-                posicionCifra--;
+                posicionCifra = posicionCifra == 0 ? cifras.Length - 3 : posicionCifra - 1;
             }
 
             valor = 11 - (total % 11);
