@@ -384,7 +384,9 @@ namespace ObvaRia
             btnRefresh = FindViewById<Button>(Resource.Id.btnRefresh);
 
             mDrawerListView.Adapter = billsListViewAdapter;
+            mDrawerListView.ItemClick -= SelectItem;
             mDrawerListView.ItemClick += SelectItem;
+            inputSearch.TextChanged -= InputSearchOnTextChanged;
             inputSearch.TextChanged += InputSearchOnTextChanged;
 
         }
@@ -574,6 +576,7 @@ namespace ObvaRia
         protected override void OnStop()
         {
             base.OnStop();
+            mLocationClient.Disconnect();
             if (_timer != null)
             {
                 _timer.Dispose();
@@ -582,6 +585,7 @@ namespace ObvaRia
 
         private void iniciarAnuncios()
         {
+            if (hablar != null) return;
             IntentFilter filtro = new IntentFilter(BroadcastHablar.ACTION_RESP);
             filtro.AddCategory(Intent.CategoryDefault);
             hablar = new BroadcastHablar();
@@ -627,7 +631,7 @@ namespace ObvaRia
                 try
                 {
                     
-                    String sql = "SELECT V.NUM_INFORME, C.DESCRIPCION AS CLIENTE, S.DESCRIPCION AS SOLUCION, V.TIPO_TRABAJO, R.REG_NOMBRE AS REGION, V.COMUNA, V.DIRECCION, V.PATENTE, V.NUM_MOVIL, V.MARCA, V.MODELO, V.HORA_FIN, V.INFORME_ESTADO "
+                    String sql = "SELECT V.NUM_INFORME, C.DESCRIPCION AS CLIENTE, S.DESCRIPCION AS SOLUCION, V.TIPO_TRABAJO, R.REG_NOMBRE AS REGION, V.COMUNA, V.DIRECCION, V.PATENTE, V.NUM_MOVIL, V.MARCA, V.MODELO, V.HORA_FIN, V.INFORME_ESTADO, strftime('%Y%m%d %H:%M', V.FECHA_FIN) AS ot_FechaSol, V.LATITUD AS ot_Latitud, V.LONGITUD AS ot_Longitud "
                         + "FROM WTC_VISITA_TECNICA V "
                         + "INNER JOIN WTC_CLIENTES C ON C.ID = V.NOMBRE_CLIENTE "
                         + "INNER JOIN TBT_REGIONES R ON R.ID = V.REGION "
@@ -711,6 +715,7 @@ namespace ObvaRia
             try
             {
                 UnregisterReceiver(hablar);
+                hablar = null;
             }
             catch (Exception ex1)
             {
