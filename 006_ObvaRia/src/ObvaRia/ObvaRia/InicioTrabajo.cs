@@ -328,6 +328,7 @@ namespace ObvaRia
                         else
                         {
                             showDialogResponse("No se han podido ingresar los datos. Inténtelo más tarde, de lo contrario comuniquese con asitencia técnica.", "Error");
+                            result = false;
                         }
                     }
                 }
