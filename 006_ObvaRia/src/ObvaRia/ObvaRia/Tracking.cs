@@ -442,6 +442,7 @@ namespace ObvaRia
             else // si esta en estado activa lo ponemos en estado inactivo
             {
 
+                dcTiempo = FindViewById<Chronometer>(Resource.Id.dcTiempo);
                 dcTiempo.Stop();
                 otroActivo = false;
                 btnOtro.Text = "Inicio Otra Actividad";
