@@ -172,11 +172,11 @@ namespace ObvaRia
             _timer = new Timer(
                 o =>
                 {
-                    llenarLista();
                     new Thread(new ThreadStart(delegate
                     {
                         RunOnUiThread(() =>
                         {
+                            llenarLista();
                             listaAdapter = new AdapterList(this, listaLugares);
                             lstLugares.Adapter = listaAdapter;
                         });
@@ -205,6 +205,7 @@ namespace ObvaRia
                         txtAnuncio.Text = anuncioAMostrar;
                         txtAnuncio.StartAnimation(animacion);
                         txtAnuncio.Animation.RepeatCount = 1;
+                        txtAnuncio.Animation.AnimationEnd -= Animation_AnimationEnd;
                         txtAnuncio.Animation.AnimationEnd += Animation_AnimationEnd;
                     });
                 })).Start();
@@ -225,6 +226,7 @@ namespace ObvaRia
                         txtAnuncio.Text = anuncioAMostrar;
                         txtAnuncio.StartAnimation(animacion);
                         txtAnuncio.Animation.RepeatCount = 1;
+                        txtAnuncio.Animation.AnimationEnd -= Animation_AnimationEnd;
                         txtAnuncio.Animation.AnimationEnd += Animation_AnimationEnd;
                     });
                 })).Start();
@@ -967,7 +969,9 @@ namespace ObvaRia
             markerOpt1.InvokeIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.marcador_lugar));
 
             map.AddMarker(markerOpt1);
-            listaLugares[posicion] = lugar;
+            int indiceLugar = listaLugares.IndexOf(lugar);
+            if (indiceLugar >= 0)
+                listaLugares[indiceLugar] = lugar;
         }
 
         private void MapCamera(LatLng latlng, int intZoom)
