@@ -59,7 +59,8 @@ namespace ObvaRia
 			holder.tg =  lblOT ;
 			holder.afi = lblCliente;
 			holder.fecEn = lblPatente;
-			holder.cli = lblTrabajo;					
+			holder.cli = lblTrabajo;
+			holder.maintitle = lblOT;
 				
 			view.SetTag(Resource.Layout.BillItemView, holder);	
 			
