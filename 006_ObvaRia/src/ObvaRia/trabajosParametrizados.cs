@@ -312,7 +312,7 @@ namespace ObvaRia
 
             string causa = txtCausa.Text.ToString();
             string medida = txtMedida.Text.ToString();
-            string trabajoParametrizado = (spnTrabajoParametrizado.SelectedItemPosition+1).ToString();
+            string trabajoParametrizado = list_trabajos.Rows[spnTrabajoParametrizado.SelectedItemPosition]["ID"].ToString();
             string afinumber = "";
             bool existeBD = fsqlite.ExistDataBase(dataBaseName);
             int resultado = 0;
@@ -426,6 +426,7 @@ namespace ObvaRia
             Vista = this.Intent.GetStringExtra("Vista");
             Evaluacion = this.Intent.GetStringExtra("Evaluacion");
             Cliente = this.Intent.GetStringExtra("Cliente");
+            Modelo = this.Intent.GetStringExtra("Modelo");
             Hhs = this.Intent.GetStringExtra("Hhs");
             UltimoMP = this.Intent.GetStringExtra("UltimoMP");
             MP = this.Intent.GetStringExtra("MP");
