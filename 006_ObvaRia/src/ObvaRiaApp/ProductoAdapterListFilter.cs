@@ -27,7 +27,7 @@ namespace ObvaRia
             var results = new FilterResults();
             if (constraint == null || constraint.Length() == 0)
             {
-                var todosModelos = this.listaAdapter.listaOriginal.Where(q => q.Codproducto.ToString().Contains(constraint.ToString())).ToList();
+                var todosModelos = this.listaAdapter.listaOriginal.ToList();
                 ListaOriginal = todosModelos.ToList();
 
                 var intArray = new Java.Lang.Object[todosModelos.Count];
@@ -51,7 +51,7 @@ namespace ObvaRia
                     }
                 }
 
-                var results_Model = auxLista.Where(q => q.Codproducto.ToString().Contains(constraint.ToString())).ToList();
+                var results_Model = auxLista.Where(q => q.Codproducto.ToString().Contains(constraint.ToString().ToUpper())).ToList();
                 ListaOriginal = results_Model.ToList();
 
                 var intArray = new Java.Lang.Object[results_Model.Count];
@@ -74,6 +74,7 @@ namespace ObvaRia
             // In case there is no results found, inform the Activity.
             if (results.Count == 0)
             {
+                listaAdapter.listaProductos = ListaOriginal;
                 listaAdapter.NotifyDataSetInvalidated();
             }
             else
