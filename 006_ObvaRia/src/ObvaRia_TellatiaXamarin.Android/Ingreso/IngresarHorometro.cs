@@ -397,6 +397,7 @@ namespace ObvaRia
                 }
                 catch (Exception e)
                 {
+                    answerIngreso = false;
                     showDialogResponse(e.ToString(), "Error");
                     new LogInterno().ingresarError(Errores.ErrorDatabase);
                 }
