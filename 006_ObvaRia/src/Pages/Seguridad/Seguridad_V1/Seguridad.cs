@@ -293,9 +293,9 @@ namespace ObvaRia
                         res = true;
                         for (int i = 0; i < myOT.Rows.Count; i++)
                         {
-                            if (myOT.Rows[i].ToString() != "")
+                            if (myOT.Rows[i][0].ToString() != "")
                             {
-                                txtAfi.Text = myOT.Rows[i].ToString();
+                                txtAfi.Text = myOT.Rows[i][0].ToString();
                             }
                         }
                     }
