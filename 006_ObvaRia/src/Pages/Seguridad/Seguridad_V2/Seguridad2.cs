@@ -136,6 +136,13 @@ namespace ObvaRia
             iniciarAnuncios();
         }
 
+        protected override void OnStop()
+        {
+            mLocationClient.Disconnect();
+            UnregisterReceiver(hablar);
+            base.OnStop();
+        }
+
         private void iniciarAnuncios()
         {
             IntentFilter updateFilter = new IntentFilter(BroadcastHablar.ACTION_RESP);
@@ -355,6 +362,7 @@ namespace ObvaRia
                         else
                         {
                             showDialogResponse("No se han podido ingresar los datos. Inténtelo más tarde, de lo contrario comuniquese con asitencia técnica.", "Error");
+                            res = false;
                         }
                     }
 
