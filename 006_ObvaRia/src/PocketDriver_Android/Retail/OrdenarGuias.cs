@@ -204,6 +204,7 @@ namespace ObvaRia
         /// <param name="e"></param>
         void Animation_AnimationEnd(object sender, Android.Views.Animations.Animation.AnimationEndEventArgs e)
         {
+            animacion.AnimationEnd -= Animation_AnimationEnd;
             mostrandoAnuncios = false;
             int idAnuncio = obtenerIdAnuncioMostrado();
             modificarRegistroAnuncio(idAnuncio);
@@ -869,18 +870,30 @@ namespace ObvaRia
                 }
                 else {
 
-                    BuscadorLocalizacion bl = new BuscadorLocalizacion();
-                    Lugar laux = bl.obtenerLatLng(listaLugares[e.Position]);
-                    if (laux.Lat != 0 && laux.Lng != 0)
+                    int posicionBuscada = e.Position;
+                    Lugar lugarBuscado = listaLugares[posicionBuscada];
+                    new Thread(() =>
                     {
-                        guardarLatLng(laux);
-                        buscado = new LatLng(laux.Lat, laux.Lng);
-                    }
-                    else
-                    {
-                        Toast.MakeText(this, "Posicion no encotrada", ToastLength.Short).Show();
-                        buscado = new LatLng(laux.Lat, laux.Lng);
-                    }
+                        BuscadorLocalizacion bl = new BuscadorLocalizacion();
+                        Lugar laux = bl.obtenerLatLng(lugarBuscado);
+                        if (laux.Lat != 0 && laux.Lng != 0)
+                        {
+                            guardarLatLng(laux);
+                        }
+                        RunOnUiThread(() =>
+                        {
+                            if (laux.Lat != 0 && laux.Lng != 0)
+                            {
+                                lugarBuscado.Seleccionado = true;
+                                colocarMarker(laux, null, posicionBuscada);
+                            }
+                            else
+                            {
+                                Toast.MakeText(this, "Posicion no encotrada", ToastLength.Short).Show();
+                            }
+                        });
+                    }).Start();
+                    buscado = new LatLng(0, 0);
 
                 }
                 if (buscado.Latitude != 0 && buscado.Longitude != 0)
@@ -1237,12 +1250,12 @@ namespace ObvaRia
                                 if (lugarEle.Lat == 0 || lugarEle.Lng == 0)
                                 {
                                     ultimolugarEle = buscador.obtenerLatLng(lugarEle);
-                                    colocarMarker(ultimolugarEle, i);
+                                    colocarMarker(ultimolugarEle, listaLugares.IndexOf(lugarEle));
                                 }
                                 else
                                 {
                                     ultimolugarEle = lugarEle;
-                                    colocarMarker(ultimolugarEle, i);
+                                    colocarMarker(ultimolugarEle, listaLugares.IndexOf(lugarEle));
                                 }
                             }
                             colocarInstrucciones(listaDirecciones);
