@@ -41,7 +41,7 @@ namespace ObvaRia
 						resultList.Add(item);
 					}
 				}
-				var list = resultList.Where(q => (q.NumeroGuia ?? "").ToString().Contains(constraint.ToString())).ToList();
+				var list = resultList.Where(q => (q.NumeroGuia ?? "").ToString().Contains(constraint.ToString().ToUpper())).ToList();
 				ListaOriginal=list.ToList();
 				var values = new Java.Lang.Object[list.Count];
 				for (int i = 0; i < list.Count; i++)
