@@ -429,7 +429,10 @@ namespace ObvaRia
 
 		protected override void OnStop()
 		{
-			SaveDataBill();
+			if (IsFinishing)
+			{
+				SaveDataBill();
+			}
 			base.OnStop();
 		}
 	}
