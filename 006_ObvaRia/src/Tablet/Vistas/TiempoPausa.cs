@@ -398,9 +398,7 @@ namespace ObvaRia
             {
                 miMarkador.Remove();
                 /*Actualizamos los valores de latitud y longitud con la de la nueva posicion*/
-                miMarkador.Position.Latitude = location.Latitude;
-                miMarkador.Position.Longitude = location.Longitude;
-                var position = miMarkador.Position;
+                var position = new LatLng(location.Latitude, location.Longitude);
                 /* Añadimos un Marker con las nuevas coordenadas en la posicion actual */
                 MarkerOptions markerOpt = new MarkerOptions();
                 markerOpt.SetPosition(position);
