@@ -274,7 +274,7 @@ namespace ObvaRia
         private void establecerMarker()
         {
             Android.Locations.Location location = mLocationClient.LastLocation;
-            if (location != null)
+            if (location != null && miMarkador != null)
             {
                 miMarkador.Position = new LatLng(location.Latitude, location.Longitude);
                 MapCamera(new LatLng(location.Latitude, location.Longitude), 15);
@@ -420,9 +420,7 @@ namespace ObvaRia
             {
                 miMarkador.Remove();
                 /*Actualizamos los valores de latitud y longitud con la de la nueva posicion*/
-                miMarkador.Position.Latitude = location.Latitude;
-                miMarkador.Position.Longitude = location.Longitude;
-                var position = miMarkador.Position;
+                var position = new LatLng(location.Latitude, location.Longitude);
                 /* Añadimos un Marker con las nuevas coordenadas en la posicion actual */
                 MarkerOptions markerOpt = new MarkerOptions();
                 markerOpt.SetPosition(position);
