@@ -22,7 +22,7 @@ namespace ObvaRia
 		{
 			Filter.FilterResults results = new Filter.FilterResults();	
 			if (constraint == null || constraint.Length() == 0) {
-				List<BillModel> filteredItems = billsListViewAdapter.origModelsArrayList.Where(q =>(q.getTitle(1).Contains(constraint.ToString()))).ToList();
+				List<BillModel> filteredItems = billsListViewAdapter.origModelsArrayList.Where(q =>(q.getTitle(1).Contains(constraint == null ? "" : constraint.ToString()))).ToList();
 				origBillListModel = filteredItems.ToList();
 				Java.Lang.Object[] filteredItemJava = new Java.Lang.Object[filteredItems.Count];
 				for(int i=0;i<filteredItems.Count;i++) {
@@ -38,7 +38,7 @@ namespace ObvaRia
 						filteredItems.Add(value);
 					}
 				}
-				var filteredItems2 = filteredItems.Where(q =>(q.getTitle(1).Contains(constraint.ToString()))).ToList();	
+				var filteredItems2 = filteredItems.Where(q =>(q.getTitle(1).ToUpper().Contains(constraint.ToString().ToUpper()))).ToList();	
 				origBillListModel = filteredItems2.ToList();
 				Java.Lang.Object[] filteredItemsJava = new Java.Lang.Object[filteredItems2.Count];
 				for(int i=0;i<filteredItems2.Count;i++) {
