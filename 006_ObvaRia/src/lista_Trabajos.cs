@@ -155,11 +155,11 @@ namespace ObvaRia
 		{
 			if (fsqlite.ExistDataBase(dataBaseName))
 			{
-				sqlConn = fsqlite.OpenConection(dataBaseName);
+				Mono.Data.Sqlite.SqliteConnection clickConn = fsqlite.OpenConection(dataBaseName);
 				try
 				{
 					string validacionActividad = "select Descripcion, tipo_actividad, IVT from TBT_SK_ACTIVIDADES where Codigo = " + actividad ?? "";
-					DataTable dt_Actividad = fsqlite.ExecuteCommandReturn(sqlConn, validacionActividad);
+					DataTable dt_Actividad = fsqlite.ExecuteCommandReturn(clickConn, validacionActividad);
 					if (dt_Actividad != null)
 					{
 						for (int i = 0; i < dt_Actividad.Rows.Count; i++)
@@ -168,7 +168,7 @@ namespace ObvaRia
 							if (dt_Actividad.Rows[i]["IVT"].ToString() == "1")
 							{
 								string selectOTFotos = "select ESTADO from WTC_PLANIFICACION where CLIENTE = '" + (trabajo ?? "").Replace("'", "''") + "'";
-								DataTable EstadofotoOT = fsqlite.ExecuteCommandReturn(sqlConn, selectOTFotos);
+								DataTable EstadofotoOT = fsqlite.ExecuteCommandReturn(clickConn, selectOTFotos);
 								
 								if (Desactiva_Actividad_Anterior())
 								{
@@ -212,7 +212,7 @@ namespace ObvaRia
 				}
 				finally
 				{
-					fsqlite.CloseConection(sqlConn);
+					fsqlite.CloseConection(clickConn);
 				}
 			}
 		}
