@@ -278,11 +278,13 @@ namespace ObvaRia
                 string estado = buscaAFI();
                 if (estado == "9")
                 {
-                    ingresaCheckin("0");
-                    var intento1 = new Intent(this, typeof(TiempoViaje));
-                    SaveDataBill(intento1);
-                    StartActivity(intento1);
-                    Finish();
+                    if (ingresaCheckin("0"))
+                    {
+                        var intento1 = new Intent(this, typeof(TiempoViaje));
+                        SaveDataBill(intento1);
+                        StartActivity(intento1);
+                        Finish();
+                    }
 
                 }
                 else if (estado == "0")
@@ -411,7 +413,7 @@ namespace ObvaRia
                 try
                 {
 
-                    var comando = "SELECT estado FROM WTC_Checkin WHERE AFI = '" + txtAFI.Text.ToString().Replace("'", "''") + "' and (estado <> '3' or estado <> '2') and FechaHora > '" + DateTime.Today.ToString() + "'";
+                    var comando = "SELECT estado FROM WTC_Checkin WHERE AFI = '" + txtAFI.Text.ToString().Replace("'", "''") + "' and (estado <> '3' and estado <> '2') and FechaHora > '" + DateTime.Today.ToString("yyyyMMdd") + "'";
                     DataTable datos = fsqlite.ExecuteCommandReturn(sqlConn, comando);
 
                     if (datos != null)
