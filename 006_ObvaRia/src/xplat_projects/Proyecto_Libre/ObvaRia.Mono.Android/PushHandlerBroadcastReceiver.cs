@@ -177,7 +177,7 @@ namespace ObvaRia
                     }
                     catch (Exception e)
                     {
-                        OnRegistered(context, registrationId);
+                        Log.Error(PushHandlerBroadcastReceiver.TAG, "GCM key send error: " + e.Message);
                         LogInterno log = new LogInterno();
                         log.ingresarError(Errores.Lo_Observado);
                     }
