@@ -53,6 +53,7 @@ namespace ObvaRia
 		protected override void PublishResults(ICharSequence constraint, Filter.FilterResults results)
 		{	
 			if (results.Count == 0) {
+				billsListViewAdapter.modelsArrayList = origBillListModel;
 				billsListViewAdapter.NotifyDataSetInvalidated();
 			} else {
 				billsListViewAdapter.modelsArrayList = origBillListModel;

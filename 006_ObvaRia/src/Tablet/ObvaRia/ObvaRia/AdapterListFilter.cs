@@ -58,6 +58,7 @@ namespace ObvaRia
 		{
 			if (results.Count == 0)
 			{
+				listaAdapter.listaLugares = ListaOriginal;
 				listaAdapter.NotifyDataSetInvalidated();
 			}
 			else
