@@ -12,8 +12,8 @@ namespace Android.Gms.Maps.Model
 	public class LatLng : Java.Lang.Object
 	{
 		public LatLng (double latitude, double longitude) { Latitude = latitude; Longitude = longitude; }
-		public double Latitude { get; set; }
-		public double Longitude { get; set; }
+		public double Latitude { get; }
+		public double Longitude { get; }
 		public override string ToString () => $"lat/lng: ({Latitude},{Longitude})";
 	}
 

@@ -345,13 +345,11 @@ namespace ObvaRia
             if (miMarkador != null)
             {
                 miMarkador.Remove();
-                miMarkador.Position.Latitude = location.Latitude;
-                miMarkador.Position.Longitude = location.Longitude;
                 latitudOrigen = location.Latitude.ToString();
                 longitudOrigen = location.Longitude.ToString();
                 latitudDestino = location.Latitude.ToString();
                 longitudDestino = location.Longitude.ToString();
-                LatLng _miMarkador = miMarkador.Position;
+                LatLng _miMarkador = new LatLng(location.Latitude, location.Longitude);
                 MarkerOptions _MiAuto = new MarkerOptions();
                 _MiAuto.SetPosition(_miMarkador);
                 _MiAuto.SetTitle(_movilpref);

@@ -511,10 +511,7 @@ namespace ObvaRia
             if (miMarkador != null && location != null)
             {
                 miMarkador.Remove();
-                miMarkador.Position.Latitude = location.Latitude;
-                miMarkador.Position.Longitude = location.Longitude;
-
-                LatLng latlng = miMarkador.Position;
+                LatLng latlng = new LatLng(location.Latitude, location.Longitude);
 
 
                 MarkerOptions markerOpt1 = new MarkerOptions();
