@@ -50,6 +50,16 @@ namespace ObvaRia.Tests
 			Telefono.Pulsar ("btnAgregarCobro");
 			Assert.Equal (new [] { "13500", "13500", "0" }, new [] { Texto ("txtTotalCobrar"), Texto ("txtTotalCobrado"), Texto ("txtResto") });
 
+			Telefono.Escribir ("edtBuscarCobro", "ZZ");
+			Assert.Empty (Telefono.Filas ("lvCobros"));
+			Telefono.Escribir ("edtBuscarCobro", "CHE");
+			Telefono.Pulsar ("lvCobros/0/list_delete_cobro");
+			Telefono.Escribir ("edtBuscarCobro", "");
+			Telefono.Elegir ("spnFormaPago", "CHEQUE");
+			Telefono.Escribir ("txtImporte", "3500");
+			Telefono.Escribir ("txtDescripcion", "Cheque 1234");
+			Telefono.Pulsar ("btnAgregarCobro");
+
 			Telefono.Pulsar ("btnGuardarCobro");
 			Assert.Equal (new [] { "G-1001|3000|Pago contado;1;10000|Cheque 1234;2;3500|" }, Enviados ("Cob"));
 			Assert.Equal (2, Consulta ("SELECT * FROM WTC_COBROS WHERE nro_guia = 'G-1001'").Rows.Count);

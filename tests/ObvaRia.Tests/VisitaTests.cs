@@ -115,6 +115,7 @@ namespace ObvaRia.Tests
 			Telefono.Pulsar ("imgBtn_IVT");
 			Assert.Equal (2, Telefono.Filas ("menu_listview").Count);
 			Assert.Equal ("Av. Apoquindo 3000", Telefono.Vista<TextView> ("lbDir").Text);
+			Assert.Matches (@"^\d{4}/\d{2}/\d{2} \d{2}:\d{2}$", Telefono.Vista<TextView> ("lbFechaE").Text);
 
 			Telefono.Escribir ("bills_search_bar", "VT-7");
 			Assert.Equal ("VT-702 | Instalación | Minera Los Bronces | BBBB22", Telefono.Filas ("menu_listview").Single ());
