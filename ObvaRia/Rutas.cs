@@ -966,9 +966,6 @@ namespace ObvaRia
             markerOpt1.InvokeIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.marcador_lugar));
 
             map.AddMarker(markerOpt1);
-            int indiceLugar = listaLugares.IndexOf(lugar);
-            if (indiceLugar >= 0)
-                listaLugares[indiceLugar] = lugar;
         }
 
         private void MapCamera(LatLng latlng, int intZoom)
