@@ -378,10 +378,10 @@ namespace ObvaRia
                         _Fecha};
                     string[] parametros = { "@AFI", "@Riesgo", "@Medida", "@Grupo1", "@Grupo2", "@Fecha" };
 
-                    string var = "";
+                    string mensaje = "";
                     
                     res = retail.InsertaTBTSeguridad(sqlConn, valores, parametros);
-                    var = "Datos Ingresados Correctamente.";
+                    mensaje = "Datos Ingresados Correctamente.";
 
                     if (res)
                     {
@@ -389,7 +389,7 @@ namespace ObvaRia
                         string[] parametrosOut = { "@AFI", "@Riesgo", "@Medida", "@Grupo1", "@Grupo2", "@Fecha" };
                         retail.InsertaData(sqlConn, valoresOut, parametrosOut, "TBT_OUT", "SEG");
 
-                        showDialogResponse(var, "Tarea Realizada");
+                        showDialogResponse(mensaje, "Tarea Realizada");
                     }
                     else
                     {

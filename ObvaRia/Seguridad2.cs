@@ -323,7 +323,7 @@ namespace ObvaRia
                     string[] valores = { respuestas, idMobile, latitud, longitud };
                     string[] parametros = { "@respuestas", "@idMobile", "@latitud", "@longitud" };
 
-                    string var = "";
+                    string mensaje = "";
 
                     res = retail.InsertaData(sqlConn, valores, parametros, "TBT_OUT", "SE");
 
@@ -347,7 +347,7 @@ namespace ObvaRia
 
                         bool resActualizaCheck = retail.UpdateCheckin(sqlConn, valoresActualiza, parametrosActualiza);
 
-                        var = "Datos Ingresados Correctamente.";
+                        mensaje = "Datos Ingresados Correctamente.";
 
                         if (resActualizaCheck)
                         {
@@ -357,7 +357,7 @@ namespace ObvaRia
 
                             retail.InsertaData(sqlConn, valoresChkOut, parametrosChkOut, "TBT_OUT", "CHK");
 
-                            showDialogResponse(var, "Tarea Realizada");
+                            showDialogResponse(mensaje, "Tarea Realizada");
                         }
                         else
                         {
