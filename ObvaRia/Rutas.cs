@@ -205,7 +205,6 @@ namespace ObvaRia
                         txtAnuncio.Text = anuncioAMostrar;
                         txtAnuncio.StartAnimation(animacion);
                         txtAnuncio.Animation.RepeatCount = 1;
-                        txtAnuncio.Animation.AnimationEnd -= Animation_AnimationEnd;
                         txtAnuncio.Animation.AnimationEnd += Animation_AnimationEnd;
                     });
                 })).Start();
@@ -226,7 +225,6 @@ namespace ObvaRia
                         txtAnuncio.Text = anuncioAMostrar;
                         txtAnuncio.StartAnimation(animacion);
                         txtAnuncio.Animation.RepeatCount = 1;
-                        txtAnuncio.Animation.AnimationEnd -= Animation_AnimationEnd;
                         txtAnuncio.Animation.AnimationEnd += Animation_AnimationEnd;
                     });
                 })).Start();
@@ -258,6 +256,7 @@ namespace ObvaRia
         }
         void Animation_AnimationEnd(object sender, Android.Views.Animations.Animation.AnimationEndEventArgs e)
         {
+            animacion.AnimationEnd -= Animation_AnimationEnd;
             mostrandoAnuncios = false;
             int idAnuncio = obtenerIdAnuncioMostrado();
 
