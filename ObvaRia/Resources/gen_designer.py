@@ -7,7 +7,7 @@ Usage: gen_designer.py [PROJECT_DIR] [--namespace NS] [--check]
   --check      write nothing; exit 1 if the designer on disk differs from what would be generated
 
 Entries come from the resource files (layout/*, menu/*, anim/*, drawable*/*, values/*.xml, every @+id/)
-plus every Resource.<Kind>.<name> the project's C# uses (bin/ and obj/ skipped) (Android.Resource.* excluded, comments and
+plus every Resource.<Kind>.<name> the project's C# outside bin/ and obj/ uses (Android.Resource.* excluded, comments and
 strings skipped), so drawables/animations without a file still get an id. Kinds are numbered 0x7fTT0000
 with TT = 1 + the kind's place in the sorted list of kinds; names are sorted ordinally within a kind.
 """
