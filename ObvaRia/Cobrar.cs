@@ -375,7 +375,7 @@ namespace ObvaRia
                         string[] valores = { strTotalCobrar, strDescripcion, strDesTipoPago, strTipoPago, strImporte };
                         string[] key = { "@nro_guia", "@Descripcion", "@tipoPago", "@Cod_TipoPago", "@Importe" };
 
-                        resultadoInsert = this.retail.InsertCobro(sqlConn, valores, key);
+                        resultadoInsert = this.retail.InsertCobro(sqlConn, valores, key) && (i == 0 || resultadoInsert);
 
                         if (i == (this.listaCobros.Count - 1))
                         {
