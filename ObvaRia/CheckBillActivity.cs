@@ -902,7 +902,7 @@ namespace ObvaRia
                 sqlConn = fsqlite.OpenConection(dataBaseName);
                 try
                 {
-                    String sql = "SELECT V.NUM_INFORME, C.DESCRIPCION AS CLIENTE, S.DESCRIPCION AS SOLUCION, V.TIPO_TRABAJO, R.REG_NOMBRE AS REGION, V.COMUNA, V.DIRECCION, V.PATENTE, V.NUM_MOVIL, V.MARCA, V.MODELO, V.FECHA_FIN "
+                    String sql = "SELECT V.NUM_INFORME, C.DESCRIPCION AS CLIENTE, S.DESCRIPCION AS SOLUCION, V.TIPO_TRABAJO, R.REG_NOMBRE AS REGION, V.COMUNA, V.DIRECCION, V.PATENTE, V.NUM_MOVIL, V.MARCA, V.MODELO, V.FECHA_FIN, V.LATITUD, V.LONGITUD "
                     + "FROM WTC_VISITA_TECNICA V "
                     + "INNER JOIN WTC_CLIENTES C ON C.ID = V.NOMBRE_CLIENTE "
                     + "INNER JOIN TBT_REGIONES R ON R.ID = V.REGION "
@@ -927,6 +927,8 @@ namespace ObvaRia
                         txtMarca.Text = dataTable.Rows[i]["MARCA"].ToString();
                         txtModelo.Text = dataTable.Rows[i]["MODELO"].ToString();
                         txtFecha.Text = dataTable.Rows[i]["FECHA_FIN"].ToString();
+                        ot_latitud = dataTable.Rows[i]["LATITUD"].ToString();
+                        ot_longitud = dataTable.Rows[i]["LONGITUD"].ToString();
 
                         if (!string.IsNullOrEmpty(ot_latitud) && !string.IsNullOrEmpty(ot_longitud))
                         {

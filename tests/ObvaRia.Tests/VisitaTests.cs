@@ -107,6 +107,7 @@ namespace ObvaRia.Tests
 		public void ElHistoricoListaBuscaYAbreLasVisitas ()
 		{
 			Ingresar ();
+			Telefono.Gps (-33.4372, -70.6506);
 			foreach (var (numero, patente) in new[] { ("VT-601", "AAAA11"), ("VT-702", "BBBB22") }) {
 				LlenarVisita (numero, patente);
 				Telefono.Pulsar ("btnGuardar");
@@ -120,6 +121,7 @@ namespace ObvaRia.Tests
 			Telefono.Escribir ("bills_search_bar", "VT-7");
 			Assert.Equal ("VT-702 | Instalación | Minera Los Bronces | BBBB22", Telefono.Filas ("menu_listview").Single ());
 			Telefono.Item ("menu_listview", "0");
+			Assert.Contains ("[marcador] VT-702 -33.4372,-70.6506", Telefono.Pantalla ());
 			Telefono.Pulsar ("btnIngresarGuia");
 
 			Assert.IsType<VisitaTecnico> (Telefono.Actual);
