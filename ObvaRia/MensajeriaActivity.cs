@@ -348,10 +348,9 @@ namespace ObvaRia
         protected override void OnStart()
         {
             base.OnStart();
-            iniciarRespuesta();
         }
         /// <summary>
-        /// metodo que se inicializa al iniciar la actividad, se deja escuchando por mensajes nuevos que lleguen a la tablet
+        /// metodo que se inicializa al iniciar o reanudar la actividad, se deja escuchando por mensajes nuevos que lleguen a la tablet
         /// </summary>
         private void iniciarRespuesta()
         {
@@ -363,6 +362,7 @@ namespace ObvaRia
          protected override void OnResume()
         {
             base.OnResume();
+            iniciarRespuesta();
             PushHandlerService.isMensajeriaActiva = true;
             NotificationManager nManager = ((NotificationManager)GetSystemService(Context.NotificationService));
             nManager.Cancel(1);
