@@ -1549,8 +1549,6 @@ namespace ObvaRia
         {
             base.OnStart();
             mLocationClient.Connect();       
-            BroadCastAnuncios.anuncios = ActividadesAnuncios.OrdenarGuias;
-            iniciarAnuncios();
         }   
 
         /// <summary>
@@ -1567,6 +1565,8 @@ namespace ObvaRia
         protected override void OnResume()
         {
             base.OnResume();
+            BroadCastAnuncios.anuncios = ActividadesAnuncios.OrdenarGuias;
+            iniciarAnuncios();
             PushHandlerService.isAnunciosActiva = true;
             _locationManager = (LocationManager)GetSystemService(LocationService);
             if (!_locationManager.IsProviderEnabled(LocationManager.GpsProvider) && !iniciado)

@@ -403,6 +403,8 @@ namespace ObvaRia
         {
             ObvaRia.PushHandlerService.isAnunciosActiva = true;
             base.OnResume();
+            ObvaRia.BroadCastAnuncios.anuncios = ActividadesAnuncios.Ruta;
+            iniciarAnuncios();
 
             llenarLista();
             listaAdapter = new AdapterList(this, listaLugares);
@@ -1023,8 +1025,6 @@ namespace ObvaRia
             base.OnStart();
             
             mLocationClient.Connect();
-            ObvaRia.BroadCastAnuncios.anuncios = ActividadesAnuncios.Ruta;
-            iniciarAnuncios();
         }
 
         private void iniciarAnuncios()
