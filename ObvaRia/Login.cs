@@ -390,7 +390,7 @@ namespace ObvaRia
             ISharedPreferences preferences = PreferenceManager.GetDefaultSharedPreferences(this);
             ISharedPreferencesEditor editor = preferences.Edit();
             editor.PutString("Username", txUsername.Text.ToString());
-            editor.PutString("Password", txPass.Text.ToString());
+            editor.PutString("Password", Convert.ToBase64String(System.Security.Cryptography.Rfc2898DeriveBytes.Pbkdf2(txPass.Text.ToString(), System.Security.Cryptography.RandomNumberGenerator.GetBytes(16), 10000, System.Security.Cryptography.HashAlgorithmName.SHA256, 32)));
             editor.PutString("Movil", txMovil.Text.ToString());
             editor.PutString("idMobile", deviceId);
             editor.PutString("Empresa", txEmpresa.Text.ToString());

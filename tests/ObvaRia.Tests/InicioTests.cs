@@ -18,6 +18,7 @@ namespace ObvaRia.Tests
 			Assert.NotEmpty (Consulta ("SELECT * FROM WTC_EMPRESA").Rows);
 			Assert.True (Telefono.EsperarQue (() => Enviados ("Ver").Length > 0));
 			Assert.Empty (Enviados ("err"));
+			Assert.NotEqual ("clave1", Android.Preferences.PreferenceManager.GetDefaultSharedPreferences (Application.Context).GetString ("Password", "clave1"));
 		}
 
 		[Fact]
